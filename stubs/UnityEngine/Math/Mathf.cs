@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Mathf: Unity's float maths helpers, with Unity's formulas.
 using System;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -367,36 +366,10 @@ namespace UnityEngine
 			return perm;
 		}
 
-		// The overloads without a deltaTime take Time.deltaTime, as Unity's do. Time lives in
-		// another file of this assembly; it is looked up once so that the maths files stand alone.
-		static Func<float> deltaTimeGetter;
-		static bool deltaTimeLookedUp;
-
+		// The overloads without a deltaTime take Time.deltaTime, as Unity's do.
 		internal static float DeltaTime
 		{
-			get
-			{
-				if (!deltaTimeLookedUp)
-				{
-					deltaTimeLookedUp = true;
-					Type time = typeof(Mathf).Assembly.GetType("UnityEngine.Time");
-					if (time != null)
-					{
-						PropertyInfo prop = time.GetProperty("deltaTime", BindingFlags.Public | BindingFlags.Static);
-						if (prop != null && prop.PropertyType == typeof(float) && prop.GetGetMethod() != null)
-						{
-							deltaTimeGetter = (Func<float>)Delegate.CreateDelegate(typeof(Func<float>), prop.GetGetMethod());
-						}
-						else
-						{
-							FieldInfo timeField = time.GetField("deltaTime", BindingFlags.Public | BindingFlags.Static);
-							if (timeField != null && timeField.FieldType == typeof(float))
-								deltaTimeGetter = () => (float)timeField.GetValue(null);
-						}
-					}
-				}
-				return deltaTimeGetter != null ? deltaTimeGetter() : 0.02F;
-			}
+			get { return Time.deltaTime; }
 		}
 	}
 }
