@@ -1,0 +1,80 @@
+// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvent, which calls its listeners on Invoke.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events {
+
+	public delegate void UnityAction ();
+	public delegate void UnityAction<T0> (T0 arg0);
+	public delegate void UnityAction<T0, T1> (T0 arg0, T1 arg1);
+
+	// Listeners stand for the inspector's persistent calls: Instantiate copies them, and a listener whose
+	// target lies inside the clone calls the copy. A listener whose target object is destroyed is skipped.
+	public abstract class UnityEventBase {
+
+		class Call {
+			public Delegate action;
+			public object target;
+		}
+
+		readonly List<Call> calls = new List<Call> ();
+
+		internal void Add (Delegate action) {
+			calls.Add (new Call { action = action, target = action.Target });
+		}
+
+		internal void Remove (Delegate action) {
+			calls.RemoveAll (c => c.target == action.Target && c.action.Method == action.Method);
+		}
+
+		public void RemoveAllListeners () {
+			calls.Clear ();
+		}
+
+		// Taken before any call runs, so listeners added or removed meanwhile take effect next time, as in Unity.
+		internal List<T> Listeners<T> () where T : Delegate {
+			List<T> found = new List<T> ();
+			foreach (Call c in calls.ToArray ()) {
+				if (c.target is Object o && o == null) {
+					continue;
+				}
+				found.Add (ReferenceEquals (c.target, c.action.Target) ? (T)c.action : (T)Delegate.CreateDelegate (typeof (T), c.target, c.action.Method));
+			}
+			return found;
+		}
+	}
+
+	public class UnityEvent : UnityEventBase {
+
+		public void AddListener (UnityAction call) {
+			Add (call);
+		}
+
+		public void RemoveListener (UnityAction call) {
+			Remove (call);
+		}
+
+		public void Invoke () {
+			foreach (UnityAction call in Listeners<UnityAction> ()) {
+				call ();
+			}
+		}
+	}
+
+	public class UnityEvent<T0> : UnityEventBase {
+
+		public void AddListener (UnityAction<T0> call) {
+			Add (call);
+		}
+
+		public void RemoveListener (UnityAction<T0> call) {
+			Remove (call);
+		}
+
+		public void Invoke (T0 arg0) {
+			foreach (UnityAction<T0> call in Listeners<UnityAction<T0>> ()) {
+				call (arg0);
+			}
+		}
+	}
+}
