@@ -5,6 +5,9 @@ using UnityEngine.AI;
 
 public class BotController : MonoBehaviour
 {
+    // 0 is no action, which delayedAction is reset to after acting.
+    private enum DelayedActions { None, Roll, BackStep, Defend, MeleeAttack, RangedAttack, ThrowWeapon }
+
     public GameData.BotType type;
 
     public GameData.CharacterState state;
@@ -154,7 +157,7 @@ public class BotController : MonoBehaviour
             {
                 // A melee pickup is taken only when empty-handed. A ranged pickup is always taken
                 // and replaces the current gun.
-                if (other.GetComponent<WeaponPickUp>().type == GameData.WeaponPickUpType.melee)
+                if (other.GetComponent<WeaponPickUp>().type == GameData.WeaponPickupType.katana)
                 {
                     if (!meleeWeapon)
                     {
@@ -2418,7 +2421,7 @@ public class BotController : MonoBehaviour
             {
                 for (int i = 0; i < LevelControl.instance.weaponPickups.Length; i++)
                 {
-                    if (LevelControl.instance.weaponPickups[i].GetComponent<WeaponPickUp>().type == GameData.WeaponPickUpType.melee && LevelControl.instance.weaponPickups[i].GetComponent<WeaponPickUp>().active == true)
+                    if (LevelControl.instance.weaponPickups[i].GetComponent<WeaponPickUp>().type == GameData.WeaponPickupType.katana && LevelControl.instance.weaponPickups[i].GetComponent<WeaponPickUp>().active == true)
                     {
                         pickupItem = LevelControl.instance.weaponPickups[i].gameObject;
                         agentComp.SetDestination(pickupItem.transform.position);

@@ -27,6 +27,10 @@ public class GameData : MonoBehaviour
 
 	public enum Languages { English, Dutch, Spanish, French, Italian, German, Russian, Korean }
 
+	public enum PlayerType { player, bot }
+
+	public enum EnemyDelayedActions { idle, defend, meleeAttack }
+
 	public static bool demoMode = false;
 
 	public static bool eventMode = false;

@@ -41,7 +41,7 @@ public class LevelIntro : MonoBehaviour
 			text.SetActive (false);
 			LevelControl.instance.Invoke ("FadeMusicIn", 0.25f);
 			CameraController.instance.ActivateDynamicCamera ();
-			CameraController.instance.UpdateCameraType (GameData.CameraType.level);
+			CameraController.instance.UpdateCameraType (GameData.CameraType.level, null);
 			ScoreController.instance.HideStats ();
 			// Without the intro the level starts about 1.25 s after the call (1 s here plus 0.25 s
 			// in StartLevelWithoutIntro).
@@ -57,7 +57,7 @@ public class LevelIntro : MonoBehaviour
 		FadeControl.instance.FadeIn ();
 		LevelControl.instance.Invoke ("FadeMusicIn", 0.25f);
 		CameraController.instance.ActivateDynamicCamera ();
-		CameraController.instance.UpdateCameraType (GameData.CameraType.level);
+		CameraController.instance.UpdateCameraType (GameData.CameraType.level, null);
 		ScoreController.instance.ResetStats ();
 		LevelControl.instance.Invoke ("StartLevel", 1.25f);
 	}
@@ -67,7 +67,7 @@ public class LevelIntro : MonoBehaviour
 	{
 		CancelInvoke ("ShowLevelName");
 		CameraController.instance.DeactivateDynamicCamera ();
-		CameraController.instance.UpdateCameraType (GameData.CameraType.level);
+		CameraController.instance.UpdateCameraType (GameData.CameraType.level, null);
 		background.SetActive (false);
 		text.SetActive (true);
 		Invoke ("PlayAudio", 0.8f);

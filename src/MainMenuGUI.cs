@@ -426,7 +426,7 @@ public class MainMenuGUI : MonoBehaviour {
 	public void LoadMultiplayerPlayerSelectMenu() {
 		if(GameData.gameMode == GameData.GameMode.multiplayer) {
 			// Become inactive depending on match type
-			if(GameData.multiplayerMatchType == GameData.MatchType.deathmatch || GameData.multiplayerMatchType == GameData.MatchType.scoreHardcore ||
+			if(GameData.multiplayerMatchType == GameData.MatchType.score || GameData.multiplayerMatchType == GameData.MatchType.scoreHardcore ||
 				GameData.multiplayerMatchType == GameData.MatchType.stock || GameData.multiplayerMatchType == GameData.MatchType.juggernaut ||
 				GameData.multiplayerMatchType == GameData.MatchType.kingOfTheHill || GameData.multiplayerMatchType == GameData.MatchType.captureTheFlag ||
 				GameData.multiplayerMatchType == GameData.MatchType.arenaGods) {
@@ -454,7 +454,7 @@ public class MainMenuGUI : MonoBehaviour {
 		multiplayerPlayerSelectMenu.SetActive(false);
 		
 		if (GameData.gameMode == GameData.GameMode.multiplayer) {
-			if (GameData.multiplayerMatchType == GameData.MatchType.deathmatch || GameData.multiplayerMatchType == GameData.MatchType.scoreHardcore ||
+			if (GameData.multiplayerMatchType == GameData.MatchType.score || GameData.multiplayerMatchType == GameData.MatchType.scoreHardcore ||
 				GameData.multiplayerMatchType == GameData.MatchType.stock || GameData.multiplayerMatchType == GameData.MatchType.juggernaut ||
 				GameData.multiplayerMatchType == GameData.MatchType.kingOfTheHill || GameData.multiplayerMatchType == GameData.MatchType.captureTheFlag ||
 				GameData.multiplayerMatchType == GameData.MatchType.arenaGods) {
@@ -495,7 +495,7 @@ public class MainMenuGUI : MonoBehaviour {
 	public void LoadMultiplayerLevelSelectMenu() {
 		if(GameData.gameMode == GameData.GameMode.multiplayer) {
 			// Become inactive depending on match type
-			if(GameData.multiplayerMatchType == GameData.MatchType.deathmatch ||
+			if(GameData.multiplayerMatchType == GameData.MatchType.score ||
 				GameData.multiplayerMatchType == GameData.MatchType.scoreHardcore ||
 				GameData.multiplayerMatchType == GameData.MatchType.stock ||
 				GameData.multiplayerMatchType == GameData.MatchType.juggernaut ||
@@ -538,7 +538,7 @@ public class MainMenuGUI : MonoBehaviour {
 	public void ExitMultiplayerLevelSelectMenu() {
 		
 		if(GameData.gameMode == GameData.GameMode.multiplayer) {
-			if(GameData.multiplayerMatchType == GameData.MatchType.deathmatch ||
+			if(GameData.multiplayerMatchType == GameData.MatchType.score ||
 				GameData.multiplayerMatchType == GameData.MatchType.scoreHardcore ||
 				GameData.multiplayerMatchType == GameData.MatchType.stock ||
 				GameData.multiplayerMatchType == GameData.MatchType.juggernaut ||

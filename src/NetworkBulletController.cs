@@ -200,7 +200,7 @@ public class NetworkBulletController : NetworkBehaviour {
                                         // The push points from the blast to one unit above the
                                         // victim's pivot, scaled by bulletForce; a rocket gives a
                                         // length of 12.
-                                        hitColliders[i].GetComponent<NetworkPlayerController>().CallRpcCreateRagdoll((hitColliders[i].transform.position + Vector3.up - transform.position).normalized * bulletForce);
+                                        hitColliders[i].GetComponent<NetworkPlayerController>().RpcCreateRagdoll((hitColliders[i].transform.position + Vector3.up - transform.position).normalized * bulletForce);
                                         hitColliders[i].GetComponent<NetworkPlayerController>().CreateBloodParticles(hitColliders[i].transform.position + Vector3.up, Quaternion.LookRotation(hitColliders[i].transform.position + Vector3.up - transform.position), playerNumber, victimTeam);
                                         hitColliders[i].GetComponent<NetworkPlayerController>().ActivateScreenShake(screenShakeTime, screenShakeStrength);
 
@@ -322,10 +322,10 @@ public class NetworkBulletController : NetworkBehaviour {
                         if (bulletType == GameData.BulletType.mine) {
                             // The mine push is not normalized, so it grows with distance from the
                             // mine; 2 units away gives a length of 16.
-                            other.GetComponent<NetworkPlayerController>().CallRpcCreateRagdoll((other.transform.position - transform.position) * bulletForce); //From mine blast                            
+                            other.GetComponent<NetworkPlayerController>().RpcCreateRagdoll((other.transform.position - transform.position) * bulletForce); //From mine blast                            
                         }
                         else {
-                            other.GetComponent<NetworkPlayerController>().CallRpcCreateRagdoll(transform.forward * bulletForce); //From projectile blast
+                            other.GetComponent<NetworkPlayerController>().RpcCreateRagdoll(transform.forward * bulletForce); //From projectile blast
                         }
 
                     }

@@ -217,7 +217,7 @@ public class NetworkMeleeWeaponController : MonoBehaviour
                         // The ragdoll is thrown away from the weapon at strength 5.
                         Vector3 throwStrength = other.transform.position - transform.position;
                         throwStrength = throwStrength.normalized * 5;
-                        other.GetComponent<NetworkPlayerController>().CallRpcCreateRagdoll(throwStrength);
+                        other.GetComponent<NetworkPlayerController>().RpcCreateRagdoll(throwStrength);
                         if (weaponHolder.CompareTag("Player"))
                             weaponHolder.GetComponent<NetworkPlayerController>().ActivateControllerVibration(0.5f, 0.1f);
                         if (NetworkControl.instance.ScoreUpdateAllowed(killerTeamNumber, victimTeamNumber) == true)

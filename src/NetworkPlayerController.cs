@@ -1052,7 +1052,7 @@ public class NetworkPlayerController : NetworkBehaviour {
       // if game mode is online
       if (GameData.gameMode == GameData.GameMode.online) {
         // if multi player match type is single
-        if (GameData.multiplayerMatchType == GameData.MultiplayerMatchType.single) {
+        if (GameData.multiplayerMatchType == GameData.MatchType.score) {
           // debug log error
           Debug.LogError("Update Stats");
           // UpdateScore
@@ -1071,7 +1071,7 @@ public class NetworkPlayerController : NetworkBehaviour {
     // if game mode is online
     if (GameData.gameMode == GameData.GameMode.online) {
       // if multi player match type is single
-      if (GameData.multiplayerMatchType == GameData.MultiplayerMatchType.single) {
+      if (GameData.multiplayerMatchType == GameData.MatchType.score) {
         // plus killAmount to player score syncvar
         playerScore = playerScore + newPointAmount;
         // if score greater or equal to 2
@@ -1091,7 +1091,7 @@ public class NetworkPlayerController : NetworkBehaviour {
     // if game mode is online
     if (GameData.gameMode == GameData.GameMode.online) {
       // if multi player match type is single
-      if (GameData.multiplayerMatchType == GameData.MultiplayerMatchType.single) {
+      if (GameData.multiplayerMatchType == GameData.MatchType.score) {
         // plus killAmount to player score syncvar
         playerScore = playerScore + newPointAmount;
         // if score greater or equal to match limit
@@ -1113,7 +1113,7 @@ public class NetworkPlayerController : NetworkBehaviour {
       // if game mode is online
       if (GameData.gameMode == GameData.GameMode.online) {
         // if multi player match type is single
-        if (GameData.multiplayerMatchType == GameData.MultiplayerMatchType.single) {
+        if (GameData.multiplayerMatchType == GameData.MatchType.score) {
           // debug log error
           Debug.LogError("Update Stats");
         // else

@@ -187,7 +187,7 @@ public class PlayerController : MonoBehaviour
         {
             if (other.CompareTag("WeaponPickup")) //If a player is trying to pickup a weapon...
             {
-                if (other.GetComponent<WeaponPickUp>().type == GameData.WeaponType.melee) //If player is trying to pick up a melee weapon...
+                if (other.GetComponent<WeaponPickUp>().type == GameData.WeaponPickupType.katana) //If player is trying to pick up a melee weapon...
                 {
                     // A melee pickup is ignored while a melee weapon is held. Ranged pickups are
                     // always taken and replace the current weapon.
@@ -905,7 +905,7 @@ public class PlayerController : MonoBehaviour
     public void UpdateKillCount(int newKillAmount, int victimTeamNumber)
     {
         //Story mode...
-        if (GameData.gameMode == GameData.GameMode.story)
+        if (GameData.gameMode == GameData.GameMode.singleplayer)
         {
             if (ScoreController.instance)
             {
@@ -984,7 +984,7 @@ public class PlayerController : MonoBehaviour
 
     private void UpdateScore(int newPointAmount)
     {
-        if (GameData.gameMode == GameData.GameMode.story)
+        if (GameData.gameMode == GameData.GameMode.singleplayer)
         {
 
         }
@@ -1069,7 +1069,7 @@ public class PlayerController : MonoBehaviour
     private void UpdateDeathCount()
     {
         //Story mode...
-        if (GameData.gameMode == GameData.GameMode.story)
+        if (GameData.gameMode == GameData.GameMode.singleplayer)
         {
             if (ScoreController.instance)
             {
@@ -1775,7 +1775,7 @@ public class PlayerController : MonoBehaviour
         VibratePlayerController(0.80f, 0.1f);
 
         //The player off the board then respawns at a random location...
-        if (GameData.gameMode == GameData.GameMode.story)
+        if (GameData.gameMode == GameData.GameMode.singleplayer)
         {
             // The respawn method name is built from the player number, for example
             // "RespawnPlayer2" for player 2. LevelControl must have a method with exactly that
@@ -1889,7 +1889,7 @@ public class PlayerController : MonoBehaviour
         }
 
         //Check if the player is defeated and update game mode information accordingly...
-        if (GameData.gameMode == GameData.GameMode.story)
+        if (GameData.gameMode == GameData.GameMode.singleplayer)
         {
             //Remove from character list...
             LevelControl.instance.RemoveFromCharacterList(gameObject);

@@ -254,14 +254,14 @@ public class RangedWeaponController : MonoBehaviour
     {
         WeaponInitSetup();
 
-        if (GameData.gameMode == GameData.GameMode.story)
+        if (GameData.gameMode == GameData.GameMode.singleplayer)
         {
             UpdateBullet(GameData.multiplayerStartingBullet);
             return;
         }
         else if (GameData.gameMode == GameData.GameMode.multiplayer)
         {
-            if (GameData.multiplayerMatchType == GameData.MatchType.scoreAttack || GameData.multiplayerMatchType == GameData.MatchType.scoreHardcore ||
+            if (GameData.multiplayerMatchType == GameData.MatchType.score || GameData.multiplayerMatchType == GameData.MatchType.scoreHardcore ||
                 GameData.multiplayerMatchType == GameData.MatchType.stock || GameData.multiplayerMatchType == GameData.MatchType.juggernaut ||
                 GameData.multiplayerMatchType == GameData.MatchType.kingOfTheHill || GameData.multiplayerMatchType == GameData.MatchType.captureTheFlag ||
                 GameData.multiplayerMatchType == GameData.MatchType.arenaGods)

@@ -99,7 +99,7 @@ public class ScoreController : MonoBehaviour
                 break;
 
             case GameData.GameMode.multiplayer:
-                if (GameData.multiplayerMatchType == GameData.MatchType.standard ||
+                if (GameData.multiplayerMatchType == GameData.MatchType.score ||
                     GameData.multiplayerMatchType == GameData.MatchType.scoreHardcore ||
                     GameData.multiplayerMatchType == GameData.MatchType.stock ||
                     GameData.multiplayerMatchType == GameData.MatchType.juggernaut ||
@@ -132,7 +132,7 @@ public class ScoreController : MonoBehaviour
                 break;
 
             case GameData.GameMode.demo:
-                if (GameData.multiplayerMatchType == GameData.MatchType.standard)
+                if (GameData.multiplayerMatchType == GameData.MatchType.score)
                 {
                     scoreCanvas.SetActive(true);
                 }
@@ -264,7 +264,7 @@ public class ScoreController : MonoBehaviour
         {
             // Stock is left out here because its scores are set to the match limit further down
             // instead of to 0.
-            if (GameData.multiplayerMatchType == GameData.MatchType.standard ||
+            if (GameData.multiplayerMatchType == GameData.MatchType.score ||
                 GameData.multiplayerMatchType == GameData.MatchType.scoreHardcore ||
                 GameData.multiplayerMatchType == GameData.MatchType.juggernaut ||
                 GameData.multiplayerMatchType == GameData.MatchType.kingOfTheHill ||
@@ -291,7 +291,7 @@ public class ScoreController : MonoBehaviour
         }
         else if (GameData.gameMode == GameData.GameMode.demo)
         {
-            if (GameData.multiplayerMatchType == GameData.MatchType.standard)
+            if (GameData.multiplayerMatchType == GameData.MatchType.score)
             {
                 for (int i = 0; i < characterScores.Length; i++)
                 {
@@ -320,7 +320,7 @@ public class ScoreController : MonoBehaviour
         }
         else if (GameData.gameMode == GameData.GameMode.multiplayer)
         {
-            if (GameData.multiplayerMatchType == GameData.MatchType.standard ||
+            if (GameData.multiplayerMatchType == GameData.MatchType.score ||
                 GameData.multiplayerMatchType == GameData.MatchType.scoreHardcore ||
                 GameData.multiplayerMatchType == GameData.MatchType.stock ||
                 GameData.multiplayerMatchType == GameData.MatchType.juggernaut ||
@@ -471,7 +471,7 @@ public class ScoreController : MonoBehaviour
         }
         else if (GameData.gameMode == GameData.GameMode.demo)
         {
-            if (GameData.multiplayerMatchType == GameData.MatchType.standard)
+            if (GameData.multiplayerMatchType == GameData.MatchType.score)
             {
                 for (int i = 0; i < 4; i++)
                 {
@@ -555,7 +555,7 @@ public class ScoreController : MonoBehaviour
         // and GameOverArenaGodsMode.
         if (GameData.gameMode == GameData.GameMode.multiplayer)
         {
-            if (GameData.multiplayerMatchType == GameData.MatchType.standard ||
+            if (GameData.multiplayerMatchType == GameData.MatchType.score ||
                 GameData.multiplayerMatchType == GameData.MatchType.scoreHardcore ||
                 GameData.multiplayerMatchType == GameData.MatchType.juggernaut ||
                 GameData.multiplayerMatchType == GameData.MatchType.captureTheFlag)
@@ -634,7 +634,7 @@ public class ScoreController : MonoBehaviour
         else if (GameData.gameMode == GameData.GameMode.demo)
         {
             // The demo scores only standard matches without teams.
-            if (GameData.multiplayerMatchType == GameData.MatchType.standard && !GameData.teamMode)
+            if (GameData.multiplayerMatchType == GameData.MatchType.score && !GameData.teamMode)
             {
                 characterScores[characterNumber] += newScoreAmount;
 
@@ -2006,7 +2006,7 @@ public class ScoreController : MonoBehaviour
     {
         if (GameData.gameMode == GameData.GameMode.multiplayer)
         {
-            if (GameData.multiplayerMatchType == GameData.MatchType.standard ||
+            if (GameData.multiplayerMatchType == GameData.MatchType.score ||
                 GameData.multiplayerMatchType == GameData.MatchType.scoreHardcore ||
                 GameData.multiplayerMatchType == GameData.MatchType.stock ||
                 GameData.multiplayerMatchType == GameData.MatchType.juggernaut ||
@@ -2038,7 +2038,7 @@ public class ScoreController : MonoBehaviour
         }
         else if (GameData.gameMode == GameData.GameMode.demo)
         {
-            if (GameData.multiplayerMatchType == GameData.MatchType.standard)
+            if (GameData.multiplayerMatchType == GameData.MatchType.score)
             {
                 Invoke("UpdateCameraToShowWinner", 0.55f);
             }
@@ -2053,7 +2053,7 @@ public class ScoreController : MonoBehaviour
 
         if (GameData.gameMode == GameData.GameMode.multiplayer)
         {
-            if (GameData.multiplayerMatchType == GameData.MatchType.standard ||
+            if (GameData.multiplayerMatchType == GameData.MatchType.score ||
                 GameData.multiplayerMatchType == GameData.MatchType.scoreHardcore ||
                 GameData.multiplayerMatchType == GameData.MatchType.stock ||
                 GameData.multiplayerMatchType == GameData.MatchType.juggernaut ||
@@ -2081,7 +2081,7 @@ public class ScoreController : MonoBehaviour
         }
         else if (GameData.gameMode == GameData.GameMode.demo)
         {
-            if (GameData.multiplayerMatchType == GameData.MatchType.standard)
+            if (GameData.multiplayerMatchType == GameData.MatchType.score)
             {
                 LevelControl.instance.Invoke("GameOverDemoScoreMode", 3.5f);
             }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Selectable and its controls (Button, Toggle, Slider, Scrollbar, InputField): values and events, no drawing.
+// Stand-in for UnityEngine.UI.Selectable and its controls (Button, Scrollbar, InputField): values and events, no drawing.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
