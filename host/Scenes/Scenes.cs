@@ -22,6 +22,28 @@ public static partial class Scenes {
 		Engine.RegisterScene ("Intro", BuildIntro);
 		Engine.RegisterScene ("Load", BuildLoad);
 		Engine.RegisterScene ("Main", BuildMain);
+		RegisterLevels ();
+		RegisterSingleplayer ();
+		RegisterLevelEditor ();
+		RegisterOnline ();
+	}
+
+	// Each group of scenes registers its builders in its own file.
+	static partial void RegisterLevels ();
+	static partial void RegisterSingleplayer ();
+	static partial void RegisterLevelEditor ();
+	static partial void RegisterOnline ();
+
+	static GameObject prefabRoot;
+
+	// A prefab: an object kept under an inactive root of the scene, so that it never runs itself and
+	// its copies made by Instantiate start active.
+	public static GameObject Prefab (string name) {
+		if (!prefabRoot) {
+			prefabRoot = Obj ("Prefabs");
+			prefabRoot.SetActive (false);
+		}
+		return Obj (name, prefabRoot.transform);
 	}
 
 	// A new object, under the given parent.
