@@ -1,6 +1,8 @@
 // The base of every test: a fresh engine with the game's scenes registered, and a data folder of its own.
 using System;
 using System.IO;
+using Rewired;
+using Steamworks;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +16,9 @@ public abstract class GameTest : IDisposable {
 		Directory.CreateDirectory (dataPath);
 		GameData.init = true;
 		Engine.Reset ();
+		ReInput.Reset ();
+		SteamLocal.Reset ();
+		UnityEngine.Networking.NetworkManager.Reset ();
 		Application.dataPath = dataPath;
 		Application.platform = RuntimePlatform.LinuxPlayer;
 		Scenes.Register ();
