@@ -198,9 +198,14 @@ namespace UnityEngine {
 
 		// Life cycle
 
+		static readonly Dictionary<Type, int> orderCache = new Dictionary<Type, int> ();
+
 		static int ExecutionOrder (Component c) {
-			var attr = (DefaultExecutionOrder)Attribute.GetCustomAttribute (c.GetType (), typeof (DefaultExecutionOrder));
-			return attr == null ? 0 : attr.order;
+			if (!orderCache.TryGetValue (c.GetType (), out int order)) {
+				var attr = (DefaultExecutionOrder)Attribute.GetCustomAttribute (c.GetType (), typeof (DefaultExecutionOrder));
+				orderCache [c.GetType ()] = order = attr == null ? 0 : attr.order;
+			}
+			return order;
 		}
 
 		static void AwakeAndEnable (Component c) {
