@@ -730,7 +730,7 @@ public class MainMenuGUI : MonoBehaviour {
 		displaySettingsMenu.SetActive(false);
 		optionsMenu.SetActive(true);
 		
-		gameLogo.SetActive(false);
+		gameLogo.SetActive(true);
 	}
 	
 	/// <summary>

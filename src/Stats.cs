@@ -72,11 +72,11 @@ public class Stats : MonoBehaviour
 
 	private void OnEnable()
 	{
-		// Adds this session's running time to the saved total. Only Hours, Minutes and Seconds are
-		// shown, so days are dropped: 90000 seconds (1 day and 1 hour) shows as "01:00:00".
+		// Adds this session's running time to the saved total. Whole hours are shown, so days count
+		// in: 90000 seconds (1 day and 1 hour) shows as "25:00:00".
 		System.TimeSpan t = System.TimeSpan.FromSeconds(GameData.playTime + Time.realtimeSinceStartup);
 		playTime.text = string.Format("{0:00}:{1:00}:{2:00}",
-			t.Hours, t.Minutes, t.Seconds);
+			(int)t.TotalHours, t.Minutes, t.Seconds);
 
 		singleplayerMatches.text = GameData.numberOfTimesSingleplayerPlayed.ToString();
 		versusMatches.text = GameData.versusMatchesPlayed.ToString();

@@ -21,8 +21,10 @@ public static partial class Scenes {
 		fps.gameObject.AddComponent<DisplayFPS> ();
 		gameControl.fps = fps.gameObject;
 
+		// Init sits on the kept GameControl object, where OptionsDeleteData finds it to re-run it.
+		game.AddComponent<Init> ();
+
 		Obj<SteamManager> ("SteamManager");
-		Obj<Init> ("Init");
 		Obj<LoadSceneAlt> ("Load_Scene_Directly").sceneName = "Intro";
 	}
 
