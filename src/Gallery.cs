@@ -180,7 +180,7 @@ public class Gallery : MonoBehaviour
         gifPlayer.SetActive(true);
         gifName.text = newGIFName;
         gifPlayerComp.Path = GifPath.CustomPath;
-        gifPlayerComp.FileName = newFileName + ".gif";
+        gifPlayerComp.FileName = dataPath + newFileName + ".gif";
         gifPlayerComp.Init();
         // The image stays hidden until OnReady, so nothing from the previous GIF shows.
         gif.enabled = false;

@@ -103,8 +103,10 @@ public static partial class Scenes {
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera> ();
 		Fill (camera.AddComponent<PostProcessingBehaviour> ());
-		camera.AddComponent<CameraController> ();
+		CameraController cameraController = camera.AddComponent<CameraController> ();
 		GifController gif = camera.AddComponent<GifController> ();
+		// The CaptureGIF press reaches the GifController through the camera controller.
+		MenuSet (cameraController, "gifComp", gif);
 		MenuSet (gif, "recorderComp", camera.AddComponent<Recorder> ());
 		MenuFillSerialized (gif);
 		camera.AddComponent<ScreenshotController> ();
