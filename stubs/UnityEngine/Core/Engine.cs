@@ -69,6 +69,7 @@ namespace UnityEngine {
 			pendingScene = null;
 			building = 0;
 			quitRequested = false;
+			frameTime = 1f / 60f;
 			Time.Reset ();
 			SceneManager.activeScene = new Scene ("");
 		}
