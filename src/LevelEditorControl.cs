@@ -918,6 +918,25 @@ public class LevelEditorControl : MonoBehaviour
                 if (objectsList.Contains(hitColliders[i].gameObject))
                 {
                     objectsList.Remove(hitColliders[i].gameObject);
+
+                    // Lowers the counter that CreateObject raised for this type.
+                    GameData.LevelEditorObjects objType = hitColliders[i].GetComponent<LevelEditorObject>().objectType;
+                    if (objType == GameData.LevelEditorObjects.spawn)
+                    {
+                        numberOfSpawns--;
+                    }
+                    else if (objType >= GameData.LevelEditorObjects.katanaPickUp)
+                    {
+                        numberOfWeapons--;
+                    }
+                    else if (objType >= GameData.LevelEditorObjects.arrowStatue)
+                    {
+                        numberOfTraps--;
+                    }
+                    else
+                    {
+                        numberOfProps--;
+                    }
                 }
                 else
                 {

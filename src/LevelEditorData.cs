@@ -60,15 +60,15 @@ public class LevelEditorData : MonoBehaviour {
     }
 
     /// <summary>
-    /// Takes the name of the spawn entry; with several spawns the last one in the list wins, and
-    /// with none, or a spawn whose name is empty, it returns "ERROR".
+    /// Takes the name of the trailing "_" entry, where the save writes the level's name; with none,
+    /// or an empty name, it returns "ERROR".
     /// </summary>
     public string GetLevelName () {
         string levelName = "";
 
         for (int i = 0; i < objectList.databaseList.Count; i++) {
             switch (objectList.databaseList [i].objectType) {
-                case GameData.LevelEditorObjects.spawn :
+                case GameData.LevelEditorObjects._ :
                     levelName = objectList.databaseList [i].name;
                     break;
             }

@@ -2,7 +2,7 @@
 public class LevelEditorObjectData {
 
     /// <summary>
-    /// Only the spawn entry's name is read as the level name.
+    /// Only the "_" entry's name is read as the level name.
     /// </summary>
     public string name;
     public GameData.LevelEditorObjects objectType;

@@ -904,8 +904,8 @@ public class PlayerController : MonoBehaviour
 
     public void UpdateKillCount(int newKillAmount, int victimTeamNumber)
     {
-        //Story mode...
-        if (GameData.gameMode == GameData.GameMode.singleplayer)
+        //Sandbox mode...
+        if (GameData.gameMode == GameData.GameMode.sandbox)
         {
             if (ScoreController.instance)
             {
@@ -984,7 +984,7 @@ public class PlayerController : MonoBehaviour
 
     private void UpdateScore(int newPointAmount)
     {
-        if (GameData.gameMode == GameData.GameMode.singleplayer)
+        if (GameData.gameMode == GameData.GameMode.sandbox)
         {
 
         }
@@ -1068,8 +1068,8 @@ public class PlayerController : MonoBehaviour
 
     private void UpdateDeathCount()
     {
-        //Story mode...
-        if (GameData.gameMode == GameData.GameMode.singleplayer)
+        //Sandbox mode...
+        if (GameData.gameMode == GameData.GameMode.sandbox)
         {
             if (ScoreController.instance)
             {
@@ -1775,7 +1775,7 @@ public class PlayerController : MonoBehaviour
         VibratePlayerController(0.80f, 0.1f);
 
         //The player off the board then respawns at a random location...
-        if (GameData.gameMode == GameData.GameMode.singleplayer)
+        if (GameData.gameMode == GameData.GameMode.sandbox)
         {
             // The respawn method name is built from the player number, for example
             // "RespawnPlayer2" for player 2. LevelControl must have a method with exactly that
@@ -1889,7 +1889,7 @@ public class PlayerController : MonoBehaviour
         }
 
         //Check if the player is defeated and update game mode information accordingly...
-        if (GameData.gameMode == GameData.GameMode.singleplayer)
+        if (GameData.gameMode == GameData.GameMode.sandbox)
         {
             //Remove from character list...
             LevelControl.instance.RemoveFromCharacterList(gameObject);

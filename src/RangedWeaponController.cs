@@ -254,7 +254,7 @@ public class RangedWeaponController : MonoBehaviour
     {
         WeaponInitSetup();
 
-        if (GameData.gameMode == GameData.GameMode.singleplayer)
+        if (GameData.gameMode == GameData.GameMode.sandbox)
         {
             UpdateBullet(GameData.multiplayerStartingBullet);
             return;

@@ -55,6 +55,7 @@ public class ScoreController : MonoBehaviour
 
     // King of The Hill Scores
     float[] kingOfTheHillScores;
+    float[] kingOfTheHillTeamScores;
     int kingOfTheHillScoreLimit;
 
     // Timer & Has Singleplayer Game Mode Completed
@@ -82,6 +83,7 @@ public class ScoreController : MonoBehaviour
         teamDeaths = new int[4];
 
         kingOfTheHillScores = new float[4];
+        kingOfTheHillTeamScores = new float[4];
         // The limit is in seconds held: a match limit of 5 means holding the hill for 50 s.
         kingOfTheHillScoreLimit = GameData.multiplayerMatchLimit * 10; // Score tracking (in seconds)
 
@@ -162,10 +164,10 @@ public class ScoreController : MonoBehaviour
 
                     if (GameData.teamMode)
                     {
-                        // Team time adds up in the float slot indexed by the king's team number.
+                        // Team time adds up in its own float slot, indexed by the king's team number.
                         // The team score is its whole-second part.
-                        kingOfTheHillScores[LevelControl.instance.kingsTeam] += Time.deltaTime;
-                        teamScores[LevelControl.instance.kingsTeam] = (int)kingOfTheHillScores[LevelControl.instance.kingsTeam];
+                        kingOfTheHillTeamScores[LevelControl.instance.kingsTeam] += Time.deltaTime;
+                        teamScores[LevelControl.instance.kingsTeam] = (int)kingOfTheHillTeamScores[LevelControl.instance.kingsTeam];
                         teamScoresGUI[LevelControl.instance.kingsTeam].text = teamScores[LevelControl.instance.kingsTeam].ToString();
 
                         if (teamScores[LevelControl.instance.kingsTeam] >= kingOfTheHillScoreLimit)
@@ -278,6 +280,7 @@ public class ScoreController : MonoBehaviour
                     teamScores[i] = 0;
 
                     kingOfTheHillScores[i] = 0f;
+                    kingOfTheHillTeamScores[i] = 0f;
                 }
             }
         }
@@ -1288,10 +1291,13 @@ public class ScoreController : MonoBehaviour
     // Update GUI when Versus Mode match is completed, ends match after a win
     void GameOverVersusScoreMode(int characterNumberWinner, int teamNumberWinner, Transform newWinner)
     {
+        // Hardcore score and juggernaut end on the points-based menu, which shows its own winner text.
+        Text winnerText = GameData.multiplayerMatchType == GameData.MatchType.scoreHardcore || GameData.multiplayerMatchType == GameData.MatchType.juggernaut ? versusModePointsBasedWinnerText : versusModeWinnerText;
+
         if (GameData.teamMode)
         {
-            versusModeWinnerText.text = GameData.GetColorName(teamNumberWinner) + " TEAM IS THE WINNER";
-            versusModeWinnerText.color = GameData.GetColor(teamNumberWinner);
+            winnerText.text = GameData.GetColorName(teamNumberWinner) + " TEAM IS THE WINNER";
+            winnerText.color = GameData.GetColor(teamNumberWinner);
 
             if (GameData.gameMode == GameData.GameMode.multiplayer)
             {
@@ -1305,7 +1311,7 @@ public class ScoreController : MonoBehaviour
             // the winner text keeps its previous value.
             if (GameData.playersActive[characterNumberWinner])
             {
-                versusModeWinnerText.text = "PLAYER " + (characterNumberWinner + 1).ToString() + " IS THE WINNER";
+                winnerText.text = "PLAYER " + (characterNumberWinner + 1).ToString() + " IS THE WINNER";
 
                 if (GameData.gameMode == GameData.GameMode.multiplayer)
                 {
@@ -1319,7 +1325,7 @@ public class ScoreController : MonoBehaviour
             }
             else if (GameData.botsActive[characterNumberWinner])
             {
-                versusModeWinnerText.text = "BOT " + (characterNumberWinner + 1).ToString() + " IS THE WINNER";
+                winnerText.text = "BOT " + (characterNumberWinner + 1).ToString() + " IS THE WINNER";
 
                 if (GameData.gameMode == GameData.GameMode.multiplayer)
                 {
@@ -1333,7 +1339,7 @@ public class ScoreController : MonoBehaviour
             }
             else { Debug.LogError("This code should not be reached, except during DEBUG"); }
 
-            versusModeWinnerText.color = GameData.GetColor(GameData.characterColorNumber[characterNumberWinner]);
+            winnerText.color = GameData.GetColor(GameData.characterColorNumber[characterNumberWinner]);
         }
 
         // This may be null. UpdateCameraToShowWinner then stops effects but leaves the camera

@@ -39,7 +39,7 @@ public class SingleplayerRoom : MonoBehaviour
     // The room's trigger covers its floor, so a player walking in makes it the active room.
     void OnTriggerEnter(Collider other)
     {
-        if (other.CompareTag("Player") && LevelControl.instance)
+        if (other.CompareTag("Player"))
         {
             LevelControl.instance.activeRoom = gameObject;
 
@@ -107,11 +107,7 @@ public class SingleplayerRoom : MonoBehaviour
         int numberOfEnemies = Random.Range(2, 4) + area / 3;
         for (int i = 0; i < numberOfEnemies; i++)
         {
-            GameObject newEnemy = PlaceOnGrid(GetRandomEnemy(area));
-            if (newEnemy)
-            {
-                roomEnemies.Add(newEnemy);
-            }
+            roomEnemies.Add(PlaceOnGrid(GetRandomEnemy(area)));
         }
 
         // Props
@@ -216,16 +212,11 @@ public class SingleplayerRoom : MonoBehaviour
     }
 
     /// <summary>
-    /// Puts the object in a random free cell, turned a random quarter turn, and takes the cell. When
-    /// the grid is full the object is not placed and null is returned.
+    /// Puts the object in a random free cell, turned a random quarter turn, and takes the cell. A
+    /// room places at most 17 objects on its 64 cells.
     /// </summary>
     GameObject PlaceOnGrid(GameObject newObject)
     {
-        if (freeGridPositions.Count == 0)
-        {
-            return null;
-        }
-
         int cell = Random.Range(0, freeGridPositions.Count);
         Vector3 localPosition = freeGridPositions[cell];
         freeGridPositions.RemoveAt(cell);
