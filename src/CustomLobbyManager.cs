@@ -692,7 +692,7 @@ public class CustomLobbyManager : NetworkLobbyManager {
 	{
 		// This publishes playerReady as it stands and does not toggle it, so the caller sets it
 		// first.
-		SteamMatchmaking.SetLobbyMemberData(NetworkControl.instance.lobbyID, "ready", NetworkControl.instance.playerReady.ToString());
+		SteamMatchmaking.SetLobbyMemberData(NetworkControl.instance.lobbyID, "ready", NetworkControl.instance.playerReady.ToString().ToUpper());
 		UpdatePlayerColorText();
 	}
 
@@ -750,7 +750,8 @@ public class CustomLobbyManager : NetworkLobbyManager {
 
 	void OnLobbyEnterResult(LobbyEnter_t pCallback, bool failure)
 	{
-		if (failure)
+		// A closed, full or refused lobby answers with a response other than Success.
+		if (failure || pCallback.m_EChatRoomEnterResponse != (uint)EChatRoomEnterResponse.k_EChatRoomEnterResponseSuccess)
 		{
 			guiComp.LoadErrorScreen("UNABLE TO JOIN MATCH");
 			return;

@@ -1074,8 +1074,8 @@ public class NetworkPlayerController : NetworkBehaviour {
       if (GameData.multiplayerMatchType == GameData.MatchType.score) {
         // plus killAmount to player score syncvar
         playerScore = playerScore + newPointAmount;
-        // if score greater or equal to 2
-        if (playerScore>=2)
+        // if score greater or equal to match limit
+        if (playerScore >= GameData.multiplayerMatchLimit)
           // PlayerWon
           PlayerWon();
       // else if multi player match type is team
