@@ -63,171 +63,132 @@ public class NetworkObjectPooler : MonoBehaviour
         // Every prefab field and pooledObjects must be assigned before this runs.
         instance = this;
 
-        serverPistolBullets = NewPooledList(serverPistolBullets, 20, serverPistolBullet);
-        serverArrowBullets = NewPooledList(serverArrowBullets, 20, serverArrowBullet);
-        serverDiscBullets = NewPooledList(serverDiscBullets, 20, serverDiscBullet);
-        serverMineBullets = NewPooledList(serverMineBullets, 10, serverMineBullet);
-        serverBounceBullets = NewPooledList(serverBounceBullets, 20, serverBounceBullet);
-        serverGrenadeBullets = NewPooledList(serverGrenadeBullets, 10, serverGrenadeBullet);
-        serverRocketBullets = NewPooledList(serverRocketBullets, 10, serverRocketBullet);
-        discMeshes = NewPooledList(discMeshes, 10, discMesh);
-        arrowMeshes = NewPooledList(arrowMeshes, 10, arrowMesh);
-        ragdolls = NewPooledList(ragdolls, 10, ragdoll);
-        muzzleFlashParticles = NewPooledList(muzzleFlashParticles, 10, muzzleFlashParticle);
-        characterSpawnParticles = NewPooledList(characterSpawnParticles, 4, characterSpawnParticle);
-        characterSpawnPositionParticles = NewPooledList(characterSpawnPositionParticles, 4, characterSpawnPositionParticle);
-        sparkParticles = NewPooledList(sparkParticles, 10, sparkParticle);
-        explosionParticles = NewPooledList(explosionParticles, 5, explosionParticle);
-        mineExplosionParticles = NewPooledList(mineExplosionParticles, 5, mineExplosionParticle);
-        bulletHitParticles = NewPooledList(bulletHitParticles, 10, bulletHitParticle);
-        bloodParticles = NewPooledList(bloodParticles, 10, bloodParticle);
-        bulletSmokeTrailParticles = NewPooledList(bulletSmokeTrailParticles, 10, bulletSmokeTrailParticle);
-        pixelatedEffects = NewPooledList(pixelatedEffects, 4, pixelatedEffect);
-        soundEffectControls = NewPooledList(soundEffectControls, 20, soundEffectControl);
+        serverPistolBullets = ObjectPooler.NewPooledList(20, serverPistolBullet, pooledObjects);
+        serverArrowBullets = ObjectPooler.NewPooledList(20, serverArrowBullet, pooledObjects);
+        serverDiscBullets = ObjectPooler.NewPooledList(20, serverDiscBullet, pooledObjects);
+        serverMineBullets = ObjectPooler.NewPooledList(10, serverMineBullet, pooledObjects);
+        serverBounceBullets = ObjectPooler.NewPooledList(20, serverBounceBullet, pooledObjects);
+        serverGrenadeBullets = ObjectPooler.NewPooledList(10, serverGrenadeBullet, pooledObjects);
+        serverRocketBullets = ObjectPooler.NewPooledList(10, serverRocketBullet, pooledObjects);
+        discMeshes = ObjectPooler.NewPooledList(10, discMesh, pooledObjects);
+        arrowMeshes = ObjectPooler.NewPooledList(10, arrowMesh, pooledObjects);
+        ragdolls = ObjectPooler.NewPooledList(10, ragdoll, pooledObjects);
+        muzzleFlashParticles = ObjectPooler.NewPooledList(10, muzzleFlashParticle, pooledObjects);
+        characterSpawnParticles = ObjectPooler.NewPooledList(4, characterSpawnParticle, pooledObjects);
+        characterSpawnPositionParticles = ObjectPooler.NewPooledList(4, characterSpawnPositionParticle, pooledObjects);
+        sparkParticles = ObjectPooler.NewPooledList(10, sparkParticle, pooledObjects);
+        explosionParticles = ObjectPooler.NewPooledList(5, explosionParticle, pooledObjects);
+        mineExplosionParticles = ObjectPooler.NewPooledList(5, mineExplosionParticle, pooledObjects);
+        bulletHitParticles = ObjectPooler.NewPooledList(10, bulletHitParticle, pooledObjects);
+        bloodParticles = ObjectPooler.NewPooledList(10, bloodParticle, pooledObjects);
+        bulletSmokeTrailParticles = ObjectPooler.NewPooledList(10, bulletSmokeTrailParticle, pooledObjects);
+        pixelatedEffects = ObjectPooler.NewPooledList(4, pixelatedEffect, pooledObjects);
+        soundEffectControls = ObjectPooler.NewPooledList(20, soundEffectControl, pooledObjects);
     }
 
     public GameObject GetServerPistolBullet()
     {
-        return ReturnPooledObject(serverPistolBullets, serverPistolBullet);
+        return ObjectPooler.ReturnPooledObject(serverPistolBullets, serverPistolBullet, pooledObjects);
     }
 
     public GameObject GetServerArrowBullet()
     {
-        return ReturnPooledObject(serverArrowBullets, serverArrowBullet);
+        return ObjectPooler.ReturnPooledObject(serverArrowBullets, serverArrowBullet, pooledObjects);
     }
 
     public GameObject GetServerDiscBullet()
     {
-        return ReturnPooledObject(serverDiscBullets, serverDiscBullet);
+        return ObjectPooler.ReturnPooledObject(serverDiscBullets, serverDiscBullet, pooledObjects);
     }
 
     public GameObject GetServerMineBullet()
     {
-        return ReturnPooledObject(serverMineBullets, serverMineBullet);
+        return ObjectPooler.ReturnPooledObject(serverMineBullets, serverMineBullet, pooledObjects);
     }
 
     public GameObject GetServerBounceBullet()
     {
-        return ReturnPooledObject(serverBounceBullets, serverBounceBullet);
+        return ObjectPooler.ReturnPooledObject(serverBounceBullets, serverBounceBullet, pooledObjects);
     }
 
     public GameObject GetServerGrenadeBullet()
     {
-        return ReturnPooledObject(serverGrenadeBullets, serverGrenadeBullet);
+        return ObjectPooler.ReturnPooledObject(serverGrenadeBullets, serverGrenadeBullet, pooledObjects);
     }
 
     public GameObject GetServerRocketBullet()
     {
-        return ReturnPooledObject(serverRocketBullets, serverRocketBullet);
+        return ObjectPooler.ReturnPooledObject(serverRocketBullets, serverRocketBullet, pooledObjects);
     }
 
     public GameObject GetDiscMesh()
     {
-        return ReturnPooledObject(discMeshes, discMesh);
+        return ObjectPooler.ReturnPooledObject(discMeshes, discMesh, pooledObjects);
     }
 
     public GameObject GetArrowMesh()
     {
-        return ReturnPooledObject(arrowMeshes, arrowMesh);
+        return ObjectPooler.ReturnPooledObject(arrowMeshes, arrowMesh, pooledObjects);
     }
 
     public GameObject GetRagdoll()
     {
-        return ReturnPooledObject(ragdolls, ragdoll);
+        return ObjectPooler.ReturnPooledObject(ragdolls, ragdoll, pooledObjects);
     }
 
     public GameObject GetMuzzleFlashParticle()
     {
-        return ReturnPooledObject(muzzleFlashParticles, muzzleFlashParticle);
+        return ObjectPooler.ReturnPooledObject(muzzleFlashParticles, muzzleFlashParticle, pooledObjects);
     }
 
     public GameObject GetCharacterSpawnParticle()
     {
-        return ReturnPooledObject(characterSpawnParticles, characterSpawnParticle);
+        return ObjectPooler.ReturnPooledObject(characterSpawnParticles, characterSpawnParticle, pooledObjects);
     }
 
     public GameObject GetCharacterSpawnPositionParticle()
     {
-        return ReturnPooledObject(characterSpawnPositionParticles, characterSpawnPositionParticle);
+        return ObjectPooler.ReturnPooledObject(characterSpawnPositionParticles, characterSpawnPositionParticle, pooledObjects);
     }
 
     public GameObject GetSparkParticle()
     {
-        return ReturnPooledObject(sparkParticles, sparkParticle);
+        return ObjectPooler.ReturnPooledObject(sparkParticles, sparkParticle, pooledObjects);
     }
 
     public GameObject GetExplosionParticle()
     {
-        return ReturnPooledObject(explosionParticles, explosionParticle);
+        return ObjectPooler.ReturnPooledObject(explosionParticles, explosionParticle, pooledObjects);
     }
 
     public GameObject GetMineExplosionParticle()
     {
-        return ReturnPooledObject(mineExplosionParticles, mineExplosionParticle);
+        return ObjectPooler.ReturnPooledObject(mineExplosionParticles, mineExplosionParticle, pooledObjects);
     }
 
     public GameObject GetBulletHitParticle()
     {
-        return ReturnPooledObject(bulletHitParticles, bulletHitParticle);
+        return ObjectPooler.ReturnPooledObject(bulletHitParticles, bulletHitParticle, pooledObjects);
     }
 
     public GameObject GetBloodParticle()
     {
-        return ReturnPooledObject(bloodParticles, bloodParticle);
+        return ObjectPooler.ReturnPooledObject(bloodParticles, bloodParticle, pooledObjects);
     }
 
     public GameObject GetBulletSmokeTrailParticle()
     {
-        return ReturnPooledObject(bulletSmokeTrailParticles, bulletSmokeTrailParticle);
+        return ObjectPooler.ReturnPooledObject(bulletSmokeTrailParticles, bulletSmokeTrailParticle, pooledObjects);
     }
 
     public GameObject GetPixelatedEffect()
     {
-        return ReturnPooledObject(pixelatedEffects, pixelatedEffect);
+        return ObjectPooler.ReturnPooledObject(pixelatedEffects, pixelatedEffect, pooledObjects);
     }
 
     public GameObject GetSoundEffectControl()
     {
-        return ReturnPooledObject(soundEffectControls, soundEffectControl);
-    }
-
-    private List<GameObject> NewPooledList(List<GameObject> list, int maxPoolAmount, GameObject newPooledObject)
-    {
-        list = new List<GameObject>();
-
-        for (int i = 0; i < maxPoolAmount; i++)
-        {
-            GameObject obj = Instantiate(newPooledObject);
-            obj.transform.SetParent(pooledObjects);
-            // Copies start inactive, which is what marks them as free to ReturnPooledObject.
-            obj.SetActive(false);
-
-            list.Add(obj);
-        }
-
-        return list;
-    }
-
-    /// <summary>
-    /// Returns the first inactive copy without activating it; the caller activates it. When every
-    /// copy is in use the pool grows by one.
-    /// </summary>
-    private GameObject ReturnPooledObject(List<GameObject> pooledObjectList, GameObject pooledObject)
-    {
-        for (int i = 0; i < pooledObjectList.Count; i++)
-        {
-            if (pooledObjectList[i].activeInHierarchy == false)
-            {
-                return pooledObjectList[i];
-            }
-        }
-
-        GameObject newObj = Instantiate(pooledObject);
-        newObj.transform.SetParent(pooledObjects);
-        newObj.SetActive(false);
-        pooledObjectList.Add(newObj);
-
-        return newObj;
+        return ObjectPooler.ReturnPooledObject(soundEffectControls, soundEffectControl, pooledObjects);
     }
 
     private void OnDestroy()

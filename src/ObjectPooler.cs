@@ -79,34 +79,34 @@ public class ObjectPooler : MonoBehaviour
         // Every prefab field and pooledObjects must be assigned before this runs.
         instance = this;
 
-        players = NewPooledList(players, 4, player);
-        bots = NewPooledList(bots, 4, bot);
-        survivalBots = NewPooledList(survivalBots, 20, survivalBot);
-        ragdolls = NewPooledList(ragdolls, 10, ragdoll);
-        headlessRagdolls = NewPooledList(headlessRagdolls, 5, headlessRagdoll);
-        ragdollHeads = NewPooledList(ragdollHeads, 5, ragdollHead);
-        katanas = NewPooledList(katanas, 8, katana);
-        pistolBullets = NewPooledList(pistolBullets, 20, pistolBullet);
-        arrowBullets = NewPooledList(arrowBullets, 20, arrowBullet);
-        discBullets = NewPooledList(discBullets, 20, discBullet);
-        mineBullets = NewPooledList(mineBullets, 10, mineBullet);
-        bounceBullets = NewPooledList(bounceBullets, 20, bounceBullet);
-        grenadeBullets = NewPooledList(grenadeBullets, 10, grenadeBullet);
-        rocketBullets = NewPooledList(rocketBullets, 10, rocketBullet);
-        discMeshes = NewPooledList(discMeshes, 10, discMesh);
-        arrowMeshes = NewPooledList(arrowMeshes, 10, arrowMesh);
-        muzzleFlashParticles = NewPooledList(muzzleFlashParticles, 10, muzzleFlashParticle);
-        characterSpawnParticles = NewPooledList(characterSpawnParticles, 4, characterSpawnParticle);
-        characterSpawnPositionParticles = NewPooledList(characterSpawnPositionParticles, 4, characterSpawnPositionParticle);
-        sparkParticles = NewPooledList(sparkParticles, 10, sparkParticle);
-        explosionParticles = NewPooledList(explosionParticles, 5, explosionParticle);
-        mineExplosionParticles = NewPooledList(mineExplosionParticles, 5, mineExplosionParticle);
-        bulletHitParticles = NewPooledList(bulletHitParticles, 10, bulletHitParticle);
-        bloodParticles = NewPooledList(bloodParticles, 10, bloodParticle);
-        bulletSmokeTrailParticles = NewPooledList(bulletSmokeTrailParticles, 10, bulletSmokeTrailParticle);
-        characterInvulnerabilityParticles = NewPooledList(characterInvulnerabilityParticles, 4, characterInvulnerabilityParticle);
-        pixelatedEffects = NewPooledList(pixelatedEffects, 4, pixelatedEffect);
-        soundEffectControls = NewPooledList(soundEffectControls, 20, soundEffectControl);
+        players = NewPooledList(4, player, pooledObjects);
+        bots = NewPooledList(4, bot, pooledObjects);
+        survivalBots = NewPooledList(20, survivalBot, pooledObjects);
+        ragdolls = NewPooledList(10, ragdoll, pooledObjects);
+        headlessRagdolls = NewPooledList(5, headlessRagdoll, pooledObjects);
+        ragdollHeads = NewPooledList(5, ragdollHead, pooledObjects);
+        katanas = NewPooledList(8, katana, pooledObjects);
+        pistolBullets = NewPooledList(20, pistolBullet, pooledObjects);
+        arrowBullets = NewPooledList(20, arrowBullet, pooledObjects);
+        discBullets = NewPooledList(20, discBullet, pooledObjects);
+        mineBullets = NewPooledList(10, mineBullet, pooledObjects);
+        bounceBullets = NewPooledList(20, bounceBullet, pooledObjects);
+        grenadeBullets = NewPooledList(10, grenadeBullet, pooledObjects);
+        rocketBullets = NewPooledList(10, rocketBullet, pooledObjects);
+        discMeshes = NewPooledList(10, discMesh, pooledObjects);
+        arrowMeshes = NewPooledList(10, arrowMesh, pooledObjects);
+        muzzleFlashParticles = NewPooledList(10, muzzleFlashParticle, pooledObjects);
+        characterSpawnParticles = NewPooledList(4, characterSpawnParticle, pooledObjects);
+        characterSpawnPositionParticles = NewPooledList(4, characterSpawnPositionParticle, pooledObjects);
+        sparkParticles = NewPooledList(10, sparkParticle, pooledObjects);
+        explosionParticles = NewPooledList(5, explosionParticle, pooledObjects);
+        mineExplosionParticles = NewPooledList(5, mineExplosionParticle, pooledObjects);
+        bulletHitParticles = NewPooledList(10, bulletHitParticle, pooledObjects);
+        bloodParticles = NewPooledList(10, bloodParticle, pooledObjects);
+        bulletSmokeTrailParticles = NewPooledList(10, bulletSmokeTrailParticle, pooledObjects);
+        characterInvulnerabilityParticles = NewPooledList(4, characterInvulnerabilityParticle, pooledObjects);
+        pixelatedEffects = NewPooledList(4, pixelatedEffect, pooledObjects);
+        soundEffectControls = NewPooledList(20, soundEffectControl, pooledObjects);
     }
 
     /// <summary>
@@ -127,146 +127,144 @@ public class ObjectPooler : MonoBehaviour
 
     public GameObject GetSurvivalBot()
     {
-        return ReturnPooledObject(survivalBots, survivalBot);
+        return ReturnPooledObject(survivalBots, survivalBot, pooledObjects);
     }
 
     public GameObject GetRagdoll()
     {
-        return ReturnPooledObject(ragdolls, ragdoll);
+        return ReturnPooledObject(ragdolls, ragdoll, pooledObjects);
     }
 
     public GameObject GetHeadlessRagdoll()
     {
-        return ReturnPooledObject(headlessRagdolls, headlessRagdoll);
+        return ReturnPooledObject(headlessRagdolls, headlessRagdoll, pooledObjects);
     }
 
     public GameObject GetRagdollHead()
     {
-        return ReturnPooledObject(ragdollHeads, ragdollHead);
+        return ReturnPooledObject(ragdollHeads, ragdollHead, pooledObjects);
     }
 
     public GameObject GetKatana()
     {
-        return ReturnPooledObject(katanas, katana);
+        return ReturnPooledObject(katanas, katana, pooledObjects);
     }
 
     public GameObject GetPistolBullet()
     {
-        return ReturnPooledObject(pistolBullets, pistolBullet);
+        return ReturnPooledObject(pistolBullets, pistolBullet, pooledObjects);
     }
 
     public GameObject GetArrowBullet()
     {
-        return ReturnPooledObject(arrowBullets, arrowBullet);
+        return ReturnPooledObject(arrowBullets, arrowBullet, pooledObjects);
     }
 
     public GameObject GetDiscBullet()
     {
-        return ReturnPooledObject(discBullets, discBullet);
+        return ReturnPooledObject(discBullets, discBullet, pooledObjects);
     }
 
     public GameObject GetMineBullet()
     {
-        return ReturnPooledObject(mineBullets, mineBullet);
+        return ReturnPooledObject(mineBullets, mineBullet, pooledObjects);
     }
 
     public GameObject GetBounceBullet()
     {
-        return ReturnPooledObject(bounceBullets, bounceBullet);
+        return ReturnPooledObject(bounceBullets, bounceBullet, pooledObjects);
     }
 
     public GameObject GetGrenadeBullet()
     {
-        return ReturnPooledObject(grenadeBullets, grenadeBullet);
+        return ReturnPooledObject(grenadeBullets, grenadeBullet, pooledObjects);
     }
 
     public GameObject GetRocketBullet()
     {
-        return ReturnPooledObject(rocketBullets, rocketBullet);
+        return ReturnPooledObject(rocketBullets, rocketBullet, pooledObjects);
     }
 
     public GameObject GetDiscMesh()
     {
-        return ReturnPooledObject(discMeshes, discMesh);
+        return ReturnPooledObject(discMeshes, discMesh, pooledObjects);
     }
 
     public GameObject GetArrowMesh()
     {
-        return ReturnPooledObject(arrowMeshes, arrowMesh);
+        return ReturnPooledObject(arrowMeshes, arrowMesh, pooledObjects);
     }
 
     public GameObject GetMuzzleFlashParticle()
     {
-        return ReturnPooledObject(muzzleFlashParticles, muzzleFlashParticle);
+        return ReturnPooledObject(muzzleFlashParticles, muzzleFlashParticle, pooledObjects);
     }
 
     public GameObject GetCharacterSpawnParticle()
     {
-        return ReturnPooledObject(characterSpawnParticles, characterSpawnParticle);
+        return ReturnPooledObject(characterSpawnParticles, characterSpawnParticle, pooledObjects);
     }
 
     public GameObject GetCharacterSpawnPositionParticle()
     {
-        return ReturnPooledObject(characterSpawnPositionParticles, characterSpawnPositionParticle);
+        return ReturnPooledObject(characterSpawnPositionParticles, characterSpawnPositionParticle, pooledObjects);
     }
 
     public GameObject GetSparkParticle()
     {
-        return ReturnPooledObject(sparkParticles, sparkParticle);
+        return ReturnPooledObject(sparkParticles, sparkParticle, pooledObjects);
     }
 
     public GameObject GetExplosionParticle()
     {
-        return ReturnPooledObject(explosionParticles, explosionParticle);
+        return ReturnPooledObject(explosionParticles, explosionParticle, pooledObjects);
     }
 
     public GameObject GetMineExplosionParticle()
     {
-        return ReturnPooledObject(mineExplosionParticles, mineExplosionParticle);
+        return ReturnPooledObject(mineExplosionParticles, mineExplosionParticle, pooledObjects);
     }
 
     public GameObject GetBulletHitParticle()
     {
-        return ReturnPooledObject(bulletHitParticles, bulletHitParticle);
+        return ReturnPooledObject(bulletHitParticles, bulletHitParticle, pooledObjects);
     }
 
     public GameObject GetBloodParticle()
     {
-        return ReturnPooledObject(bloodParticles, bloodParticle);
+        return ReturnPooledObject(bloodParticles, bloodParticle, pooledObjects);
     }
 
     public GameObject GetBulletSmokeTrailParticle()
     {
-        return ReturnPooledObject(bulletSmokeTrailParticles, bulletSmokeTrailParticle);
+        return ReturnPooledObject(bulletSmokeTrailParticles, bulletSmokeTrailParticle, pooledObjects);
     }
 
     public GameObject GetCharacterInvulnerabilityParticle()
     {
-        return ReturnPooledObject(characterInvulnerabilityParticles, characterInvulnerabilityParticle);
+        return ReturnPooledObject(characterInvulnerabilityParticles, characterInvulnerabilityParticle, pooledObjects);
     }
 
     public GameObject GetPixelatedEffect()
     {
-        return ReturnPooledObject(pixelatedEffects, pixelatedEffect);
+        return ReturnPooledObject(pixelatedEffects, pixelatedEffect, pooledObjects);
     }
 
     public GameObject GetSoundEffectControl()
     {
-        return ReturnPooledObject(soundEffectControls, soundEffectControl);
+        return ReturnPooledObject(soundEffectControls, soundEffectControl, pooledObjects);
     }
 
-    private List<GameObject> NewPooledList(List<GameObject> list, int maxPoolAmount, GameObject newPooledObject)
+    /// <summary>
+    /// Shared with NetworkObjectPooler: a list of inactive copies of the prefab under the parent.
+    /// </summary>
+    public static List<GameObject> NewPooledList(int maxPoolAmount, GameObject newPooledObject, Transform parent)
     {
-        list = new List<GameObject>();
+        List<GameObject> list = new List<GameObject>();
 
         for (int i = 0; i < maxPoolAmount; i++)
         {
-            GameObject obj = Instantiate(newPooledObject);
-            obj.transform.SetParent(pooledObjects);
-            // Copies start inactive, which is what marks them as free to ReturnPooledObject.
-            obj.SetActive(false);
-
-            list.Add(obj);
+            list.Add(NewPooledObject(newPooledObject, parent));
         }
 
         return list;
@@ -276,7 +274,7 @@ public class ObjectPooler : MonoBehaviour
     /// Returns the first inactive copy without activating it; the caller activates it. When every
     /// copy is in use the pool grows by one.
     /// </summary>
-    private GameObject ReturnPooledObject(List<GameObject> pooledObjectList, GameObject pooledObject)
+    public static GameObject ReturnPooledObject(List<GameObject> pooledObjectList, GameObject pooledObject, Transform parent)
     {
         for (int i = 0; i < pooledObjectList.Count; i++)
         {
@@ -286,12 +284,19 @@ public class ObjectPooler : MonoBehaviour
             }
         }
 
-        GameObject newObj = Instantiate(pooledObject);
-        newObj.transform.SetParent(pooledObjects);
-        newObj.SetActive(false);
+        GameObject newObj = NewPooledObject(pooledObject, parent);
         pooledObjectList.Add(newObj);
 
         return newObj;
+    }
+
+    private static GameObject NewPooledObject(GameObject pooledObject, Transform parent)
+    {
+        GameObject obj = Instantiate(pooledObject);
+        obj.transform.SetParent(parent);
+        // Copies start inactive, which is what marks them as free to ReturnPooledObject.
+        obj.SetActive(false);
+        return obj;
     }
 
     /// <summary>
