@@ -69,6 +69,7 @@ public abstract class LevelTest : GameTest, System.IDisposable {
 
 	// Fires player n's gun as the Shoot button and the ranged attack state do, and hands back the bullet.
 	protected static BulletController Shoot (int n) {
+		Engine.RunUntil (() => Player (n).state == GameData.CharacterState.stand, 2f);
 		List<BulletController> before = InUse<BulletController> ().Where (b => b.gameObject.activeSelf).ToList ();
 		Input (n).Press ("Shoot");
 		Engine.Step ();

@@ -24,7 +24,7 @@ namespace UnityEngine {
 					if (f.IsInitOnly && !engineType) {
 						continue;
 					}
-					if (engineType || (!f.IsNotSerialized && (f.IsPublic || f.IsDefined (typeof (SerializeField))) && Serializable (f.FieldType))) {
+					if (engineType || (!f.IsDefined (typeof (NonSerializedAttribute)) && (f.IsPublic || f.IsDefined (typeof (SerializeField))) && Serializable (f.FieldType))) {
 						list.Add (f);
 					}
 				}
