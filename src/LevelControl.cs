@@ -2511,6 +2511,7 @@ public class LevelControl : MonoBehaviour {
 		if (GameData.gameMode == GameData.GameMode.multiplayer)
 		{
 			if (GameData.multiplayerMatchType == GameData.MatchType.score ||
+				GameData.multiplayerMatchType == GameData.MatchType.scoreHardcore ||
 				GameData.multiplayerMatchType == GameData.MatchType.stock ||
 				GameData.multiplayerMatchType == GameData.MatchType.survival ||
 				GameData.multiplayerMatchType == GameData.MatchType.juggernaut ||
@@ -2545,6 +2546,7 @@ public class LevelControl : MonoBehaviour {
 		if (GameData.gameMode == GameData.GameMode.multiplayer)
 		{
 			if (GameData.multiplayerMatchType == GameData.MatchType.score ||
+				GameData.multiplayerMatchType == GameData.MatchType.scoreHardcore ||
 				GameData.multiplayerMatchType == GameData.MatchType.stock ||
 				GameData.multiplayerMatchType == GameData.MatchType.survival ||
 				GameData.multiplayerMatchType == GameData.MatchType.juggernaut ||

@@ -87,19 +87,23 @@ public class LevelTests : LevelTest {
 
 	[Fact]
 	public void VersusMatchSpawnsPlayersAndBot () {
-		StartMatch ("Level_Dojo", GameData.GameMode.multiplayer, GameData.MatchType.score, 5, 2, 1);
+		StartMatch ("Level_Dojo", GameData.GameMode.multiplayer, GameData.MatchType.score, 5, 2, 1, 0, 1, 1, 0);
 		Assert.Equal ("Level_Dojo", SceneName);
 		Assert.Equal (3, LevelControl.instance.charactersAlive);
 		Assert.True (Player (0).gameObject.activeSelf && Player (1).gameObject.activeSelf);
 		Assert.True (Bot (2).gameObject.activeSelf);
 		Assert.False (Bot (3).gameObject.activeSelf);
-		Assert.Equal (1, Player (1).playerNumber);
+		Assert.Equal (new [] { 0, 1, 1 }, new [] { Player (0).teamNumber, Player (1).teamNumber, Bot (2).teamNumber });
+		Assert.True (Player (1).playerCape.activeSelf);
+		MaterialPropertyBlock block = new MaterialPropertyBlock ();
+		Bot (2).mesh.GetPropertyBlock (block);
+		Assert.Equal (GameData.GetColor (2), block.GetColor ("_CColor"));
 		Assert.NotNull (Player (0).meleeWeapon);
 		Assert.Empty (errors);
 	}
 
 	[Fact]
-	public void PressedPlayerMovesRollsAndAttacksWithTheKatana () {
+	public void PressedPlayerMovesRollsAttacksAndDefends () {
 		StartMatch ("Level_Acme_Corporation", GameData.GameMode.multiplayer, GameData.MatchType.score, 5, 2, 0);
 		PlayerController p = Player (0);
 		Vector3 start = p.transform.position;
@@ -124,6 +128,14 @@ public class LevelTests : LevelTest {
 		Assert.True (Engine.RunUntil (() => p.state == GameData.CharacterState.stand, 1f));
 		Assert.False (katana.isAttacking);
 		Assert.Equal (p.meleeWeaponHolder, katana.transform.parent);
+
+		Engine.Run (0.3f);
+		Input (0).Press ("Defend");
+		Engine.Step ();
+		Assert.Equal (GameData.CharacterState.defend, p.state);
+		Assert.True (katana.isDefending);
+		Assert.True (Engine.RunUntil (() => p.state == GameData.CharacterState.stand, 1f));
+		Assert.False (katana.isDefending);
 		Assert.Empty (errors);
 	}
 

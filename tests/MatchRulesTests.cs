@@ -82,7 +82,7 @@ public class MatchRulesTests : LevelTest {
 		Assert.Equal (1, GameData.teamVersusMatchesWon [0]);
 	}
 
-	// A stock character out of stock stays dead; the last one standing wins.
+	// A stock character out of stock stays dead; the last one standing wins, here a bot.
 	[Fact]
 	public void StockMatchEndsWithTheLastCharacterWithStock () {
 		StartMatch ("Level_Acme_Corporation", GameData.GameMode.multiplayer, GameData.MatchType.stock, 1, 2, 1);
@@ -91,8 +91,11 @@ public class MatchRulesTests : LevelTest {
 		Engine.Run (2f);
 		Assert.False (Player (1).gameObject.activeSelf);
 		Assert.True (LevelControl.instance.levelOngoing);
-		Kill (0, Bot (2));
-		Assert.Equal ("PLAYER 1 IS THE WINNER", GameOver ());
+		Assert.True (Engine.RunUntil (() => !Bot (2).invulnerable, 2f));
+		KillBy (Bot (2), Player (0));
+		Assert.Equal ("BOT 3 IS THE WINNER", GameOver ());
+		ReloadSave ();
+		Assert.Equal (1, GameData.botVersusMatchesWon [2]);
 	}
 
 	// In hardcore score a death costs a point, never below zero.
@@ -177,6 +180,17 @@ public class MatchRulesTests : LevelTest {
 		Assert.Equal ("3 WAVES SURVIVED", GameOver ());
 		Assert.Equal (3, GameData.playerHighestWaveSurvived [0]);
 		Assert.Equal (1, GameData.survivalMatchesPlayed);
+	}
+
+	// A new hill is chosen every 20 s.
+	[Fact]
+	public void KingOfTheHillMovesTheHillEvery20Seconds () {
+		StartMatch ("Level_Dojo", GameData.GameMode.multiplayer, GameData.MatchType.kingOfTheHill, 5, 2, 0);
+		GameObject hill = LevelControl.instance.activeHill;
+		Engine.Run (19.9f);
+		Assert.Equal (hill, LevelControl.instance.activeHill);
+		Engine.Run (0.2f);
+		Assert.NotEqual (hill, LevelControl.instance.activeHill);
 	}
 
 	// A goal scores for the goal's team, once per ball, and the team at the limit wins.
@@ -312,7 +326,7 @@ public class MatchRulesTests : LevelTest {
 	// From the game-over menu a new level is chosen and loaded with the same match.
 	[Fact]
 	public void GameOverMenuChangesTheLevel () {
-		StartMatch ("Level_Dojo", GameData.GameMode.multiplayer, GameData.MatchType.score, 1, 2, 0);
+		StartMatch ("Level_Dojo", GameData.GameMode.multiplayer, GameData.MatchType.scoreHardcore, 1, 2, 0);
 		Kill (0, Player (1));
 		GameOver ();
 		Engine.Run (1f);

@@ -36,14 +36,19 @@ public static partial class Scenes {
 		LevelDesignController design = Obj<LevelDesignController> ("LevelDesignController");
 		design.levelMusic = new AudioClip ();
 		design.levelImage = new Sprite { name = name };
-		design.spawnPositions = Spawns ("SpawnPosition", 4, 10f, 0f);
-		Spawns ("SpawnPosition", 4, 14f, 45f);
-		design.team1SpawnPositions = Spawns ("Team1Spawn", 4, 12f, 0f, -10f);
-		design.team2SpawnPositions = Spawns ("Team2Spawn", 4, 12f, 0f, 10f);
+		// A custom level brings its own spawns and pick-ups.
+		if (name == "Level_Laboratory") {
+			design.spawnPositions = design.team1SpawnPositions = design.team2SpawnPositions = new Transform[0];
+		} else {
+			design.spawnPositions = Spawns (4, 10f, 0f);
+			Spawns (4, 14f, 45f);
+			design.team1SpawnPositions = TeamSpawns ("Team1Spawn", -10f);
+			design.team2SpawnPositions = TeamSpawns ("Team2Spawn", 10f);
+			WeaponPickups ();
+		}
 
 		AddObjectPooler ();
 		LevelGUI (events.gameObject);
-		WeaponPickups ();
 
 		// The objectives are made after LevelControl, so that its Start finds them all before the
 		// unused ones hide themselves.
@@ -201,26 +206,35 @@ public static partial class Scenes {
 			("HitGround", rock ? (StateMachineBehaviour)ScriptableObject.CreateInstance<RockCrusherHitGroundAnim> () : ScriptableObject.CreateInstance<WreckingBallHitGroundAnim> ()),
 			("PullUp", rock ? (StateMachineBehaviour)ScriptableObject.CreateInstance<RockCrusherPullUpAnim> () : ScriptableObject.CreateInstance<WreckingBallPullUpAnim> ()));
 		T crusher = Fill (go.AddComponent<T> ());
-		typeof (T).GetField ("levelTrapComp").SetValue (crusher, trap);
-		typeof (LevelTrap).GetField (rock ? "rockCrusherComp" : "wreckingBallComp").SetValue (trap, crusher);
+		if (crusher is RockCrusher r) {
+			r.levelTrapComp = trap;
+			trap.rockCrusherComp = r;
+		} else if (crusher is WreckingBall w) {
+			w.levelTrapComp = trap;
+			trap.wreckingBallComp = w;
+		}
 	}
 
 	// Trains, trucks or scooters: vehicles that are traps of their own, run in turn by the group's
-	// script, each on a track of its own.
+	// script, parked where its reset puts them (each train on a track of its own).
 	static void Vehicles<T> (string name, GameData.LevelTraps kind, int count) where T : MonoBehaviour {
-		T group = Obj<T> (name);
+		T group = Fill (Obj<T> (name));
 		group.gameObject.AddComponent<AudioSource> ();
 		GameObject[] vehicles = new GameObject[count];
 		for (int i = 0; i < count; i++) {
-			Transform track = Obj ("Track" + i, group.transform).transform;
-			track.localPosition = new Vector3 (i * 10f - 15f, 0f, 0f);
-			LevelTrap vehicle = Trap (name + i, kind, Vector3.zero, kind == GameData.LevelTraps.train ? track : group.transform);
-			typeof (LevelTrap).GetField (kind == GameData.LevelTraps.train ? "trainComp" : kind == GameData.LevelTraps.truck ? "truckComp" : "scooterComp").SetValue (vehicle, group);
+			Transform parent = group.transform;
+			if (kind == GameData.LevelTraps.train) {
+				parent = Obj ("Track" + i, group.transform).transform;
+				parent.localPosition = new Vector3 (i * 10f - 15f, 0f, 0f);
+			}
+			LevelTrap vehicle = Trap (name + i, kind, Vector3.zero, parent);
+			vehicle.trainComp = group as Trains;
+			vehicle.truckComp = group as Trucks;
+			vehicle.scooterComp = group as Scooters;
 			vehicles [i] = vehicle.gameObject;
 		}
-		typeof (T).GetField (kind == GameData.LevelTraps.train ? "trains" : kind == GameData.LevelTraps.truck ? "trucks" : "scooters").SetValue (group, vehicles);
-		Fill (group);
 		if (group is Trains trains) {
+			trains.trains = vehicles;
 			trains.startTrainsNorth = new bool[count];
 			trains.warningLightsNorth = new Animator[count];
 			trains.warningLightsSouth = new Animator[count];
@@ -230,12 +244,15 @@ public static partial class Scenes {
 				trains.warningLightsSouth [i] = Obj<Animator> ("WarningLightSouth" + i, group.transform);
 			}
 		} else if (group is Trucks trucks) {
+			trucks.trucks = vehicles;
 			trucks.startPosition.localPosition = new Vector3 (0f, 0f, -40f);
 			trucks.endPosition.localPosition = new Vector3 (0f, 0f, 40f);
 			foreach (GameObject truck in vehicles) {
 				truck.transform.position = trucks.startPosition.position;
 			}
-		} else {
+		} else if (group is Scooters scooters) {
+			scooters.scooters = vehicles;
+			group.transform.position = new Vector3 (0f, 0f, -24f);
 			vehicles [0].transform.localPosition = new Vector3 (55f, 0f, 0f);
 			vehicles [0].transform.localRotation = Quaternion.Euler (0f, 270f, 0f);
 			vehicles [1].transform.localPosition = new Vector3 (-55f, 0f, -3f);
@@ -343,22 +360,26 @@ public static partial class Scenes {
 		return prop;
 	}
 
-	// Spawn markers in a ring round the arena's centre (or round the given depth), tagged as LevelControl
-	// finds them.
-	static Transform[] Spawns (string name, int count, float radius, float angle, float z = 0f) {
+	// Spawn markers in a ring round the arena's centre, tagged as LevelControl finds them.
+	static Transform[] Spawns (int count, float radius, float angle) {
 		Transform[] spawns = new Transform[count];
 		for (int i = 0; i < count; i++) {
-			SpawnPosition spawn = Obj<SpawnPosition> (name + i);
+			SpawnPosition spawn = Obj<SpawnPosition> ("SpawnPosition");
 			spawn.tag = "SpawnPosition";
 			spawn.meshes = new [] { Obj ("Mesh", spawn.transform) };
 			float a = (angle + 360f * i / count) * Mathf.Deg2Rad;
-			spawn.transform.position = z == 0f ? new Vector3 (Mathf.Sin (a), 0f, Mathf.Cos (a)) * radius : new Vector3 ((i - 1.5f) * radius / 2f, 0f, z);
+			spawn.transform.position = new Vector3 (Mathf.Sin (a), 0f, Mathf.Cos (a)) * radius;
 			spawns [i] = spawn.transform;
 		}
-		if (name != "SpawnPosition") {
-			foreach (Transform t in spawns) {
-				t.tag = "Untagged";
-			}
+		return spawns;
+	}
+
+	// A team's four spawns, in a row at its end of the pitch.
+	static Transform[] TeamSpawns (string name, float z) {
+		Transform[] spawns = new Transform[4];
+		for (int i = 0; i < 4; i++) {
+			spawns [i] = Obj (name + i).transform;
+			spawns [i].position = new Vector3 (i * 6f - 9f, 0f, z);
 		}
 		return spawns;
 	}
