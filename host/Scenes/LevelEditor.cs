@@ -38,8 +38,8 @@ public static partial class Scenes {
 		Transform cursorParent = Obj ("CursorParent").transform;
 		cursorParent.position = new Vector3 (0f, 0f, -100f);
 		control.cursorLE = Obj ("Cursor", cursorParent).transform;
-		MenuSet (control, "cursorMesh", Obj<MeshRenderer> ("CursorMesh", control.cursorLE));
-		MenuSet (control, "cursorMeshMaterial", new [] { new Material ((Shader)null) { name = "Free" }, new Material ((Shader)null) { name = "Blocked" } });
+		SetField (control, "cursorMesh", Obj<MeshRenderer> ("CursorMesh", control.cursorLE));
+		SetField (control, "cursorMeshMaterial", new [] { new Material ((Shader)null) { name = "Free" }, new Material ((Shader)null) { name = "Blocked" } });
 		control.objectsParent = Obj ("Objects").transform;
 		control.levelObjectsParent = Obj ("LevelObjects").transform;
 		AudioMixer mixer = new AudioMixer ();
@@ -60,13 +60,13 @@ public static partial class Scenes {
 	static LevelEditorGUI LevelEditorMenus () {
 		LevelEditorGUI gui = Obj<LevelEditorGUI> ("LevelEditorGUI");
 		Transform ui = gui.transform;
-		MenuSet (gui, "saveMenu", EditorMenu<LevelEditorSaveMenu> ("SaveMenu", ui).gameObject);
-		MenuSet (gui, "overwriteFileSaveMenu", EditorMenu<LevelEditorOverwriteSaveMenu> ("OverwriteFileSaveMenu", ui).gameObject);
+		SetField (gui, "saveMenu", EditorMenu<LevelEditorSaveMenu> ("SaveMenu", ui).gameObject);
+		SetField (gui, "overwriteFileSaveMenu", EditorMenu<LevelEditorOverwriteSaveMenu> ("OverwriteFileSaveMenu", ui).gameObject);
 		LevelEditorUpload upload = Obj<LevelEditorUpload> ("UploadLevelMenu", ui);
-		MenuSet (upload, "steamWorkshopComp", Fill (Obj<SteamWorkshopUIUpload> ("SteamWorkshopUpload", upload.transform)));
+		SetField (upload, "steamWorkshopComp", Fill (Obj<SteamWorkshopUIUpload> ("SteamWorkshopUpload", upload.transform)));
 		MenuFillSerialized (upload).gameObject.SetActive (false);
-		MenuSet (gui, "uploadLevelMenu", upload.gameObject);
-		MenuSet (gui, "uploadCompleteMenu", EditorMenu<LevelEditorUploadComplete> ("UploadCompleteMenu", ui).gameObject);
+		SetField (gui, "uploadLevelMenu", upload.gameObject);
+		SetField (gui, "uploadCompleteMenu", EditorMenu<LevelEditorUploadComplete> ("UploadCompleteMenu", ui).gameObject);
 		return MenuFillSerialized (gui);
 	}
 

@@ -473,8 +473,8 @@ public static partial class Scenes {
 		// The level change menu of the game-over screen: the level select of the setup screens.
 		MultiplayerLevelSelect levels = Obj<MultiplayerLevelSelect> ("LevelChangeMenu", ui);
 		levels.levels = MenuSlots ("Level", levels.transform, 12, null);
-		MenuSet (levels, "data", levels.gameObject.AddComponent<LevelEditorData> ());
-		MenuSet (levels, "laboratoryOriginalImage", new Sprite { name = "Laboratory" });
+		SetField (levels, "data", levels.gameObject.AddComponent<LevelEditorData> ());
+		SetField (levels, "laboratoryOriginalImage", new Sprite { name = "Laboratory" });
 		MenuFillSerialized (Fill (levels));
 		level.levelChangeMultiplayer = levels.gameObject;
 

@@ -41,7 +41,7 @@ public static partial class Scenes {
 		store.onClick.AddListener (gui.OpenSteamStorePage);
 		store.gameObject.AddComponent<PlatformSpecificObject> ().demoPlatform = true;
 		SteamWorkshopPopup popup = Obj<SteamWorkshopPopup> ("SteamWorkshopPopup", gui.mainMenu.transform);
-		MenuSet (popup, "parentMenu", popup.gameObject);
+		SetField (popup, "parentMenu", popup.gameObject);
 
 		gui.playMenu = Obj ("PlayMenu", ui);
 		Button online = Obj<Button> ("OnlineButton", gui.playMenu.transform);
@@ -71,14 +71,14 @@ public static partial class Scenes {
 
 		Gallery gallery = Obj<Gallery> ("GalleryMenu", ui);
 		gui.galleryMenu = gallery.gameObject;
-		MenuSet (gallery, "galleryEventSystem", eventSystem);
+		SetField (gallery, "galleryEventSystem", eventSystem);
 		GalleryGIFData gif = Obj<GalleryGIFData> ("GIFButton", gallery.transform);
-		MenuSet (gif, "galleryMenu", gallery);
-		MenuSet (gif, "gifText", Obj<Text> ("Text", gif.transform));
+		SetField (gif, "galleryMenu", gallery);
+		SetField (gif, "gifText", Obj<Text> ("Text", gif.transform));
 		gif.gameObject.AddComponent<Button> ().onClick.AddListener (gif.GIFClicked);
 		gif.gameObject.SetActive (false);
-		MenuSet (gallery, "resultTemplate", gif.gameObject);
-		MenuSet (gallery, "gifPlayerComp", Obj<OldMoatGames.AnimatedGifPlayer> ("GIFPlayerComp", gallery.transform));
+		SetField (gallery, "resultTemplate", gif.gameObject);
+		SetField (gallery, "gifPlayerComp", Obj<OldMoatGames.AnimatedGifPlayer> ("GIFPlayerComp", gallery.transform));
 		MenuFillSerialized (gallery).gameObject.SetActive (false);
 
 		gui.leaderboardsMenu = Obj ("LeaderboardsMenu", ui);
@@ -106,8 +106,8 @@ public static partial class Scenes {
 		CameraController cameraController = camera.AddComponent<CameraController> ();
 		GifController gif = camera.AddComponent<GifController> ();
 		// The CaptureGIF press reaches the GifController through the camera controller.
-		MenuSet (cameraController, "gifComp", gif);
-		MenuSet (gif, "recorderComp", camera.AddComponent<Recorder> ());
+		SetField (cameraController, "gifComp", gif);
+		SetField (gif, "recorderComp", camera.AddComponent<Recorder> ());
 		MenuFillSerialized (gif);
 		camera.AddComponent<ScreenshotController> ();
 	}
@@ -183,8 +183,8 @@ public static partial class Scenes {
 		// The ten built-in levels, the random one, then the panel that every custom level shares.
 		MultiplayerLevelSelect levels = Obj<MultiplayerLevelSelect> ("MultiplayerLevelSelectMenu", ui);
 		levels.levels = MenuSlots ("Level", levels.transform, 12, null);
-		MenuSet (levels, "data", levels.gameObject.AddComponent<LevelEditorData> ());
-		MenuSet (levels, "laboratoryOriginalImage", new Sprite { name = "Laboratory" });
+		SetField (levels, "data", levels.gameObject.AddComponent<LevelEditorData> ());
+		SetField (levels, "laboratoryOriginalImage", new Sprite { name = "Laboratory" });
 		MenuFillSerialized (Fill (levels)).gameObject.SetActive (false);
 		gui.multiplayerLevelSelectMenu = levels.gameObject;
 	}
@@ -219,7 +219,7 @@ public static partial class Scenes {
 	static T MenuLeaderboard<T> (string name, Transform parent) where T : Component {
 		T board = Obj<T> (name, parent);
 		foreach (string rows in new [] { "rankings", "players", "scores" }) {
-			MenuSet (board, rows, MenuTexts (rows, board.transform, 10));
+			SetField (board, rows, MenuTexts (rows, board.transform, 10));
 		}
 		Fill (board).gameObject.SetActive (false);
 		return board;
@@ -229,12 +229,12 @@ public static partial class Scenes {
 	static LevelEditorLevelsMenu MenuLevelsList (string name, Transform parent) {
 		LevelEditorLevelsMenu list = Obj<LevelEditorLevelsMenu> (name, parent);
 		list.isLoadMenu = true;
-		MenuSet (list, "data", list.gameObject.AddComponent<LevelEditorData> ());
+		SetField (list, "data", list.gameObject.AddComponent<LevelEditorData> ());
 		LevelEditorLevelsData entry = Obj<LevelEditorLevelsData> ("LevelButton", list.transform);
-		MenuSet (entry, "levelsMenu", list);
-		MenuSet (entry, "levelText", Obj<Text> ("Text", entry.transform));
+		SetField (entry, "levelsMenu", list);
+		SetField (entry, "levelText", Obj<Text> ("Text", entry.transform));
 		entry.gameObject.SetActive (false);
-		MenuSet (list, "resultTemplate", entry.gameObject);
+		SetField (list, "resultTemplate", entry.gameObject);
 		MenuFillSerialized (list).gameObject.SetActive (false);
 		return list;
 	}
@@ -257,11 +257,6 @@ public static partial class Scenes {
 			}
 		}
 		return slots;
-	}
-
-	// Sets an inspector field that the script keeps private ([SerializeField]).
-	static void MenuSet (object owner, string field, object value) {
-		owner.GetType ().GetField (field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue (owner, value);
 	}
 
 	// Fill for the private [SerializeField] fields.

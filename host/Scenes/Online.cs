@@ -63,8 +63,8 @@ public static partial class Scenes {
 		Fill (Obj<NetworkManualConnection> ("ManualConnection", gui.manualConnectionMenu.transform));
 
 		CustomLobbyManager lobby = go.AddComponent<CustomLobbyManager> ();
-		OnlineSet (lobby, "guiComp", gui);
-		OnlineSet (control, "lobbyComp", lobby);
+		SetField (lobby, "guiComp", gui);
+		SetField (control, "lobbyComp", lobby);
 		lobby.hostMenu = Obj ("HostMenu", gui.lobbyMenu.transform);
 		lobby.playerMenu = Obj ("PlayerMenu", gui.lobbyMenu.transform);
 		// Fill for the fields the class declares; the inherited manager fields (prefabs, match maker)
@@ -95,45 +95,17 @@ public static partial class Scenes {
 		return row;
 	}
 
-	// Stands in for the network player's animator controller: a trigger takes the animator into the
-	// state of that name, which it leaves for "idle" once the clip has played.
-	public class NetworkPlayerStates : MonoBehaviour {
-
-		static readonly string[] states = { "attack", "defend", "rangedAttack", "roll" };
-
-		Animator anim;
-		float left;
-
-		void Awake () {
-			anim = GetComponent<Animator> ();
-		}
-
-		void Update () {
-			if (left > 0f && (left -= Time.deltaTime) <= 0f) {
-				anim.EnterState ("idle");
-			}
-			foreach (string state in states) {
-				if (anim.ConsumeTrigger (state)) {
-					left = 0.4f;
-					anim.EnterState (state);
-					break;
-				}
-			}
-		}
-	}
-
 	// The network player: body, animator states with the network hooks, weapons in their holders.
 	static GameObject NetworkPlayerPrefab (Transform parent) {
 		GameObject go = Obj ("NetworkPlayer", parent);
 		Transform t = go.transform;
 		go.tag = "Player";
 		go.AddComponent<NetworkIdentity> ();
-		Animator anim = go.AddComponent<Animator> ();
-		anim.AddStateBehaviour ("attack", ScriptableObject.CreateInstance<NetworkCharacterAttackAnim> ());
-		anim.AddStateBehaviour ("defend", ScriptableObject.CreateInstance<NetworkCharacterDefendAnim> ());
-		anim.AddStateBehaviour ("rangedAttack", ScriptableObject.CreateInstance<NetworkCharacterRangedAttackAnim> ());
-		anim.AddStateBehaviour ("roll", ScriptableObject.CreateInstance<NetworkCharacterRollAnimComplete> ());
-		go.AddComponent<NetworkPlayerStates> ();
+		Animator anim = AnimatorWith (go, new [] { "attack attack", "defend defend", "rangedAttack rangedAttack", "roll roll" },
+			("attack", ScriptableObject.CreateInstance<NetworkCharacterAttackAnim> ()),
+			("defend", ScriptableObject.CreateInstance<NetworkCharacterDefendAnim> ()),
+			("rangedAttack", ScriptableObject.CreateInstance<NetworkCharacterRangedAttackAnim> ()),
+			("roll", ScriptableObject.CreateInstance<NetworkCharacterRollAnimComplete> ()));
 		go.AddComponent<NetworkAnimator> ().animator = anim;
 		go.AddComponent<CharacterController> ();
 		go.AddComponent<CapsuleCollider> ();
@@ -141,23 +113,23 @@ public static partial class Scenes {
 		go.AddComponent<AudioSource> ();
 
 		NetworkPlayerController player = go.AddComponent<NetworkPlayerController> ();
-		OnlineSet (player, "mesh", Obj<SkinnedMeshRenderer> ("Mesh", t));
-		OnlineSet (player, "bodyParts", new GameObject[0]);
-		OnlineSet (player, "dashEffect", new [] { Obj<TrailRenderer> ("DashEffect", t) });
+		SetField (player, "mesh", Obj<SkinnedMeshRenderer> ("Mesh", t));
+		SetField (player, "bodyParts", new GameObject[0]);
+		SetField (player, "dashEffect", new [] { Obj<TrailRenderer> ("DashEffect", t) });
 		ParticleSystem dust = Obj<ParticleSystem> ("WalkingDust", t);
 		dust.gameObject.AddComponent<ParticleSystemRenderer> ();
-		OnlineSet (player, "walkingDustParticles", dust);
+		SetField (player, "walkingDustParticles", dust);
 		Transform meleeHolder = Obj ("MeleeWeaponHolder", t).transform;
 		Transform rangedHolder = Obj ("RangedWeaponHolder", t).transform;
-		OnlineSet (player, "meleeWeaponHand", Obj ("MeleeWeaponHand", t).transform);
-		OnlineSet (player, "rangedWeaponHand", Obj ("RangedWeaponHand", t).transform);
-		OnlineSet (player, "meleeWeaponHolder", meleeHolder);
-		OnlineSet (player, "rangedWeaponHolder", rangedHolder);
-		OnlineSet (player, "playerCape", Obj ("Cape", t));
+		SetField (player, "meleeWeaponHand", Obj ("MeleeWeaponHand", t).transform);
+		SetField (player, "rangedWeaponHand", Obj ("RangedWeaponHand", t).transform);
+		SetField (player, "meleeWeaponHolder", meleeHolder);
+		SetField (player, "rangedWeaponHolder", rangedHolder);
+		SetField (player, "playerCape", Obj ("Cape", t));
 		GameObject canvas = Obj ("PlayerCanvas", t);
-		OnlineSet (player, "playerCanvas", canvas);
-		OnlineSet (player, "playerNameText", Obj<Text> ("Name", canvas.transform));
-		OnlineSet (player, "playerScoreText", Obj<Text> ("Score", canvas.transform));
+		SetField (player, "playerCanvas", canvas);
+		SetField (player, "playerNameText", Obj<Text> ("Name", canvas.transform));
+		SetField (player, "playerScoreText", Obj<Text> ("Score", canvas.transform));
 
 		GameObject katana = Obj ("Katana", meleeHolder);
 		katana.tag = "MeleeWeapon";
@@ -171,14 +143,14 @@ public static partial class Scenes {
 		melee.weaponHolder = go;
 		Fill (melee);
 		player.meleeWeapon = katana;
-		OnlineSet (player, "meleeWeaponController", melee);
+		SetField (player, "meleeWeaponController", melee);
 
 		NetworkRangedWeaponController gun = Obj<NetworkRangedWeaponController> ("RangedWeapon", rangedHolder);
 		gun.tag = "RangedWeapon";
-		OnlineSet (gun, "audioComp", gun.gameObject.AddComponent<AudioSource> ());
+		SetField (gun, "audioComp", gun.gameObject.AddComponent<AudioSource> ());
 		gun.weaponHolder = go;
 		Fill (gun);
-		OnlineSet (player, "rangedWeapon", gun);
+		SetField (player, "rangedWeapon", gun);
 		return go;
 	}
 
@@ -238,19 +210,14 @@ public static partial class Scenes {
 		NetworkBulletController bullet = go.AddComponent<NetworkBulletController> ();
 		bullet.bulletType = type;
 		bullet.isServerBullet = true;
-		OnlineSet (bullet, "rbComp", go.AddComponent<Rigidbody> ());
-		OnlineSet (bullet, "colliderComp", go.AddComponent<SphereCollider> ());
+		SetField (bullet, "rbComp", go.AddComponent<Rigidbody> ());
+		SetField (bullet, "colliderComp", go.AddComponent<SphereCollider> ());
 		if (type == GameData.BulletType.mine) {
 			go.AddComponent<BoxCollider> ();
-			OnlineSet (bullet, "mineBulletComp", Fill (go.AddComponent<MineBullet> ()));
+			SetField (bullet, "mineBulletComp", Fill (go.AddComponent<MineBullet> ()));
 		}
 		bullet.bulletHitSound = new AudioClip ();
 		bullet.bulletKillSound = new AudioClip ();
 		return go;
-	}
-
-	// Sets an inspector field that the script keeps private ([SerializeField]).
-	static void OnlineSet (object owner, string field, object value) {
-		owner.GetType ().GetField (field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue (owner, value);
 	}
 }

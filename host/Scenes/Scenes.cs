@@ -75,6 +75,11 @@ public static partial class Scenes {
 		return owner;
 	}
 
+	// Sets an inspector field, also one that the script keeps private ([SerializeField]).
+	public static void SetField (object owner, string field, object value) {
+		owner.GetType ().GetField (field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue (owner, value);
+	}
+
 	static object Blank (Type type, string name, Transform parent) {
 		if (type == typeof (GameObject)) {
 			return Obj (name, parent);
