@@ -33,7 +33,7 @@ namespace Rewired
 
 		class ActionState
 		{
-			public bool held, current, down, up;
+			public bool held, current, down;
 			public float axis;
 		}
 
@@ -89,12 +89,6 @@ namespace Rewired
 			return s != null && s.down;
 		}
 
-		public bool GetButtonUp (string actionName)
-		{
-			ActionState s = Read (actionName);
-			return s != null && s.up;
-		}
-
 		public float GetAxis (string actionName)
 		{
 			ActionState s = Read (actionName);
@@ -106,17 +100,15 @@ namespace Rewired
 			return GetAxis (actionName);
 		}
 
-		// Stand-in only: the button reads down and pressed during the next frame, and up the frame after.
+		// Stand-in only: the button reads down and pressed during the next frame.
 		public void Press (string action)
 		{
 			ActionState s = State (action);
 			s.current = true;
 			s.down = true;
-			s.up = false;
 		}
 
-		// Stand-in only: the button stays pressed until released; it reads down on the first frame
-		// and up on the frame after the release.
+		// Stand-in only: the button stays pressed until released; it reads down on the first frame.
 		public void Hold (string action, bool pressed)
 		{
 			ActionState s = State (action);
@@ -125,13 +117,11 @@ namespace Rewired
 			{
 				s.current = true;
 				s.down = true;
-				s.up = false;
 			}
 			else if (!pressed && s.current)
 			{
 				s.current = false;
 				s.down = false;
-				s.up = true;
 			}
 		}
 
@@ -146,10 +136,8 @@ namespace Rewired
 		{
 			foreach (ActionState s in actions.Values)
 			{
-				bool released = s.current && !s.held;
 				s.down = false;
-				s.up = released;
-				if (released)
+				if (!s.held)
 					s.current = false;
 			}
 		}

@@ -1,4 +1,4 @@
-// Stand-in for Rewired's ReInput: the four players and the system player, and the user data store.
+// Stand-in for Rewired's ReInput: the four players and the user data store.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,8 +6,6 @@ namespace Rewired
 {
 	public static class ReInput
 	{
-		const int systemPlayerId = 9999999;
-
 		public static PlayerHelper players { get; private set; }
 		public static Rewired.Data.UserDataStore userDataStore { get; private set; }
 
@@ -40,7 +38,6 @@ namespace Rewired
 			{
 				for (int i = 0; i < 4; i++)
 					all.Add (new Player (i));
-				all.Add (new Player (systemPlayerId));
 			}
 
 			public Player GetPlayer (int playerId)
@@ -52,11 +49,6 @@ namespace Rewired
 				}
 				Debug.LogError ("Rewired: no player with id " + playerId);
 				return null;
-			}
-
-			public Player GetSystemPlayer ()
-			{
-				return all[4];
 			}
 		}
 	}

@@ -3,10 +3,8 @@ namespace Steamworks
 {
 	public static class SteamAPI
 	{
-		public static bool RestartAppIfNecessary(AppId_t unOwnAppID) { return false; }
 		public static bool Init() { return true; }
 		public static void Shutdown() { }
-		public static bool IsSteamRunning() { return true; }
 		public static void RunCallbacks() { SteamLocal.RunCallbacks(); }
 	}
 
@@ -17,9 +15,6 @@ namespace Steamworks
 
 	public static class SteamFriends
 	{
-		public static string GetPersonaName() { return SteamLocal.personaName; }
 		public static string GetFriendPersonaName(CSteamID steamIDFriend) { return SteamLocal.NameOf(steamIDFriend); }
-		public static void ActivateGameOverlay(string pchDialog) { SteamLocal.SetOverlayActive(true); }
-		public static void ActivateGameOverlayToWebPage(string pchURL) { SteamLocal.SetOverlayActive(true); }
 	}
 }

@@ -53,8 +53,6 @@ namespace Steamworks
 			SteamLocal.callbacks.Add(this);
 		}
 
-		public void Dispose() { SteamLocal.callbacks.Remove(this); }
-
 		internal override System.Type ResultType { get { return typeof(T); } }
 		internal override void Dispatch(object result) { if (m_Func != null) m_Func((T)result); }
 	}
@@ -64,23 +62,14 @@ namespace Steamworks
 		public byte m_bActive;
 	}
 
-	public struct GameLobbyJoinRequested_t
-	{
-		public CSteamID m_steamIDLobby;
-		public CSteamID m_steamIDFriend;
-	}
-
 	public struct LobbyCreated_t
 	{
-		public EResult m_eResult;
 		public ulong m_ulSteamIDLobby;
 	}
 
 	public struct LobbyEnter_t
 	{
 		public ulong m_ulSteamIDLobby;
-		public uint m_rgfChatPermissions;
-		public bool m_bLocked;
 		public uint m_EChatRoomEnterResponse;
 	}
 
@@ -91,17 +80,10 @@ namespace Steamworks
 
 	public struct LobbyDataUpdate_t
 	{
-		public ulong m_ulSteamIDLobby;
-		public ulong m_ulSteamIDMember;
-		public byte m_bSuccess;
 	}
 
 	public struct LobbyChatUpdate_t
 	{
-		public ulong m_ulSteamIDLobby;
-		public ulong m_ulSteamIDUserChanged;
-		public ulong m_ulSteamIDMakingChange;
-		public uint m_rgfChatMemberStateChange;
 	}
 
 	public struct LeaderboardFindResult_t
@@ -112,17 +94,10 @@ namespace Steamworks
 
 	public struct LeaderboardScoreUploaded_t
 	{
-		public byte m_bSuccess;
-		public SteamLeaderboard_t m_hSteamLeaderboard;
-		public int m_nScore;
-		public byte m_bScoreChanged;
-		public int m_nGlobalRankNew;
-		public int m_nGlobalRankPrevious;
 	}
 
 	public struct LeaderboardScoresDownloaded_t
 	{
-		public SteamLeaderboard_t m_hSteamLeaderboard;
 		public SteamLeaderboardEntries_t m_hSteamLeaderboardEntries;
 		public int m_cEntryCount;
 	}
@@ -132,21 +107,5 @@ namespace Steamworks
 		public CSteamID m_steamIDUser;
 		public int m_nGlobalRank;
 		public int m_nScore;
-		public int m_cDetails;
-		public UGCHandle_t m_hUGC;
-	}
-
-	public struct CreateItemResult_t
-	{
-		public EResult m_eResult;
-		public PublishedFileId_t m_nPublishedFileId;
-		public bool m_bUserNeedsToAcceptWorkshopLegalAgreement;
-	}
-
-	public struct SubmitItemUpdateResult_t
-	{
-		public EResult m_eResult;
-		public bool m_bUserNeedsToAcceptWorkshopLegalAgreement;
-		public PublishedFileId_t m_nPublishedFileId;
 	}
 }

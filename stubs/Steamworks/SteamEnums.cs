@@ -20,24 +20,6 @@ namespace Steamworks
 		k_ELobbyTypeInvisible = 3,
 	}
 
-	public enum ELobbyComparison
-	{
-		k_ELobbyComparisonEqualToOrLessThan = -2,
-		k_ELobbyComparisonLessThan = -1,
-		k_ELobbyComparisonEqual = 0,
-		k_ELobbyComparisonGreaterThan = 1,
-		k_ELobbyComparisonEqualToOrGreaterThan = 2,
-		k_ELobbyComparisonNotEqual = 3,
-	}
-
-	public enum ELobbyDistanceFilter
-	{
-		k_ELobbyDistanceFilterClose,
-		k_ELobbyDistanceFilterDefault,
-		k_ELobbyDistanceFilterFar,
-		k_ELobbyDistanceFilterWorldwide,
-	}
-
 	public enum EChatRoomEnterResponse
 	{
 		k_EChatRoomEnterResponseSuccess = 1,
@@ -46,15 +28,6 @@ namespace Steamworks
 		k_EChatRoomEnterResponseFull = 4,
 		k_EChatRoomEnterResponseError = 5,
 		k_EChatRoomEnterResponseBanned = 6,
-	}
-
-	public enum EChatMemberStateChange
-	{
-		k_EChatMemberStateChangeEntered = 0x0001,
-		k_EChatMemberStateChangeLeft = 0x0002,
-		k_EChatMemberStateChangeDisconnected = 0x0004,
-		k_EChatMemberStateChangeKicked = 0x0008,
-		k_EChatMemberStateChangeBanned = 0x0010,
 	}
 
 	public enum ELeaderboardDataRequest
@@ -72,46 +45,10 @@ namespace Steamworks
 		k_ELeaderboardSortMethodDescending = 2,
 	}
 
-	public enum ELeaderboardDisplayType
-	{
-		k_ELeaderboardDisplayTypeNone = 0,
-		k_ELeaderboardDisplayTypeNumeric = 1,
-		k_ELeaderboardDisplayTypeTimeSeconds = 2,
-		k_ELeaderboardDisplayTypeTimeMilliSeconds = 3,
-	}
-
 	public enum ELeaderboardUploadScoreMethod
 	{
 		k_ELeaderboardUploadScoreMethodNone = 0,
 		k_ELeaderboardUploadScoreMethodKeepBest = 1,
 		k_ELeaderboardUploadScoreMethodForceUpdate = 2,
-	}
-
-	public enum EWorkshopFileType
-	{
-		k_EWorkshopFileTypeCommunity = 0,
-		k_EWorkshopFileTypeMicrotransaction = 1,
-		k_EWorkshopFileTypeCollection = 2,
-		k_EWorkshopFileTypeArt = 3,
-		k_EWorkshopFileTypeVideo = 4,
-		k_EWorkshopFileTypeScreenshot = 5,
-		k_EWorkshopFileTypeGameManagedItem = 15,
-	}
-
-	public enum EItemUpdateStatus
-	{
-		k_EItemUpdateStatusInvalid = 0,
-		k_EItemUpdateStatusPreparingConfig = 1,
-		k_EItemUpdateStatusPreparingContent = 2,
-		k_EItemUpdateStatusUploadingContent = 3,
-		k_EItemUpdateStatusUploadingPreviewFile = 4,
-		k_EItemUpdateStatusCommittingChanges = 5,
-	}
-
-	public enum ERemoteStoragePublishedFileVisibility
-	{
-		k_ERemoteStoragePublishedFileVisibilityPublic = 0,
-		k_ERemoteStoragePublishedFileVisibilityFriendsOnly = 1,
-		k_ERemoteStoragePublishedFileVisibilityPrivate = 2,
 	}
 }

@@ -49,12 +49,6 @@ namespace Steamworks
 			ResetWorkshop();
 		}
 
-		// The user opens or closes the overlay: GameOverlayActivated_t on the next RunCallbacks.
-		public static void SetOverlayActive(bool active)
-		{
-			QueueCallback(new GameOverlayActivated_t { m_bActive = (byte)(active ? 1 : 0) });
-		}
-
 		internal static string NameOf(CSteamID id)
 		{
 			if (id == localUser) return personaName;

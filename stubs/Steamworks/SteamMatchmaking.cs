@@ -10,7 +10,7 @@ namespace Steamworks
 		{
 			CSteamID lobby = SteamLocal.NewLobby(SteamLocal.localUser, eLobbyType, cMaxMembers);
 			SteamLocal.QueueCallback(SteamLocal.EnterResult(lobby, EChatRoomEnterResponse.k_EChatRoomEnterResponseSuccess));
-			return SteamLocal.QueueCallResult(new LobbyCreated_t { m_eResult = EResult.k_EResultOK, m_ulSteamIDLobby = lobby.m_SteamID });
+			return SteamLocal.QueueCallResult(new LobbyCreated_t { m_ulSteamIDLobby = lobby.m_SteamID });
 		}
 
 		public static SteamAPICall_t JoinLobby(CSteamID steamIDLobby)
@@ -23,47 +23,15 @@ namespace Steamworks
 
 		public static void LeaveLobby(CSteamID steamIDLobby) { SteamLocal.RemoveMember(steamIDLobby, SteamLocal.localUser); }
 
-		public static void AddRequestLobbyListStringFilter(string pchKeyToMatch, string pchValueToMatch, ELobbyComparison eComparisonType)
-		{
-			SteamLocal.lobbyFilters.Add(lobby =>
-			{
-				string value;
-				return lobby.data.TryGetValue(pchKeyToMatch, out value) && SteamLocal.Compare(string.CompareOrdinal(value, pchValueToMatch), eComparisonType);
-			});
-		}
-
-		public static void AddRequestLobbyListNumericalFilter(string pchKeyToMatch, int nValueToMatch, ELobbyComparison eComparisonType)
-		{
-			SteamLocal.lobbyFilters.Add(lobby =>
-			{
-				string text;
-				int value;
-				return lobby.data.TryGetValue(pchKeyToMatch, out text) && int.TryParse(text, out value) && SteamLocal.Compare(value.CompareTo(nValueToMatch), eComparisonType);
-			});
-		}
-
-		public static void AddRequestLobbyListFilterSlotsAvailable(int nSlotsAvailable)
-		{
-			SteamLocal.lobbyFilters.Add(lobby => lobby.maxMembers - lobby.members.Count >= nSlotsAvailable);
-		}
-
-		// Every lobby of the local Steam is near.
-		public static void AddRequestLobbyListDistanceFilter(ELobbyDistanceFilter eLobbyDistanceFilter) { }
-
-		public static void AddRequestLobbyListResultCountFilter(int cMaxResults) { SteamLocal.lobbyResultCount = cMaxResults; }
-
-		// Public and invisible joinable lobbies that pass the filters added since the last request.
+		// Public and invisible lobbies, at most Steam's default count of 50.
 		public static SteamAPICall_t RequestLobbyList()
 		{
 			List<CSteamID> found = new List<CSteamID>();
 			foreach (SteamLocal.Lobby lobby in SteamLocal.lobbies.Values)
 			{
-				if (found.Count >= SteamLocal.lobbyResultCount) break;
-				if (!lobby.joinable || (lobby.type != ELobbyType.k_ELobbyTypePublic && lobby.type != ELobbyType.k_ELobbyTypeInvisible)) continue;
-				if (SteamLocal.lobbyFilters.TrueForAll(filter => filter(lobby))) found.Add(lobby.id);
+				if (found.Count >= 50) break;
+				if (lobby.type == ELobbyType.k_ELobbyTypePublic || lobby.type == ELobbyType.k_ELobbyTypeInvisible) found.Add(lobby.id);
 			}
-			SteamLocal.lobbyFilters.Clear();
-			SteamLocal.lobbyResultCount = 50;
 			return SteamLocal.QueueCallResult(new LobbyMatchList_t { m_nLobbiesMatching = (uint)found.Count }, () => SteamLocal.lobbyList = found);
 		}
 
@@ -105,7 +73,7 @@ namespace Steamworks
 			string old;
 			if (data.TryGetValue(pchKey, out old) && old == pchValue) return;
 			data[pchKey] = pchValue;
-			SteamLocal.QueueCallback(new LobbyDataUpdate_t { m_ulSteamIDLobby = lobby.id.m_SteamID, m_ulSteamIDMember = SteamLocal.localUser.m_SteamID, m_bSuccess = 1 }, lobby.id.m_SteamID);
+			SteamLocal.QueueCallback(new LobbyDataUpdate_t(), lobby.id.m_SteamID);
 		}
 
 		public static int GetNumLobbyMembers(CSteamID steamIDLobby)
@@ -119,28 +87,6 @@ namespace Steamworks
 			SteamLocal.Lobby lobby = SteamLocal.FindLobby(steamIDLobby);
 			return lobby != null && iMember >= 0 && iMember < lobby.members.Count ? lobby.members[iMember] : CSteamID.Nil;
 		}
-
-		public static CSteamID GetLobbyOwner(CSteamID steamIDLobby)
-		{
-			SteamLocal.Lobby lobby = SteamLocal.FindLobby(steamIDLobby);
-			return lobby == null ? CSteamID.Nil : lobby.owner;
-		}
-
-		public static bool SetLobbyJoinable(CSteamID steamIDLobby, bool bLobbyJoinable)
-		{
-			SteamLocal.Lobby lobby = SteamLocal.FindLobby(steamIDLobby);
-			if (lobby == null || lobby.owner != SteamLocal.localUser) return false;
-			lobby.joinable = bLobbyJoinable;
-			return true;
-		}
-
-		public static bool SetLobbyType(CSteamID steamIDLobby, ELobbyType eLobbyType)
-		{
-			SteamLocal.Lobby lobby = SteamLocal.FindLobby(steamIDLobby);
-			if (lobby == null || lobby.owner != SteamLocal.localUser) return false;
-			lobby.type = eLobbyType;
-			return true;
-		}
 	}
 
 	public static partial class SteamLocal
@@ -151,7 +97,6 @@ namespace Steamworks
 			public CSteamID owner;
 			public ELobbyType type;
 			public int maxMembers;
-			public bool joinable = true;
 			public readonly Dictionary<string, string> data = new Dictionary<string, string>();
 			public readonly List<CSteamID> members = new List<CSteamID>();
 			public readonly Dictionary<CSteamID, Dictionary<string, string>> memberData = new Dictionary<CSteamID, Dictionary<string, string>>();
@@ -160,16 +105,12 @@ namespace Steamworks
 		// Lobby ids are chat ids with the lobby instance flag, as Steam hands them out.
 		const ulong LobbyBase = 0x0186000000000000UL;
 		internal static readonly Dictionary<ulong, Lobby> lobbies = new Dictionary<ulong, Lobby>();
-		internal static readonly List<Predicate<Lobby>> lobbyFilters = new List<Predicate<Lobby>>();
-		internal static int lobbyResultCount;
 		internal static List<CSteamID> lobbyList;
 		static ulong lastLobby;
 
 		static void ResetLobbies()
 		{
 			lobbies.Clear();
-			lobbyFilters.Clear();
-			lobbyResultCount = 50;
 			lobbyList = new List<CSteamID>();
 		}
 
@@ -180,19 +121,6 @@ namespace Steamworks
 			CSteamID lobby = NewLobby(UserNamed(ownerName), type, maxMembers);
 			for (int i = 0; i + 1 < keyValues.Length; i += 2) lobbies[lobby.m_SteamID].data[keyValues[i]] = keyValues[i + 1];
 			return lobby;
-		}
-
-		// Another user joins a lobby; LobbyChatUpdate_t reaches the local members. Returns the
-		// answer Steam gives that user.
-		public static EChatRoomEnterResponse JoinLobbyAs(CSteamID lobby, string personaName)
-		{
-			CSteamID user = UserNamed(personaName);
-			EChatRoomEnterResponse response = AddMember(lobby, user);
-			if (response == EChatRoomEnterResponse.k_EChatRoomEnterResponseSuccess)
-			{
-				QueueCallback(new LobbyChatUpdate_t { m_ulSteamIDLobby = lobby.m_SteamID, m_ulSteamIDUserChanged = user.m_SteamID, m_ulSteamIDMakingChange = user.m_SteamID, m_rgfChatMemberStateChange = (uint)EChatMemberStateChange.k_EChatMemberStateChangeEntered }, lobby.m_SteamID);
-			}
-			return response;
 		}
 
 		// Lobby data set by the lobby's owner when that is another user.
@@ -229,7 +157,6 @@ namespace Steamworks
 			Lobby lobby = FindLobby(id);
 			if (lobby == null) return EChatRoomEnterResponse.k_EChatRoomEnterResponseDoesntExist;
 			if (lobby.members.Contains(user)) return EChatRoomEnterResponse.k_EChatRoomEnterResponseSuccess;
-			if (!lobby.joinable) return EChatRoomEnterResponse.k_EChatRoomEnterResponseNotAllowed;
 			if (lobby.members.Count >= lobby.maxMembers) return EChatRoomEnterResponse.k_EChatRoomEnterResponseFull;
 			lobby.members.Add(user);
 			lobby.memberData[user] = new Dictionary<string, string>();
@@ -248,7 +175,7 @@ namespace Steamworks
 				return;
 			}
 			if (lobby.owner == user) lobby.owner = lobby.members[0];
-			QueueCallback(new LobbyChatUpdate_t { m_ulSteamIDLobby = id.m_SteamID, m_ulSteamIDUserChanged = user.m_SteamID, m_ulSteamIDMakingChange = user.m_SteamID, m_rgfChatMemberStateChange = (uint)EChatMemberStateChange.k_EChatMemberStateChangeLeft }, id.m_SteamID);
+			QueueCallback(new LobbyChatUpdate_t(), id.m_SteamID);
 		}
 
 		internal static void SetData(Lobby lobby, string key, string value)
@@ -256,25 +183,12 @@ namespace Steamworks
 			string old;
 			if (lobby.data.TryGetValue(key, out old) && old == value) return;
 			lobby.data[key] = value;
-			QueueCallback(new LobbyDataUpdate_t { m_ulSteamIDLobby = lobby.id.m_SteamID, m_ulSteamIDMember = lobby.id.m_SteamID, m_bSuccess = 1 }, lobby.id.m_SteamID);
+			QueueCallback(new LobbyDataUpdate_t(), lobby.id.m_SteamID);
 		}
 
 		internal static LobbyEnter_t EnterResult(CSteamID lobby, EChatRoomEnterResponse response)
 		{
 			return new LobbyEnter_t { m_ulSteamIDLobby = lobby.m_SteamID, m_EChatRoomEnterResponse = (uint)response };
-		}
-
-		internal static bool Compare(int order, ELobbyComparison comparison)
-		{
-			switch (comparison)
-			{
-				case ELobbyComparison.k_ELobbyComparisonEqualToOrLessThan: return order <= 0;
-				case ELobbyComparison.k_ELobbyComparisonLessThan: return order < 0;
-				case ELobbyComparison.k_ELobbyComparisonGreaterThan: return order > 0;
-				case ELobbyComparison.k_ELobbyComparisonEqualToOrGreaterThan: return order >= 0;
-				case ELobbyComparison.k_ELobbyComparisonNotEqual: return order != 0;
-				default: return order == 0;
-			}
 		}
 	}
 }

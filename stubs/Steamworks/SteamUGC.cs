@@ -34,58 +34,6 @@ namespace Steamworks
 			punTimeStamp = (uint)new DateTimeOffset(Directory.GetLastWriteTimeUtc(folder)).ToUnixTimeSeconds();
 			return true;
 		}
-
-		public static SteamAPICall_t CreateItem(AppId_t nConsumerAppId, EWorkshopFileType eFileType)
-		{
-			ulong id = SteamLocal.NewItemId();
-			return SteamLocal.QueueCallResult(new CreateItemResult_t { m_eResult = EResult.k_EResultOK, m_nPublishedFileId = new PublishedFileId_t(id) });
-		}
-
-		public static UGCUpdateHandle_t StartItemUpdate(AppId_t nConsumerAppId, PublishedFileId_t nPublishedFileID)
-		{
-			SteamLocal.lastUpdate++;
-			SteamLocal.updates[SteamLocal.lastUpdate] = new SteamLocal.ItemUpdate { item = nPublishedFileID.m_PublishedFileId };
-			return new UGCUpdateHandle_t(SteamLocal.lastUpdate);
-		}
-
-		// Of an item's settings only its content matters to the local Steam; the others are accepted.
-		public static bool SetItemTitle(UGCUpdateHandle_t handle, string pchTitle) { return SteamLocal.updates.ContainsKey(handle.m_UGCUpdateHandle); }
-		public static bool SetItemDescription(UGCUpdateHandle_t handle, string pchDescription) { return SteamLocal.updates.ContainsKey(handle.m_UGCUpdateHandle); }
-		public static bool SetItemPreview(UGCUpdateHandle_t handle, string pszPreviewFile) { return SteamLocal.updates.ContainsKey(handle.m_UGCUpdateHandle); }
-		public static bool SetItemVisibility(UGCUpdateHandle_t handle, ERemoteStoragePublishedFileVisibility eVisibility) { return SteamLocal.updates.ContainsKey(handle.m_UGCUpdateHandle); }
-		public static bool SetItemTags(UGCUpdateHandle_t handle, IList<string> pTags) { return SteamLocal.updates.ContainsKey(handle.m_UGCUpdateHandle); }
-
-		public static bool SetItemContent(UGCUpdateHandle_t handle, string pszContentFolder)
-		{
-			SteamLocal.ItemUpdate update;
-			if (!SteamLocal.updates.TryGetValue(handle.m_UGCUpdateHandle, out update)) return false;
-			update.content = pszContentFolder;
-			return true;
-		}
-
-		// The content is installed at once; the status reads committing until the result is delivered.
-		public static SteamAPICall_t SubmitItemUpdate(UGCUpdateHandle_t handle, string pchChangeNote)
-		{
-			SteamLocal.ItemUpdate update;
-			if (!SteamLocal.updates.TryGetValue(handle.m_UGCUpdateHandle, out update)) return SteamAPICall_t.Invalid;
-			EResult result = update.content == null ? EResult.k_EResultOK : SteamLocal.InstallItem(update.item, update.content);
-			update.total = update.content != null && Directory.Exists(update.content) ? SteamLocal.FolderSize(update.content) : 0;
-			update.status = EItemUpdateStatus.k_EItemUpdateStatusCommittingChanges;
-			return SteamLocal.QueueCallResult(new SubmitItemUpdateResult_t { m_eResult = result, m_nPublishedFileId = new PublishedFileId_t(update.item) },
-				() => update.status = EItemUpdateStatus.k_EItemUpdateStatusInvalid);
-		}
-
-		public static EItemUpdateStatus GetItemUpdateProgress(UGCUpdateHandle_t handle, out ulong punBytesProcessed, out ulong punBytesTotal)
-		{
-			SteamLocal.ItemUpdate update;
-			if (!SteamLocal.updates.TryGetValue(handle.m_UGCUpdateHandle, out update))
-			{
-				punBytesProcessed = punBytesTotal = 0;
-				return EItemUpdateStatus.k_EItemUpdateStatusInvalid;
-			}
-			punBytesProcessed = punBytesTotal = update.total;
-			return update.status;
-		}
 	}
 
 	public static partial class SteamLocal
@@ -93,21 +41,10 @@ namespace Steamworks
 		// Setting: the folder whose subfolders, named by published file id, are the subscribed items.
 		public static string workshopFolder;
 
-		internal class ItemUpdate
-		{
-			public ulong item;
-			public string content;
-			public ulong total;
-			public EItemUpdateStatus status = EItemUpdateStatus.k_EItemUpdateStatusPreparingConfig;
-		}
-
-		internal static readonly Dictionary<ulong, ItemUpdate> updates = new Dictionary<ulong, ItemUpdate>();
-		internal static ulong lastUpdate;
 		static ulong lastItem;
 
 		static void ResetWorkshop()
 		{
-			updates.Clear();
 			lastItem = 1000000000UL;
 		}
 

@@ -12,24 +12,6 @@ namespace Steamworks
 			return SteamLocal.QueueCallResult(SteamLocal.FindResult(board));
 		}
 
-		public static SteamAPICall_t FindOrCreateLeaderboard(string pchLeaderboardName, ELeaderboardSortMethod eLeaderboardSortMethod, ELeaderboardDisplayType eLeaderboardDisplayType)
-		{
-			SteamLocal.Board board = SteamLocal.BoardNamed(pchLeaderboardName) ?? SteamLocal.NewBoard(pchLeaderboardName, eLeaderboardSortMethod, eLeaderboardDisplayType);
-			return SteamLocal.QueueCallResult(SteamLocal.FindResult(board));
-		}
-
-		public static string GetLeaderboardName(SteamLeaderboard_t hSteamLeaderboard)
-		{
-			SteamLocal.Board board = SteamLocal.BoardOf(hSteamLeaderboard);
-			return board == null ? string.Empty : board.name;
-		}
-
-		public static int GetLeaderboardEntryCount(SteamLeaderboard_t hSteamLeaderboard)
-		{
-			SteamLocal.Board board = SteamLocal.BoardOf(hSteamLeaderboard);
-			return board == null ? 0 : board.entries.Count;
-		}
-
 		// KeepBest keeps the better of the stored and the new score by the board's sort method;
 		// ForceUpdate stores the new one. An unknown board gives no call, as in Steam.
 		public static SteamAPICall_t UploadLeaderboardScore(SteamLeaderboard_t hSteamLeaderboard, ELeaderboardUploadScoreMethod eLeaderboardUploadScoreMethod, int nScore, int[] pScoreDetails, int cScoreDetailsCount)
@@ -38,8 +20,6 @@ namespace Steamworks
 			if (board == null) return SteamAPICall_t.Invalid;
 			int[] details = pScoreDetails == null ? new int[0] : SteamLocal.Head(pScoreDetails, cScoreDetailsCount);
 			SteamLocal.BoardEntry entry = board.entries.Find(e => e.user == SteamLocal.localUser);
-			int previousRank = entry == null ? 0 : board.RankOf(entry);
-			bool changed = true;
 			if (entry == null)
 			{
 				entry = new SteamLocal.BoardEntry { user = SteamLocal.localUser, score = nScore, details = details, order = ++SteamLocal.lastScoreOrder };
@@ -47,24 +27,11 @@ namespace Steamworks
 			}
 			else if (eLeaderboardUploadScoreMethod != ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest || board.Better(nScore, entry.score))
 			{
-				changed = entry.score != nScore;
 				entry.score = nScore;
 				entry.details = details;
 				entry.order = ++SteamLocal.lastScoreOrder;
 			}
-			else
-			{
-				changed = false;
-			}
-			return SteamLocal.QueueCallResult(new LeaderboardScoreUploaded_t
-			{
-				m_bSuccess = 1,
-				m_hSteamLeaderboard = hSteamLeaderboard,
-				m_nScore = nScore,
-				m_bScoreChanged = (byte)(changed ? 1 : 0),
-				m_nGlobalRankNew = board.RankOf(entry),
-				m_nGlobalRankPrevious = previousRank,
-			});
+			return SteamLocal.QueueCallResult(new LeaderboardScoreUploaded_t());
 		}
 
 		// Global: ranks nRangeStart..nRangeEnd (from 1). GlobalAroundUser: offsets around the local
@@ -103,7 +70,7 @@ namespace Steamworks
 				SteamLocal.BoardEntry e = ranked[i];
 				rows.Add(new SteamLocal.DownloadedEntry
 				{
-					entry = new LeaderboardEntry_t { m_steamIDUser = e.user, m_nGlobalRank = i + 1, m_nScore = e.score, m_cDetails = e.details.Length, m_hUGC = UGCHandle_t.Invalid },
+					entry = new LeaderboardEntry_t { m_steamIDUser = e.user, m_nGlobalRank = i + 1, m_nScore = e.score },
 					details = e.details,
 				});
 			}
@@ -111,7 +78,6 @@ namespace Steamworks
 			SteamLocal.downloads[SteamLocal.lastEntries] = rows;
 			return SteamLocal.QueueCallResult(new LeaderboardScoresDownloaded_t
 			{
-				m_hSteamLeaderboard = hSteamLeaderboard,
 				m_hSteamLeaderboardEntries = new SteamLeaderboardEntries_t(SteamLocal.lastEntries),
 				m_cEntryCount = rows.Count,
 			});
@@ -167,7 +133,6 @@ namespace Steamworks
 				return ranked;
 			}
 
-			public int RankOf(BoardEntry entry) { return Ranked().IndexOf(entry) + 1; }
 		}
 
 		static readonly List<Board> boards = new List<Board>();
@@ -180,16 +145,16 @@ namespace Steamworks
 		{
 			boards.Clear();
 			downloads.Clear();
-			NewBoard("Singleplayer High Score", ELeaderboardSortMethod.k_ELeaderboardSortMethodDescending, ELeaderboardDisplayType.k_ELeaderboardDisplayTypeNumeric);
-			NewBoard("Singleplayer Completion Time", ELeaderboardSortMethod.k_ELeaderboardSortMethodAscending, ELeaderboardDisplayType.k_ELeaderboardDisplayTypeTimeMilliSeconds);
-			NewBoard("Survival Wave", ELeaderboardSortMethod.k_ELeaderboardSortMethodDescending, ELeaderboardDisplayType.k_ELeaderboardDisplayTypeNumeric);
+			NewBoard("Singleplayer High Score", ELeaderboardSortMethod.k_ELeaderboardSortMethodDescending);
+			NewBoard("Singleplayer Completion Time", ELeaderboardSortMethod.k_ELeaderboardSortMethodAscending);
+			NewBoard("Survival Wave", ELeaderboardSortMethod.k_ELeaderboardSortMethodDescending);
 		}
 
 		// Another user's score on a board (the board made, descending, if unknown); it replaces
 		// that user's earlier score. Returns that user's id.
 		public static CSteamID AddLeaderboardEntry(string boardName, string personaName, int score)
 		{
-			Board board = BoardNamed(boardName) ?? NewBoard(boardName, ELeaderboardSortMethod.k_ELeaderboardSortMethodDescending, ELeaderboardDisplayType.k_ELeaderboardDisplayTypeNumeric);
+			Board board = BoardNamed(boardName) ?? NewBoard(boardName, ELeaderboardSortMethod.k_ELeaderboardSortMethodDescending);
 			CSteamID user = UserNamed(personaName);
 			board.entries.RemoveAll(e => e.user == user);
 			board.entries.Add(new BoardEntry { user = user, score = score, details = new int[0], order = ++lastScoreOrder });
@@ -200,7 +165,7 @@ namespace Steamworks
 
 		internal static Board BoardOf(SteamLeaderboard_t handle) { return boards.Find(b => b.handle == handle); }
 
-		internal static Board NewBoard(string name, ELeaderboardSortMethod sort, ELeaderboardDisplayType display)
+		internal static Board NewBoard(string name, ELeaderboardSortMethod sort)
 		{
 			Board board = new Board { handle = new SteamLeaderboard_t((ulong)boards.Count + 1), name = name, sort = sort };
 			boards.Add(board);

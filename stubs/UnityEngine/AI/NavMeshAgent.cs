@@ -4,23 +4,10 @@ namespace UnityEngine.AI {
 	public class NavMeshAgent : Behaviour {
 
 		Vector3 target;
-		NavMeshPath currentPath = new NavMeshPath ();
 
 		public float speed { get; set; } = 3.5f;
-		public float angularSpeed { get; set; } = 120f;
-		public float acceleration { get; set; } = 8f;
-		public float stoppingDistance { get; set; }
-		public bool autoBraking { get; set; } = true;
-		public bool updatePosition { get; set; } = true;
-		public bool updateRotation { get; set; } = true;
-		public int areaMask { get; set; } = NavMesh.AllAreas;
 		public Vector3 velocity { get; set; }
-		public bool isStopped { get; set; }
 		public bool hasPath { get; private set; }
-
-		public bool pathPending {
-			get { return false; }
-		}
 
 		public bool isOnNavMesh {
 			get { return isActiveAndEnabled; }
@@ -31,37 +18,17 @@ namespace UnityEngine.AI {
 			set { SetDestination (value); }
 		}
 
-		public float remainingDistance {
-			get { return hasPath ? Vector3.Distance (transform.position, target) : 0f; }
-		}
-
-		public NavMeshPath path {
-			get { return currentPath; }
-			set { currentPath = value ?? new NavMeshPath (); }
-		}
-
 		public bool SetDestination (Vector3 target) {
 			if (!isOnNavMesh) {
 				return false;
 			}
 			this.target = target;
 			hasPath = true;
-			currentPath.corners = new[] { transform.position, target };
-			currentPath.status = NavMeshPathStatus.PathComplete;
 			return true;
 		}
 
 		public void ResetPath () {
 			hasPath = false;
-			currentPath.ClearCorners ();
-		}
-
-		public void Stop () {
-			isStopped = true;
-		}
-
-		public void Resume () {
-			isStopped = false;
 		}
 
 		public bool Warp (Vector3 newPosition) {

@@ -1,4 +1,4 @@
-// Stand-in plumbing for the engine's internal media update: ticks animators, particle systems, audio sources and movies once a frame.
+// Stand-in plumbing for the engine's internal media update: ticks animators once a frame.
 using System;
 using System.Collections.Generic;
 

@@ -14,18 +14,12 @@ namespace UnityEngine {
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor; } }
-		public static bool isPlaying { get { return true; } }
-		public static bool runInBackground { get; set; }
-		public static string version { get; set; } = "1.0";
-		public static string openedURL { get; private set; }
 
 		public static void Quit () {
 			Engine.RequestQuit ();
 		}
 
 		public static void OpenURL (string url) {
-			openedURL = url;
 		}
 	}
 
@@ -63,42 +57,16 @@ namespace UnityEngine {
 			Engine.Log (LogType.Log, message?.ToString () ?? "Null");
 		}
 
-		public static void Log (object message, Object context) {
-			Log (message);
-		}
-
 		public static void LogWarning (object message) {
 			Engine.Log (LogType.Warning, message?.ToString () ?? "Null");
-		}
-
-		public static void LogWarning (object message, Object context) {
-			LogWarning (message);
 		}
 
 		public static void LogError (object message) {
 			Engine.Log (LogType.Error, message?.ToString () ?? "Null");
 		}
 
-		public static void LogError (object message, Object context) {
-			LogError (message);
-		}
-
-		public static void LogFormat (string format, params object[] args) {
-			Log (string.Format (format, args));
-		}
-
-		public static void LogErrorFormat (string format, params object[] args) {
-			LogError (string.Format (format, args));
-		}
-
 		public static void LogException (Exception exception) {
 			Engine.Log (LogType.Exception, exception.ToString ());
-		}
-
-		public static void DrawLine (Vector3 start, Vector3 end, Color color = default (Color), float duration = 0f) {
-		}
-
-		public static void DrawRay (Vector3 start, Vector3 dir, Color color = default (Color), float duration = 0f) {
 		}
 	}
 
@@ -117,27 +85,9 @@ namespace UnityEngine {
 	public static class Input {
 
 		public static bool anyKey { get { return false; } }
-		public static bool anyKeyDown { get { return false; } }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
 
 		public static bool GetKeyDown (KeyCode key) {
 			return false;
-		}
-
-		public static bool GetKey (KeyCode key) {
-			return false;
-		}
-
-		public static bool GetKeyUp (KeyCode key) {
-			return false;
-		}
-
-		public static bool GetButtonDown (string buttonName) {
-			return false;
-		}
-
-		public static float GetAxis (string axisName) {
-			return 0f;
 		}
 
 		public static void ResetInputAxes () {

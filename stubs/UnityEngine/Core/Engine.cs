@@ -132,10 +132,6 @@ namespace UnityEngine {
 			return m;
 		}
 
-		internal static bool HasMessage (Component c, string name) {
-			return FindMethod (c.GetType (), name, 0) != null;
-		}
-
 		static object Invoke (Component c, MethodInfo m, object[] args) {
 			try {
 				return m.Invoke (c, args);
@@ -153,25 +149,8 @@ namespace UnityEngine {
 			}
 			object result = Invoke (c, m, null);
 			if (result is IEnumerator routine && c is MonoBehaviour mb) {
-				StartCoroutine (mb, routine, name);
+				StartCoroutine (mb, routine);
 			}
-		}
-
-		internal static bool Send (Component c, string name, object value) {
-			MethodInfo m = FindMethod (c.GetType (), name, 1);
-			if (m != null) {
-				object result = Invoke (c, m, new [] { value });
-				if (result is IEnumerator routine && c is MonoBehaviour mb) {
-					StartCoroutine (mb, routine, name);
-				}
-				return true;
-			}
-			m = FindMethod (c.GetType (), name, 0);
-			if (m != null) {
-				Call (c, name);
-				return true;
-			}
-			return false;
 		}
 
 		// Delivers a physics message such as OnTriggerEnter(Collider) to every script on the object, as the engine would.
@@ -187,14 +166,6 @@ namespace UnityEngine {
 					}
 				}
 			}
-		}
-
-		internal static IEnumerator CallForRoutine (MonoBehaviour c, string name, object value) {
-			MethodInfo m = FindMethod (c.GetType (), name, value == null ? 0 : 1) ?? FindMethod (c.GetType (), name, 1);
-			if (m == null) {
-				return null;
-			}
-			return Invoke (c, m, m.GetParameters ().Length == 0 ? null : new [] { value }) as IEnumerator;
 		}
 
 		// Life cycle
@@ -338,6 +309,10 @@ namespace UnityEngine {
 			invokes.Add (new Invocation { owner = owner, method = method, time = Time.time + delay, repeat = repeat });
 		}
 
+		internal static bool IsInvoking (MonoBehaviour owner, string method) {
+			return invokes.Any (i => !i.cancelled && i.owner == (object)owner && (method == null || i.method == method));
+		}
+
 		internal static void CancelInvokes (MonoBehaviour owner, string method) {
 			foreach (Invocation i in invokes) {
 				if (i.owner == (object)owner && (method == null || i.method == method)) {
@@ -347,25 +322,19 @@ namespace UnityEngine {
 			invokes.RemoveAll (i => i.cancelled);
 		}
 
-		internal static bool IsInvoking (MonoBehaviour owner, string method) {
-			return invokes.Any (i => !i.cancelled && i.owner == (object)owner && (method == null || i.method == method));
-		}
-
 		static void RunInvokes () {
 			while (true) {
 				Invocation next = invokes.Where (i => !i.cancelled && i.time <= Time.time).OrderBy (i => i.time).FirstOrDefault ();
 				if (next == null) {
 					break;
 				}
-				if (next.repeat > 0f) {
+				if (next.repeat > 0f && !next.owner.destroyed) {
 					next.time += next.repeat;
 				} else {
 					next.cancelled = true;
 					invokes.Remove (next);
 				}
 				if (next.owner.destroyed) {
-					next.cancelled = true;
-					invokes.Remove (next);
 					continue;
 				}
 				MethodInfo m = FindMethod (next.owner.GetType (), next.method, 0);
@@ -379,7 +348,7 @@ namespace UnityEngine {
 
 		// Coroutines
 
-		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator routine, string methodName) {
+		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator routine) {
 			if (routine == null) {
 				return null;
 			}
@@ -387,7 +356,7 @@ namespace UnityEngine {
 				Debug.LogError ("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+			Coroutine co = new Coroutine { owner = owner, routine = routine };
 			coroutines.Add (co);
 			Advance (co);
 			return co;
@@ -442,7 +411,7 @@ namespace UnityEngine {
 			case WaitForSeconds s:
 				return Time.time >= co.waitStart + s.seconds;
 			case WaitForSecondsRealtime r:
-				return Time.realtimeSinceStartup >= co.waitStartRealtime + r.waitTime;
+				return Time.realtimeSinceStartup >= co.waitStartRealtime + r.seconds;
 			case Coroutine other:
 				return other.done;
 			case AsyncOperation op:
@@ -519,7 +488,6 @@ namespace UnityEngine {
 			map [source] = go;
 			go.tag = source.tag;
 			go.layer = source.layer;
-			go.isStatic = source.isStatic;
 			if (!source.activeSelf) {
 				go.SetActive (false);
 			}
@@ -570,7 +538,6 @@ namespace UnityEngine {
 			}
 			pendingDestroys.RemoveAll (d => d.target.destroyed);
 			SceneManager.activeScene = new Scene (name);
-			Time.levelLoadTime = Time.time;
 			int before = objects.Count;
 			List<GameObject> existing = objects.ToList ();
 			building++;
@@ -583,7 +550,6 @@ namespace UnityEngine {
 			foreach (Component c in made.SelectMany (g => g.components).OrderBy (ExecutionOrder).ToArray ()) {
 				AwakeAndEnable (c);
 			}
-			SceneManager.RaiseSceneLoaded ();
 			SceneLoaded?.Invoke (name);
 		}
 

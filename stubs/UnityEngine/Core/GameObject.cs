@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine {
 
@@ -10,12 +9,10 @@ namespace UnityEngine {
 
 		internal readonly List<Component> components = new List<Component> ();
 		internal bool dontDestroyOnLoad;
-		internal bool everActive;
 		bool active = true;
 
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
-		public bool isStatic { get; set; }
 
 		public GameObject () : this ("New Game Object") {
 		}
@@ -28,22 +25,12 @@ namespace UnityEngine {
 			Engine.Register (this);
 		}
 
-		public GameObject (string name, params Type[] components) : this (name) {
-			foreach (Type type in components) {
-				AddComponent (type);
-			}
-		}
-
 		public Transform transform {
 			get { return (Transform)components [0]; }
 		}
 
 		public GameObject gameObject {
 			get { return this; }
-		}
-
-		public Scene scene {
-			get { return SceneManager.GetActiveScene (); }
 		}
 
 		public bool activeSelf {
@@ -104,21 +91,8 @@ namespace UnityEngine {
 			return null;
 		}
 
-		public Component GetComponent (string type) {
-			return components.FirstOrDefault (c => !c.destroyed && c.GetType ().Name == type);
-		}
-
 		public T[] GetComponents<T> () {
 			return components.Where (c => !c.destroyed && c is T).Cast<T> ().ToArray ();
-		}
-
-		public void GetComponents<T> (List<T> results) {
-			results.Clear ();
-			results.AddRange (GetComponents<T> ());
-		}
-
-		public Component[] GetComponents (Type type) {
-			return components.Where (c => !c.destroyed && type.IsInstanceOfType (c)).ToArray ();
 		}
 
 		public T GetComponentInChildren<T> () {
@@ -129,21 +103,12 @@ namespace UnityEngine {
 			return GetComponentsInChildren<T> (includeInactive).FirstOrDefault ();
 		}
 
-		public Component GetComponentInChildren (Type type) {
-			return Hierarchy (false).Select (g => g.GetComponent (type)).FirstOrDefault (c => c != null);
-		}
-
 		public T[] GetComponentsInChildren<T> () {
 			return GetComponentsInChildren<T> (false);
 		}
 
 		public T[] GetComponentsInChildren<T> (bool includeInactive) {
 			return Hierarchy (includeInactive).SelectMany (g => g.GetComponents<T> ()).ToArray ();
-		}
-
-		public void GetComponentsInChildren<T> (bool includeInactive, List<T> results) {
-			results.Clear ();
-			results.AddRange (GetComponentsInChildren<T> (includeInactive));
 		}
 
 		public T GetComponentInParent<T> () {
@@ -158,16 +123,6 @@ namespace UnityEngine {
 			return default (T);
 		}
 
-		public T[] GetComponentsInParent<T> (bool includeInactive = false) {
-			List<T> list = new List<T> ();
-			for (Transform t = transform; t != null; t = t.parent) {
-				if (includeInactive || t.gameObject.activeInHierarchy) {
-					list.AddRange (t.gameObject.GetComponents<T> ());
-				}
-			}
-			return list.ToArray ();
-		}
-
 		// This object and its descendants, depth first; inactive ones only when asked for.
 		internal IEnumerable<GameObject> Hierarchy (bool includeInactive) {
 			if (!includeInactive && !activeInHierarchy) {
@@ -178,28 +133,6 @@ namespace UnityEngine {
 				foreach (GameObject g in child.gameObject.Hierarchy (includeInactive)) {
 					yield return g;
 				}
-			}
-		}
-
-		public void SendMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-			bool received = false;
-			foreach (Component c in components.ToArray ()) {
-				if (c is MonoBehaviour && !c.destroyed) {
-					received |= Engine.Send (c, methodName, value);
-				}
-			}
-			if (!received && options == SendMessageOptions.RequireReceiver) {
-				Debug.LogError ("SendMessage " + methodName + " has no receiver!");
-			}
-		}
-
-		public void SendMessage (string methodName, SendMessageOptions options) {
-			SendMessage (methodName, null, options);
-		}
-
-		public void BroadcastMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-			foreach (GameObject g in Hierarchy (false).ToArray ()) {
-				g.SendMessage (methodName, value, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 
@@ -231,23 +164,5 @@ namespace UnityEngine {
 		public static GameObject[] FindGameObjectsWithTag (string tag) {
 			return Engine.Objects.Where (g => g.tag == tag && g.activeInHierarchy).ToArray ();
 		}
-
-		public static GameObject CreatePrimitive (PrimitiveType type) {
-			return new GameObject (type.ToString ());
-		}
-	}
-
-	public enum SendMessageOptions {
-		RequireReceiver = 0,
-		DontRequireReceiver = 1
-	}
-
-	public enum PrimitiveType {
-		Sphere = 0,
-		Capsule = 1,
-		Cylinder = 2,
-		Cube = 3,
-		Plane = 4,
-		Quad = 5
 	}
 }

@@ -5,8 +5,6 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 
-		public bool useGUILayout { get; set; } = true;
-
 		public void Invoke (string methodName, float time) {
 			Engine.AddInvoke (this, methodName, time, -1f);
 		}
@@ -32,32 +30,15 @@ namespace UnityEngine {
 		}
 
 		public Coroutine StartCoroutine (IEnumerator routine) {
-			return Engine.StartCoroutine (this, routine, null);
-		}
-
-		public Coroutine StartCoroutine (string methodName, object value = null) {
-			IEnumerator routine = Engine.CallForRoutine (this, methodName, value);
-			return routine == null ? null : Engine.StartCoroutine (this, routine, methodName);
+			return Engine.StartCoroutine (this, routine);
 		}
 
 		public void StopCoroutine (IEnumerator routine) {
 			Engine.StopCoroutines (this, c => c.routine == routine);
 		}
 
-		public void StopCoroutine (Coroutine routine) {
-			Engine.StopCoroutines (this, c => c == routine);
-		}
-
-		public void StopCoroutine (string methodName) {
-			Engine.StopCoroutines (this, c => c.methodName == methodName);
-		}
-
 		public void StopAllCoroutines () {
 			Engine.StopCoroutines (this, c => true);
-		}
-
-		public static void print (object message) {
-			Debug.Log (message);
 		}
 	}
 
@@ -65,10 +46,6 @@ namespace UnityEngine {
 
 		public static T CreateInstance<T> () where T : ScriptableObject {
 			return (T)System.Activator.CreateInstance (typeof (T), true);
-		}
-
-		public static ScriptableObject CreateInstance (System.Type type) {
-			return (ScriptableObject)System.Activator.CreateInstance (type, true);
 		}
 	}
 }

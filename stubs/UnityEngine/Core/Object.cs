@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Object: identity, destruction, Instantiate and the find calls.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
@@ -15,12 +14,6 @@ namespace UnityEngine {
 		public virtual string name {
 			get { return objectName; }
 			set { objectName = value; }
-		}
-
-		public HideFlags hideFlags { get; set; }
-
-		public int GetInstanceID () {
-			return instanceId;
 		}
 
 		static bool IsNull (Object o) {
@@ -92,14 +85,6 @@ namespace UnityEngine {
 			return (T)Engine.Clone (original, position, rotation, parent, true);
 		}
 
-		public static T Instantiate<T> (T original, Transform parent) where T : Object {
-			return (T)Engine.Clone (original, null, null, parent, false);
-		}
-
-		public static T Instantiate<T> (T original, Transform parent, bool instantiateInWorldSpace) where T : Object {
-			return (T)Engine.Clone (original, null, null, parent, instantiateInWorldSpace);
-		}
-
 		public static T FindObjectOfType<T> () where T : Object {
 			return (T)FindObjectOfType (typeof (T));
 		}
@@ -111,22 +96,5 @@ namespace UnityEngine {
 		public static T[] FindObjectsOfType<T> () where T : Object {
 			return Engine.FindObjects (typeof (T), false).Cast<T> ().ToArray ();
 		}
-
-		public static Object[] FindObjectsOfType (Type type) {
-			return Engine.FindObjects (type, false).ToArray ();
-		}
-	}
-
-	[Flags]
-	public enum HideFlags {
-		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSaveInEditor = 4,
-		NotEditable = 8,
-		DontSaveInBuild = 16,
-		DontUnloadUnusedAsset = 32,
-		DontSave = 52,
-		HideAndDontSave = 61
 	}
 }

@@ -11,21 +11,6 @@ namespace UnityEngine {
 		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
-		internal static float levelLoadTime;
-
-		public static float smoothDeltaTime {
-			get { return deltaTime; }
-		}
-
-		public static float fixedTime {
-			get { return time; }
-		}
-
-		public static float timeSinceLevelLoad {
-			get { return time - levelLoadTime; }
-		}
 
 		public static float timeScale {
 			get { return scale; }
@@ -43,7 +28,7 @@ namespace UnityEngine {
 
 		internal static void Reset () {
 			scale = 1f;
-			deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = levelLoadTime = 0f;
+			deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = 0f;
 			frameCount = 0;
 		}
 	}

@@ -12,7 +12,6 @@ namespace UnityEngine {
 		public Vector3 localPosition { get; set; }
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = Vector3.one;
-		public bool hasChanged { get; set; }
 
 		internal void MoveTo (Transform replacement) {
 			replacement.Attach (gameObject);
@@ -87,31 +86,6 @@ namespace UnityEngine {
 			p?.children.Add (this);
 		}
 
-		public void DetachChildren () {
-			foreach (Transform child in children.ToArray ()) {
-				child.SetParent (null);
-			}
-		}
-
-		public int GetSiblingIndex () {
-			return parentTransform == null ? 0 : parentTransform.children.IndexOf (this);
-		}
-
-		public void SetSiblingIndex (int index) {
-			if (parentTransform != null) {
-				parentTransform.children.Remove (this);
-				parentTransform.children.Insert (Mathf.Clamp (index, 0, parentTransform.children.Count), this);
-			}
-		}
-
-		public void SetAsFirstSibling () {
-			SetSiblingIndex (0);
-		}
-
-		public void SetAsLastSibling () {
-			SetSiblingIndex (int.MaxValue);
-		}
-
 		public bool IsChildOf (Transform p) {
 			for (Transform t = this; t != null; t = t.parentTransform) {
 				if (t == p) {
@@ -137,10 +111,6 @@ namespace UnityEngine {
 				t = next;
 			}
 			return t;
-		}
-
-		public Transform FindChild (string n) {
-			return Find (n);
 		}
 
 		public Vector3 position {
@@ -186,16 +156,8 @@ namespace UnityEngine {
 			get { return Matrix4x4.TRS (position, rotation, lossyScale); }
 		}
 
-		public Matrix4x4 worldToLocalMatrix {
-			get { return localToWorldMatrix.inverse; }
-		}
-
 		public Vector3 TransformPoint (Vector3 p) {
 			return position + rotation * Vector3.Scale (lossyScale, p);
-		}
-
-		public Vector3 TransformPoint (float x, float y, float z) {
-			return TransformPoint (new Vector3 (x, y, z));
 		}
 
 		public Vector3 InverseTransformPoint (Vector3 p) {
@@ -208,45 +170,12 @@ namespace UnityEngine {
 			return rotation * d;
 		}
 
-		public Vector3 TransformDirection (float x, float y, float z) {
-			return TransformDirection (new Vector3 (x, y, z));
-		}
-
-		public Vector3 InverseTransformDirection (Vector3 d) {
-			return Quaternion.Inverse (rotation) * d;
-		}
-
-		public Vector3 TransformVector (Vector3 v) {
-			return rotation * Vector3.Scale (lossyScale, v);
-		}
-
-		public void SetPositionAndRotation (Vector3 p, Quaternion r) {
-			position = p;
-			rotation = r;
-		}
-
 		public void Translate (Vector3 translation) {
 			Translate (translation, Space.Self);
 		}
 
 		public void Translate (Vector3 translation, Space relativeTo) {
 			position += relativeTo == Space.Self ? TransformDirection (translation) : translation;
-		}
-
-		public void Translate (float x, float y, float z) {
-			Translate (new Vector3 (x, y, z), Space.Self);
-		}
-
-		public void Translate (float x, float y, float z, Space relativeTo) {
-			Translate (new Vector3 (x, y, z), relativeTo);
-		}
-
-		public void Translate (Vector3 translation, Transform relativeTo) {
-			position += relativeTo == null ? translation : relativeTo.TransformDirection (translation);
-		}
-
-		public void Rotate (Vector3 eulers) {
-			Rotate (eulers, Space.Self);
 		}
 
 		public void Rotate (Vector3 eulers, Space relativeTo) {
@@ -260,48 +189,6 @@ namespace UnityEngine {
 
 		public void Rotate (float x, float y, float z) {
 			Rotate (new Vector3 (x, y, z), Space.Self);
-		}
-
-		public void Rotate (float x, float y, float z, Space relativeTo) {
-			Rotate (new Vector3 (x, y, z), relativeTo);
-		}
-
-		public void Rotate (Vector3 axis, float angle) {
-			Rotate (axis, angle, Space.Self);
-		}
-
-		public void Rotate (Vector3 axis, float angle, Space relativeTo) {
-			Quaternion q = Quaternion.AngleAxis (angle, axis);
-			if (relativeTo == Space.Self) {
-				localRotation = localRotation * q;
-			} else {
-				rotation = q * rotation;
-			}
-		}
-
-		public void RotateAround (Vector3 point, Vector3 axis, float angle) {
-			Quaternion q = Quaternion.AngleAxis (angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-
-		public void LookAt (Transform target) {
-			LookAt (target.position, Vector3.up);
-		}
-
-		public void LookAt (Transform target, Vector3 worldUp) {
-			LookAt (target.position, worldUp);
-		}
-
-		public void LookAt (Vector3 worldPosition) {
-			LookAt (worldPosition, Vector3.up);
-		}
-
-		public void LookAt (Vector3 worldPosition, Vector3 worldUp) {
-			Vector3 dir = worldPosition - position;
-			if (dir != Vector3.zero) {
-				rotation = Quaternion.LookRotation (dir, worldUp);
-			}
 		}
 	}
 

@@ -17,7 +17,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public Vector3 size { get { return m_Extents * 2.0F; } set { m_Extents = value * 0.5F; } }
 		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
 		public Vector3 min { get { return center - extents; } set { SetMinMax(value, max); } }
 		public Vector3 max { get { return center + extents; } set { SetMinMax(min, value); } }
@@ -28,37 +27,6 @@ namespace UnityEngine
 			center = min + extents;
 		}
 
-		public void Encapsulate(Vector3 point)
-		{
-			SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
-		}
-
-		public void Encapsulate(Bounds bounds)
-		{
-			Encapsulate(bounds.center - bounds.extents);
-			Encapsulate(bounds.center + bounds.extents);
-		}
-
-		public void Expand(float amount)
-		{
-			amount *= .5f;
-			extents += new Vector3(amount, amount, amount);
-		}
-
-		public void Expand(Vector3 amount)
-		{
-			extents += amount * .5f;
-		}
-
-		// Touching boxes intersect.
-		public bool Intersects(Bounds bounds)
-		{
-			Vector3 aMin = min, aMax = max, bMin = bounds.min, bMax = bounds.max;
-			return (aMin.x <= bMax.x) && (aMax.x >= bMin.x) &&
-				(aMin.y <= bMax.y) && (aMax.y >= bMin.y) &&
-				(aMin.z <= bMax.z) && (aMax.z >= bMin.z);
-		}
-
 		// Points on the faces are inside.
 		public bool Contains(Vector3 point)
 		{
@@ -67,83 +35,6 @@ namespace UnityEngine
 				&& point.y >= lo.y && point.y <= hi.y
 				&& point.z >= lo.z && point.z <= hi.z;
 		}
-
-		// The nearest point of the box; the point itself where it is inside.
-		public Vector3 ClosestPoint(Vector3 point)
-		{
-			Vector3 lo = min, hi = max;
-			return new Vector3(
-				Mathf.Clamp(point.x, lo.x, hi.x),
-				Mathf.Clamp(point.y, lo.y, hi.y),
-				Mathf.Clamp(point.z, lo.z, hi.z));
-		}
-
-		public float SqrDistance(Vector3 point)
-		{
-			return (ClosestPoint(point) - point).sqrMagnitude;
-		}
-
-		public bool IntersectRay(Ray ray)
-		{
-			float distance;
-			return IntersectRay(ray, out distance);
-		}
-
-		// Slab test. distance is where the ray enters the box; negative where the ray starts inside it.
-		public bool IntersectRay(Ray ray, out float distance)
-		{
-			Vector3 o = ray.origin;
-			Vector3 d = ray.direction;
-			Vector3 lo = min, hi = max;
-			float tmin = float.NegativeInfinity;
-			float tmax = float.PositiveInfinity;
-			for (int i = 0; i < 3; i++)
-			{
-				if (Math.Abs(d[i]) < 1e-12F)
-				{
-					if (o[i] < lo[i] || o[i] > hi[i])
-					{
-						distance = 0F;
-						return false;
-					}
-				}
-				else
-				{
-					float inv = 1F / d[i];
-					float t1 = (lo[i] - o[i]) * inv;
-					float t2 = (hi[i] - o[i]) * inv;
-					if (t1 > t2)
-					{
-						float tmp = t1;
-						t1 = t2;
-						t2 = tmp;
-					}
-					if (t1 > tmin)
-						tmin = t1;
-					if (t2 < tmax)
-						tmax = t2;
-					if (tmin > tmax)
-					{
-						distance = 0F;
-						return false;
-					}
-				}
-			}
-			if (tmax < 0F)
-			{
-				distance = 0F;
-				return false;
-			}
-			distance = tmin;
-			return true;
-		}
-
-		public static bool operator ==(Bounds lhs, Bounds rhs)
-		{
-			return lhs.center == rhs.center && lhs.extents == rhs.extents;
-		}
-
-		public static bool operator !=(Bounds lhs, Bounds rhs) { return !(lhs == rhs); }
 
 		public override bool Equals(object other)
 		{
@@ -159,11 +50,6 @@ namespace UnityEngine
 		public override string ToString()
 		{
 			return string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}", m_Center, m_Extents);
-		}
-
-		public string ToString(string format)
-		{
-			return string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}", m_Center.ToString(format), m_Extents.ToString(format));
 		}
 	}
 }

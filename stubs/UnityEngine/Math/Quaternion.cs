@@ -47,8 +47,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
-
 		public static Quaternion identity { get { return new Quaternion(0F, 0F, 0F, 1F); } }
 
 		public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
@@ -83,20 +81,7 @@ namespace UnityEngine
 			return res;
 		}
 
-		static bool IsEqualUsingDot(float dot) { return dot > 1.0f - kEpsilon; }
-
-		// Unity's == compares the rotations by their dot product, so q and -q are not equal.
-		public static bool operator ==(Quaternion lhs, Quaternion rhs) { return IsEqualUsingDot(Dot(lhs, rhs)); }
-		public static bool operator !=(Quaternion lhs, Quaternion rhs) { return !(lhs == rhs); }
-
 		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-
-		// Angle in degrees between two rotations.
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float dot = Dot(a, b);
-			return IsEqualUsingDot(dot) ? 0.0f : (float)Math.Acos(Math.Min(Math.Abs(dot), 1.0F)) * 2.0F * Mathf.Rad2Deg;
-		}
 
 		// Rotation of z degrees about z, then x about x, then y about y.
 		public static Quaternion Euler(float x, float y, float z) { return FromEulerRad(new Vector3(x, y, z) * Mathf.Deg2Rad); }
@@ -109,35 +94,6 @@ namespace UnityEngine
 			set { this = FromEulerRad(value * Mathf.Deg2Rad); }
 		}
 
-		public void SetEulerAngles(Vector3 euler) { this = FromEulerRad(euler * Mathf.Deg2Rad); }
-
-		public static Quaternion AngleAxis(float angle, Vector3 axis)
-		{
-			float mag = axis.magnitude;
-			if (mag > 0.000001F)
-			{
-				float halfAngle = angle * Mathf.Deg2Rad * 0.5F;
-				float s = (float)Math.Sin(halfAngle) / mag;
-				return new Quaternion(s * axis.x, s * axis.y, s * axis.z, (float)Math.Cos(halfAngle));
-			}
-			return identity;
-		}
-
-		public void ToAngleAxis(out float angle, out Vector3 axis)
-		{
-			Quaternion q = Normalize(this);
-			float radians = 2.0f * (float)Math.Acos(Math.Max(-1F, Math.Min(1F, q.w)));
-			if (Math.Abs(radians) < 0.000001F)
-			{
-				axis = new Vector3(1F, 0F, 0F);
-				angle = 0F;
-				return;
-			}
-			float div = 1.0f / (float)Math.Sqrt(1.0f - q.w * q.w);
-			axis = new Vector3(q.x * div, q.y * div, q.z * div);
-			angle = radians * Mathf.Rad2Deg;
-		}
-
 		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
 		{
 			float fromMag = fromDirection.magnitude;
@@ -146,8 +102,6 @@ namespace UnityEngine
 				return identity;
 			return MatrixToQuaternion(FromToMatrix(fromDirection / fromMag, toDirection / toMag));
 		}
-
-		public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection) { this = FromToRotation(fromDirection, toDirection); }
 
 		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 
@@ -163,40 +117,6 @@ namespace UnityEngine
 			if (mag > kVectorEpsilon)
 				return MatrixToQuaternion(FromToMatrix(new Vector3(0F, 0F, 1F), forward / mag));
 			return identity;
-		}
-
-		public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
-		public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
-
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-
-		public static Quaternion SlerpUnclamped(Quaternion q1, Quaternion q2, float t)
-		{
-			float dot = Dot(q1, q2);
-			Quaternion tmp;
-			// Take the shorter way round.
-			if (dot < 0.0f)
-			{
-				dot = -dot;
-				tmp = new Quaternion(-q2.x, -q2.y, -q2.z, -q2.w);
-			}
-			else
-				tmp = q2;
-
-			if (dot < 0.95f)
-			{
-				float angle = (float)Math.Acos(dot);
-				float sinadiv = 1.0f / (float)Math.Sin(angle);
-				float sinat = (float)Math.Sin(angle * t);
-				float sinaomt = (float)Math.Sin(angle * (1.0f - t));
-				return new Quaternion(
-					(q1.x * sinaomt + tmp.x * sinat) * sinadiv,
-					(q1.y * sinaomt + tmp.y * sinat) * sinadiv,
-					(q1.z * sinaomt + tmp.z * sinat) * sinadiv,
-					(q1.w * sinaomt + tmp.w * sinat) * sinadiv);
-			}
-			// Close rotations: normalised linear interpolation.
-			return LerpUnclamped(q1, tmp, t);
 		}
 
 		// Normalised linear interpolation, t clamped to 0..1.
@@ -224,14 +144,6 @@ namespace UnityEngine
 			return Normalize(tmp);
 		}
 
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-		{
-			float angle = Angle(from, to);
-			if (angle == 0.0f)
-				return to;
-			return SlerpUnclamped(from, to, Math.Min(1.0f, maxDegreesDelta / angle));
-		}
-
 		public static Quaternion Inverse(Quaternion rotation)
 		{
 			return new Quaternion(-rotation.x, -rotation.y, -rotation.z, rotation.w);
@@ -244,9 +156,6 @@ namespace UnityEngine
 				return identity;
 			return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
 		}
-
-		public void Normalize() { this = Normalize(this); }
-		public Quaternion normalized { get { return Normalize(this); } }
 
 		public override bool Equals(object other)
 		{
@@ -265,13 +174,6 @@ namespace UnityEngine
 		public override string ToString()
 		{
 			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
-		}
-
-		public string ToString(string format)
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2}, {3})",
-				x.ToString(format, CultureInfo.InvariantCulture), y.ToString(format, CultureInfo.InvariantCulture),
-				z.ToString(format, CultureInfo.InvariantCulture), w.ToString(format, CultureInfo.InvariantCulture));
 		}
 
 		// ---- The engine's native conversions, written out ----

@@ -69,23 +69,6 @@ namespace UnityEngine.Networking {
 			return true;
 		}
 
-		public static bool RemovePlayer (short playerControllerId) {
-			PlayerController local = s_LocalPlayers.Find (p => p.playerControllerId == playerControllerId && p.gameObject);
-			if (local == null) {
-				Debug.LogError ("Failed to find player ID " + playerControllerId);
-				return false;
-			}
-			s_LocalPlayers.Remove (local);
-			NetworkConnection conn = readyConnection;
-			PlayerController player = conn?.GetPlayerController (playerControllerId) ?? local;
-			NetworkManager manager = NetworkManager.singleton;
-			if (manager) {
-				manager.OnServerRemovePlayer (conn, player);
-			}
-			conn?.RemovePlayerController (playerControllerId);
-			return true;
-		}
-
 		// Objects spawned at run time go; scene objects stay.
 		public static void DestroyAllClientObjects () {
 			foreach (NetworkIdentity id in s_Spawned.ToArray ()) {

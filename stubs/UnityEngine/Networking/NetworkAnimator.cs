@@ -10,10 +10,6 @@ namespace UnityEngine.Networking {
 			set { m_Animator = value; }
 		}
 
-		public void SetTrigger (string triggerName) {
-			SetTrigger (Animator.StringToHash (triggerName));
-		}
-
 		public void SetTrigger (int hash) {
 			m_Animator.SetTrigger (hash);
 		}

@@ -2,17 +2,11 @@
 namespace UnityEngine.Networking {
 
 	public class NetworkBehaviour : MonoBehaviour {
-		uint m_SyncVarDirtyBits;
-
 		NetworkIdentity identity {
 			get { return GetComponent<NetworkIdentity> (); }
 		}
 
 		public bool isServer {
-			get { return true; }
-		}
-
-		public bool isClient {
 			get { return true; }
 		}
 
@@ -23,21 +17,10 @@ namespace UnityEngine.Networking {
 			}
 		}
 
-		public bool hasAuthority {
-			get { return true; }
-		}
-
 		public NetworkInstanceId netId {
 			get {
 				NetworkIdentity id = identity;
 				return id != null ? id.netId : NetworkInstanceId.Zero;
-			}
-		}
-
-		public NetworkConnection connectionToServer {
-			get {
-				NetworkIdentity id = identity;
-				return id != null ? id.connectionToServer : null;
 			}
 		}
 
@@ -53,14 +36,6 @@ namespace UnityEngine.Networking {
 				NetworkIdentity id = identity;
 				return id != null ? id.playerControllerId : (short)-1;
 			}
-		}
-
-		protected uint syncVarDirtyBits {
-			get { return m_SyncVarDirtyBits; }
-		}
-
-		public void SetDirtyBit (uint dirtyBit) {
-			m_SyncVarDirtyBits |= dirtyBit;
 		}
 
 		public virtual void OnStartServer () {

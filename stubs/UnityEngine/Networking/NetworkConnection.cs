@@ -56,12 +56,6 @@ namespace UnityEngine.Networking {
 			}
 			m_PlayerControllers [player.playerControllerId] = player;
 		}
-
-		internal void RemovePlayerController (short playerControllerId) {
-			if (playerControllerId >= 0 && playerControllerId < m_PlayerControllers.Count) {
-				m_PlayerControllers [playerControllerId] = new PlayerController ();
-			}
-		}
 	}
 
 	public class NetworkClient {

@@ -17,18 +17,6 @@ namespace UnityEngine.Networking {
 			get { return spawned ? m_NetId : NetworkInstanceId.Zero; }
 		}
 
-		public bool isServer {
-			get { return true; }
-		}
-
-		public bool isClient {
-			get { return true; }
-		}
-
-		public bool hasAuthority {
-			get { return true; }
-		}
-
 		public bool isLocalPlayer {
 			get { return spawned && m_IsLocalPlayer; }
 		}
@@ -38,11 +26,6 @@ namespace UnityEngine.Networking {
 		}
 
 		public NetworkConnection connectionToClient {
-			get { return spawned ? m_ConnectionToClient : null; }
-		}
-
-		// One process: the connection to the server is the same local connection.
-		public NetworkConnection connectionToServer {
 			get { return spawned ? m_ConnectionToClient : null; }
 		}
 

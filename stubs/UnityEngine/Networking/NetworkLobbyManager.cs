@@ -105,17 +105,6 @@ namespace UnityEngine.Networking {
 			ClientScene.AddPlayer (controllerId);
 		}
 
-		public void SendReturnToLobby () {
-			ServerReturnToLobby ();
-		}
-
-		public void ServerReturnToLobby () {
-			if (!NetworkServer.active) {
-				return;
-			}
-			ServerChangeScene (lobbyScene);
-		}
-
 		// Back to the lobby, each game player goes and its lobby player is the connection's player again.
 		public override void ServerChangeScene (string sceneName) {
 			if (!string.IsNullOrEmpty (sceneName) && sceneName == lobbyScene) {

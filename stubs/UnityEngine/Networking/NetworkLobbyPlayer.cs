@@ -22,10 +22,6 @@ namespace UnityEngine.Networking {
 			SendReadyState (true);
 		}
 
-		public void SendNotReadyToBeginMessage () {
-			SendReadyState (false);
-		}
-
 		// The server in this process takes the message at once: it sets the state, tells the player and checks the lobby.
 		void SendReadyState (bool readyState) {
 			readyToBegin = readyState;
@@ -33,12 +29,6 @@ namespace UnityEngine.Networking {
 			NetworkLobbyManager lobby = NetworkManager.singleton as NetworkLobbyManager;
 			if (lobby) {
 				lobby.CheckReadyToBegin ();
-			}
-		}
-
-		public void RemovePlayer () {
-			if (isLocalPlayer && !readyToBegin) {
-				ClientScene.RemovePlayer (playerControllerId);
 			}
 		}
 

@@ -18,7 +18,6 @@ namespace UnityEngine.Networking {
 		public string networkAddress = "localhost";
 		public int networkPort = 7777;
 		public int matchPort = 443;
-		public int maxConnections = 4;
 		public bool dontDestroyOnLoad = true;
 		public string offlineScene = "";
 		public string onlineScene = "";

@@ -1,6 +1,5 @@
 // Stand-in for UNet's NetworkServer: the in-process server's connections and spawned objects; no sockets.
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 
 namespace UnityEngine.Networking {
 
@@ -15,10 +14,6 @@ namespace UnityEngine.Networking {
 		public static bool active { get; private set; }
 
 		public static bool localClientActive { get; private set; }
-
-		public static ReadOnlyCollection<NetworkConnection> connections {
-			get { return s_Connections.AsReadOnly (); }
-		}
 
 		internal static void Listen () {
 			active = true;

@@ -1,6 +1,5 @@
 // Stand-in for UNet's small types: NetworkInstanceId, PlayerController, NetworkMessage, the serialization classes and the attributes.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine.Networking {
 
@@ -12,10 +11,6 @@ namespace UnityEngine.Networking {
 
 		public NetworkInstanceId (uint value) {
 			m_Value = value;
-		}
-
-		public uint Value {
-			get { return m_Value; }
 		}
 
 		public bool IsEmpty () {
@@ -86,10 +81,6 @@ namespace UnityEngine.Networking {
 	public class ClientRpcAttribute : Attribute {
 	}
 
-	[AttributeUsage (AttributeTargets.Method)]
-	public class TargetRpcAttribute : Attribute {
-	}
-
 	[AttributeUsage (AttributeTargets.Field)]
 	public class SyncVarAttribute : Attribute {
 		public string hook;
@@ -101,19 +92,5 @@ namespace UnityEngine.Networking {
 
 	[AttributeUsage (AttributeTargets.Method)]
 	public class ServerCallbackAttribute : Attribute {
-	}
-
-	[AttributeUsage (AttributeTargets.Method)]
-	public class ClientAttribute : Attribute {
-	}
-
-	[AttributeUsage (AttributeTargets.Method)]
-	public class ClientCallbackAttribute : Attribute {
-	}
-
-	[AttributeUsage (AttributeTargets.Class)]
-	public class NetworkSettingsAttribute : Attribute {
-		public int channel;
-		public float sendInterval = 0.1f;
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Collider and its box, sphere, capsule and mesh shapes: values kept, world bounds axis-aligned.
+// Stand-in for UnityEngine.Collider and its box, sphere and capsule shapes: values kept, world bounds axis-aligned.
 using System;
 
 namespace UnityEngine {
@@ -16,14 +16,6 @@ namespace UnityEngine {
 
 		public Rigidbody attachedRigidbody {
 			get { return gameObject != null ? GetComponentInParent<Rigidbody> () : null; }
-		}
-
-		public Bounds bounds {
-			get {
-				Vector3 min, max;
-				WorldBox (out min, out max);
-				return new Bounds ((min + max) * 0.5f, max - min);
-			}
 		}
 
 		public Vector3 ClosestPointOnBounds (Vector3 position) {
@@ -86,27 +78,6 @@ namespace UnityEngine {
 		}
 	}
 
-	// The bounds of the object's mesh, or a unit box when it has none.
-	public class MeshCollider : Collider {
-
-		public Mesh sharedMesh { get; set; }
-		public bool convex { get; set; }
-
-		internal override void LocalBox (out Vector3 c, out Vector3 half) {
-			Mesh mesh = sharedMesh;
-			if (mesh == null) {
-				MeshFilter filter = GetComponent<MeshFilter> ();
-				mesh = filter != null ? filter.sharedMesh : null;
-			}
-			if (mesh != null && mesh.bounds.size != Vector3.zero) {
-				c = mesh.bounds.center;
-				half = mesh.bounds.extents;
-			} else {
-				base.LocalBox (out c, out half);
-			}
-		}
-	}
-
 	public enum CollisionFlags {
 		None = 0,
 		Sides = 1,
@@ -121,7 +92,6 @@ namespace UnityEngine {
 		public float radius { get; set; } = 0.5f;
 		public float height { get; set; } = 2f;
 		public Vector3 velocity { get; private set; }
-		public bool isGrounded { get; private set; }
 
 		public CollisionFlags Move (Vector3 motion) {
 			if (!enabled || gameObject == null || !gameObject.activeInHierarchy) {

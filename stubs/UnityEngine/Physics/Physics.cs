@@ -12,7 +12,6 @@ namespace UnityEngine {
 
 	public struct RaycastHit {
 
-		public Vector3 point { get; set; }
 		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; internal set; }
@@ -51,27 +50,6 @@ namespace UnityEngine {
 			return Cast (origin, direction, Vector3.zero, maxDistance, layerMask, queryTriggerInteraction, false, out hit);
 		}
 
-		public static bool Raycast (Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) {
-			return Cast (origin, direction, Vector3.zero, maxDistance, layerMask, queryTriggerInteraction, false, out hitInfo);
-		}
-
-		public static bool Raycast (Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) {
-			RaycastHit hit;
-			return Cast (ray.origin, ray.direction, Vector3.zero, maxDistance, layerMask, queryTriggerInteraction, false, out hit);
-		}
-
-		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) {
-			return Cast (ray.origin, ray.direction, Vector3.zero, maxDistance, layerMask, queryTriggerInteraction, false, out hitInfo);
-		}
-
-		public static RaycastHit[] RaycastAll (Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) {
-			return CastAll (origin, direction, Vector3.zero, maxDistance, layerMask, queryTriggerInteraction, false);
-		}
-
-		public static RaycastHit[] RaycastAll (Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) {
-			return CastAll (ray.origin, ray.direction, Vector3.zero, maxDistance, layerMask, queryTriggerInteraction, false);
-		}
-
 		public static bool Linecast (Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) {
 			RaycastHit hit;
 			return Linecast (start, end, out hit, layerMask, queryTriggerInteraction);
@@ -84,30 +62,13 @@ namespace UnityEngine {
 
 		// Sweeps: a ray against each collider box grown by the swept shape's half extents.
 
-		public static bool SphereCast (Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) {
-			return Cast (origin, direction, new Vector3 (radius, radius, radius), maxDistance, layerMask, queryTriggerInteraction, false, out hitInfo);
-		}
-
-		public static bool SphereCast (Ray ray, float radius, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) {
-			RaycastHit hit;
-			return Cast (ray.origin, ray.direction, new Vector3 (radius, radius, radius), maxDistance, layerMask, queryTriggerInteraction, false, out hit);
-		}
-
 		public static RaycastHit[] SphereCastAll (Vector3 origin, float radius, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) {
 			return CastAll (origin, direction, new Vector3 (radius, radius, radius), maxDistance, layerMask, queryTriggerInteraction, true);
-		}
-
-		public static RaycastHit[] SphereCastAll (Ray ray, float radius, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) {
-			return CastAll (ray.origin, ray.direction, new Vector3 (radius, radius, radius), maxDistance, layerMask, queryTriggerInteraction, true);
 		}
 
 		public static bool BoxCast (Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation = default, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) {
 			RaycastHit hit;
 			return Cast (center, direction, RotatedExtents (orientation, halfExtents), maxDistance, layerMask, queryTriggerInteraction, false, out hit);
-		}
-
-		public static bool BoxCast (Vector3 center, Vector3 halfExtents, Vector3 direction, out RaycastHit hitInfo, Quaternion orientation = default, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) {
-			return Cast (center, direction, RotatedExtents (orientation, halfExtents), maxDistance, layerMask, queryTriggerInteraction, false, out hitInfo);
 		}
 
 		public static RaycastHit[] BoxCastAll (Vector3 center, Vector3 halfExtents, Vector3 direction, Quaternion orientation = default, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) {
@@ -251,7 +212,6 @@ namespace UnityEngine {
 						continue;
 					}
 					hit.distance = 0f;
-					hit.point = Vector3.zero;
 					hit.normal = -dir;
 				} else {
 					if (tEnter > maxDistance) {
@@ -268,10 +228,6 @@ namespace UnityEngine {
 						n.z = sign;
 					}
 					hit.normal = n;
-					Vector3 reached = origin + dir * tEnter;
-					Vector3 cmin, cmax;
-					c.WorldBox (out cmin, out cmax);
-					hit.point = Clamp (reached, cmin, cmax);
 				}
 				hits.Add (hit);
 			}

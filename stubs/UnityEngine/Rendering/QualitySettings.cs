@@ -20,20 +20,8 @@ namespace UnityEngine {
 
 	public static class QualitySettings {
 
-		static int level = 5;
-
-		public static string[] names {
-			get { return new string[] { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" }; }
-		}
-
-		public static int GetQualityLevel () {
-			return level;
-		}
-
+		// Nothing is rendered, so no level needs keeping.
 		public static void SetQualityLevel (int index, bool applyExpensiveChanges = true) {
-			if (index >= 0 && index < names.Length) {
-				level = index;
-			}
 		}
 
 		public static int antiAliasing { get; set; }

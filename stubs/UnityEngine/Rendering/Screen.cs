@@ -17,14 +17,9 @@ namespace UnityEngine {
 		public static int width { get; private set; } = 1920;
 		public static int height { get; private set; } = 1080;
 		public static bool fullScreen { get; set; } = true;
-		public static float dpi { get; } = 96f;
 
 		public static Resolution currentResolution {
 			get { return Res (1920, 1080); }
-		}
-
-		public static Resolution[] resolutions {
-			get { return new Resolution[] { Res (1024, 768), Res (1280, 720), Res (1366, 768), Res (1600, 900), Res (1920, 1080) }; }
 		}
 
 		public static void SetResolution (int width, int height, bool fullscreen) {

@@ -29,14 +29,9 @@ namespace UnityEngine.EventSystems {
 		bool moduleActive;
 
 		public GameObject firstSelectedGameObject { get; set; }
-		public bool sendNavigationEvents { get; set; } = true;
 
 		public GameObject currentSelectedGameObject {
 			get { return selected; }
-		}
-
-		public bool alreadySelecting {
-			get { return selecting; }
 		}
 
 		public void SetSelectedGameObject (GameObject selected) {

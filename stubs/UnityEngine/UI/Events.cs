@@ -5,8 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine.Events {
 
 	public delegate void UnityAction ();
-	public delegate void UnityAction<T0> (T0 arg0);
-	public delegate void UnityAction<T0, T1> (T0 arg0, T1 arg1);
 
 	// Listeners stand for the inspector's persistent calls: Instantiate copies them, and a listener whose
 	// target lies inside the clone calls the copy. A listener whose target object is destroyed is skipped.
@@ -21,10 +19,6 @@ namespace UnityEngine.Events {
 
 		internal void Add (Delegate action) {
 			calls.Add (new Call { action = action, target = action.Target });
-		}
-
-		internal void Remove (Delegate action) {
-			calls.RemoveAll (c => c.target == action.Target && c.action.Method == action.Method);
 		}
 
 		public void RemoveAllListeners () {
@@ -50,30 +44,9 @@ namespace UnityEngine.Events {
 			Add (call);
 		}
 
-		public void RemoveListener (UnityAction call) {
-			Remove (call);
-		}
-
 		public void Invoke () {
 			foreach (UnityAction call in Listeners<UnityAction> ()) {
 				call ();
-			}
-		}
-	}
-
-	public class UnityEvent<T0> : UnityEventBase {
-
-		public void AddListener (UnityAction<T0> call) {
-			Add (call);
-		}
-
-		public void RemoveListener (UnityAction<T0> call) {
-			Remove (call);
-		}
-
-		public void Invoke (T0 arg0) {
-			foreach (UnityAction<T0> call in Listeners<UnityAction<T0>> ()) {
-				call (arg0);
 			}
 		}
 	}

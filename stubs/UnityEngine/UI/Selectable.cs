@@ -11,13 +11,6 @@ namespace UnityEngine.UI {
 		public virtual bool IsInteractable () {
 			return interactable;
 		}
-
-		public virtual void Select () {
-			if (EventSystem.current == null || EventSystem.current.alreadySelecting) {
-				return;
-			}
-			EventSystem.current.SetSelectedGameObject (gameObject);
-		}
 	}
 
 	public class Button : Selectable, IPointerClickHandler, ISubmitHandler {
