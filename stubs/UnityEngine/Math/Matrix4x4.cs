@@ -42,23 +42,11 @@ namespace UnityEngine
 
 		public static Matrix4x4 Rotate(Quaternion q)
 		{
-			float x = q.x * 2.0F;
-			float y = q.y * 2.0F;
-			float z = q.z * 2.0F;
-			float xx = q.x * x;
-			float yy = q.y * y;
-			float zz = q.z * z;
-			float xy = q.x * y;
-			float xz = q.x * z;
-			float yz = q.y * z;
-			float wx = q.w * x;
-			float wy = q.w * y;
-			float wz = q.w * z;
-
+			Quaternion.M3 r = Quaternion.QuaternionToMatrix(q);
 			Matrix4x4 m;
-			m.m00 = 1.0f - (yy + zz); m.m10 = xy + wz; m.m20 = xz - wy; m.m30 = 0.0F;
-			m.m01 = xy - wz; m.m11 = 1.0f - (xx + zz); m.m21 = yz + wx; m.m31 = 0.0F;
-			m.m02 = xz + wy; m.m12 = yz - wx; m.m22 = 1.0f - (xx + yy); m.m32 = 0.0F;
+			m.m00 = r.m00; m.m10 = r.m10; m.m20 = r.m20; m.m30 = 0.0F;
+			m.m01 = r.m01; m.m11 = r.m11; m.m21 = r.m21; m.m31 = 0.0F;
+			m.m02 = r.m02; m.m12 = r.m12; m.m22 = r.m22; m.m32 = 0.0F;
 			m.m03 = 0.0F; m.m13 = 0.0F; m.m23 = 0.0F; m.m33 = 1.0F;
 			return m;
 		}

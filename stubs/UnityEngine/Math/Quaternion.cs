@@ -61,24 +61,11 @@ namespace UnityEngine
 		// Rotates the point by the rotation.
 		public static Vector3 operator *(Quaternion rotation, Vector3 point)
 		{
-			float x = rotation.x * 2F;
-			float y = rotation.y * 2F;
-			float z = rotation.z * 2F;
-			float xx = rotation.x * x;
-			float yy = rotation.y * y;
-			float zz = rotation.z * z;
-			float xy = rotation.x * y;
-			float xz = rotation.x * z;
-			float yz = rotation.y * z;
-			float wx = rotation.w * x;
-			float wy = rotation.w * y;
-			float wz = rotation.w * z;
-
-			Vector3 res;
-			res.x = (1F - (yy + zz)) * point.x + (xy - wz) * point.y + (xz + wy) * point.z;
-			res.y = (xy + wz) * point.x + (1F - (xx + zz)) * point.y + (yz - wx) * point.z;
-			res.z = (xz - wy) * point.x + (yz + wx) * point.y + (1F - (xx + yy)) * point.z;
-			return res;
+			M3 m = QuaternionToMatrix(rotation);
+			return new Vector3(
+				m.m00 * point.x + m.m01 * point.y + m.m02 * point.z,
+				m.m10 * point.x + m.m11 * point.y + m.m12 * point.z,
+				m.m20 * point.x + m.m21 * point.y + m.m22 * point.z);
 		}
 
 		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
