@@ -175,27 +175,22 @@ public static partial class Scenes {
 		pooler.serverGrenadeBullet = NetworkBulletPrefab ("ServerGrenadeBullet", GameData.BulletType.grenade);
 		pooler.serverRocketBullet = NetworkBulletPrefab ("ServerRocketBullet", GameData.BulletType.rocket);
 
+		// The effects are the local level's.
 		GameObject ragdoll = Prefab ("Ragdoll");
 		RagdollController ragdollComp = ragdoll.AddComponent<RagdollController> ();
 		ragdollComp.mesh = Obj<SkinnedMeshRenderer> ("Mesh", ragdoll.transform);
 		ragdollComp.metarig = Obj ("Metarig", ragdoll.transform);
 		ragdollComp.bodyParts = new GameObject[0];
 		pooler.ragdoll = ragdoll;
-		pooler.bloodParticle = Prefab ("BloodParticle");
-		pooler.bloodParticle.AddComponent<ParticleSystemRenderer> ();
-		pooler.bloodParticle.AddComponent<BloodParticleColor> ();
-		pooler.characterSpawnPositionParticle = Prefab ("CharacterSpawnPositionParticle");
-		pooler.characterSpawnPositionParticle.AddComponent<ParticleSystemRenderer> ();
-		pooler.bulletSmokeTrailParticle = Prefab ("BulletSmokeTrailParticle");
-		pooler.bulletSmokeTrailParticle.AddComponent<ParticleSystem> ();
-		pooler.bulletSmokeTrailParticle.AddComponent<ParticleSystemControlAlternative> ().timer = 1f;
-		pooler.soundEffectControl = Prefab ("SoundEffectControl");
-		pooler.soundEffectControl.AddComponent<AudioSource> ();
-		pooler.soundEffectControl.AddComponent<SoundEffectController> ();
-		// The other effects are blank prefabs.
+		pooler.discMesh = TimedPrefab ("DiscMesh", 10f);
+		pooler.arrowMesh = TimedPrefab ("ArrowMesh", 10f);
+		pooler.pixelatedEffect = TimedPrefab ("PixelatedEffect", 0.5f);
+		pooler.bloodParticle = BloodParticlePrefab ();
+		pooler.bulletSmokeTrailParticle = SmokeTrailPrefab ();
+		pooler.soundEffectControl = SoundEffectPrefab ();
 		foreach (FieldInfo f in typeof (NetworkObjectPooler).GetFields ()) {
 			if (f.FieldType == typeof (GameObject) && f.GetValue (pooler) == null) {
-				f.SetValue (pooler, Prefab (f.Name));
+				f.SetValue (pooler, ParticlePrefab (f.Name));
 			}
 		}
 	}

@@ -37,23 +37,37 @@ public static partial class Scenes {
 		pooler.explosionParticle = ParticlePrefab ("ExplosionParticle");
 		pooler.mineExplosionParticle = ParticlePrefab ("MineExplosionParticle");
 		pooler.bulletHitParticle = ParticlePrefab ("BulletHitParticle");
-		pooler.bloodParticle = ParticlePrefab ("BloodParticle");
-		pooler.bloodParticle.AddComponent<BloodParticleColor> ();
-		GameObject smoke = Prefab ("BulletSmokeTrailParticle");
-		smoke.AddComponent<ParticleSystem> ();
-		smoke.AddComponent<ParticleSystemRenderer> ();
-		smoke.AddComponent<ParticleSystemControlAlternative> ().timer = 1f;
-		pooler.bulletSmokeTrailParticle = smoke;
+		pooler.bloodParticle = BloodParticlePrefab ();
+		pooler.bulletSmokeTrailParticle = SmokeTrailPrefab ();
 		GameObject invulnerability = Prefab ("CharacterInvulnerabilityParticle");
 		invulnerability.AddComponent<ParticleSystem> ();
 		invulnerability.AddComponent<ParticleSystemRenderer> ();
 		pooler.characterInvulnerabilityParticle = invulnerability;
 		pooler.pixelatedEffect = TimedPrefab ("PixelatedEffect", 0.5f);
-		GameObject sound = Prefab ("SoundEffectControl");
-		sound.AddComponent<AudioSource> ();
-		sound.AddComponent<SoundEffectController> ();
-		pooler.soundEffectControl = sound;
+		pooler.soundEffectControl = SoundEffectPrefab ();
 		return pooler;
+	}
+
+	static GameObject BloodParticlePrefab () {
+		GameObject go = ParticlePrefab ("BloodParticle");
+		go.AddComponent<BloodParticleColor> ();
+		return go;
+	}
+
+	static GameObject SmokeTrailPrefab () {
+		GameObject go = Prefab ("BulletSmokeTrailParticle");
+		go.AddComponent<ParticleSystem> ();
+		go.AddComponent<ParticleSystemRenderer> ();
+		go.AddComponent<ParticleSystemControlAlternative> ().timer = 1f;
+		return go;
+	}
+
+	// The pooled one-shot sound.
+	static GameObject SoundEffectPrefab () {
+		GameObject go = Prefab ("SoundEffectControl");
+		go.AddComponent<AudioSource> ();
+		go.AddComponent<SoundEffectController> ();
+		return go;
 	}
 
 	// A particle effect that switches itself off.
