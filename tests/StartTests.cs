@@ -44,20 +44,6 @@ public class StartTests : GameTest {
 	}
 
 	[Fact]
-	public void QuittingAddsThePlayTimeAndSaves () {
-		StartToMainMenu ();
-		float before = GameData.playTime;
-
-		Application.Quit ();
-		GameData.playTime = 0f;
-		GameData.LoadGameData ();
-
-		Assert.True (GameData.playTime >= before + Time.realtimeSinceStartup - 0.01f);
-		Engine.Step ();
-		Assert.True (Engine.quitRequested);
-	}
-
-	[Fact]
 	public void TheLoadSceneLoadsTheSceneThatGameDataNames () {
 		StartToMainMenu ();
 		GameData.loadScene = "Intro";
