@@ -165,7 +165,6 @@ public class LevelEditorTests : GameTest, IDisposable {
 
 	[Fact]
 	public void UploadingStagesTheLevelAndPublishesItAndCancellingOrFailingRemovesTheStaging () {
-		SteamLocal.workshopFolder = Path.Combine (dataPath, "Workshop");
 		OpenEditor ();
 		PlaceSpawns ();
 		OpenMenu ();
@@ -214,8 +213,7 @@ public class LevelEditorTests : GameTest, IDisposable {
 		StartToMainMenu ();
 		WriteLevel (LevelFile ("mine.xml"), "My Level", Entry (GameData.LevelEditorObjects.spawn, 2f, 90f),
 			Entry (GameData.LevelEditorObjects.pushBlock, -2f, 0f), Entry (GameData.LevelEditorObjects.katanaPickUp, 4f, 0f));
-		// A subscribed workshop item: a folder named by its id.
-		SteamLocal.workshopFolder = Path.Combine (dataPath, "Workshop");
+		// A subscribed workshop item: a folder named by its id, in the folder the start gave the local Steam.
 		Directory.CreateDirectory (Path.Combine (SteamLocal.workshopFolder, "123"));
 		WriteLevel (Path.Combine (SteamLocal.workshopFolder, "123", "shared.xml"), "Shared Level");
 

@@ -175,9 +175,8 @@ public class MatchSetupTests : MenuTest {
 		string user = Path.Combine (dataPath, "User", "Levels", "User");
 		SaveLevel (user, "alpha", "ALPHA", 4);
 		SaveLevel (user, "beta", "BETA", 0);
-		SteamLocal.workshopFolder = Path.Combine (dataPath, "Workshop");
-		SaveLevel (Path.Combine (SteamLocal.workshopFolder, "77"), "gamma", "GAMMA", 8);
 		OpenVersus ().ApplyMatchSettings ();
+		SaveLevel (Path.Combine (SteamLocal.workshopFolder, "77"), "gamma", "GAMMA", 8);
 		gui.LoadMultiplayerPlayerSelectMenu ();
 		Join (0, 0);
 		Press ("Accept");

@@ -8,11 +8,12 @@ using UnityEngine;
 
 public static partial class Scenes {
 
-	// Starts the game as the player does: a fresh engine, the data folder, every scene registered and
-	// the "Init" scene built.
+	// Starts the game as the player does: a fresh engine, the data folder, the local Steam's workshop
+	// folder under it, every scene registered and the "Init" scene built.
 	public static void Start (string dataPath) {
 		Engine.Reset ();
 		Application.dataPath = dataPath;
+		Steamworks.SteamLocal.workshopFolder = System.IO.Path.Combine (dataPath, "Workshop");
 		Register ();
 		Engine.LoadScene ("Init");
 	}
