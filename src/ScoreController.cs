@@ -584,7 +584,7 @@ public class ScoreController : MonoBehaviour
                     {
                         if (GameData.multiplayerMatchType == GameData.MatchType.captureTheFlag)
                         {
-                            GameOverVersusScoreModeShowScore(characterNumber, character);
+                            GameOverVersusScoreModeShowScore(teamNumber, character);
                         }
                         else
                         {
@@ -707,7 +707,7 @@ public class ScoreController : MonoBehaviour
                         {
                             if (LevelControl.instance.characters[i])
                             {
-                                if (LevelControl.instance.characters[i].CompareTag("Player"))
+                                if (LevelControl.instance.characters[i].CompareTag("Player") && LevelControl.instance.characters[i].GetComponent<PlayerController>().state != GameData.CharacterState.dead)
                                 {
                                     if (!teamNumberWinnerFound[LevelControl.instance.characters[i].GetComponent<PlayerController>().teamNumber])
                                     {
@@ -716,7 +716,7 @@ public class ScoreController : MonoBehaviour
                                         teamNumberWinner = LevelControl.instance.characters[i].GetComponent<PlayerController>().teamNumber;
                                     }
                                 }
-                                else if (LevelControl.instance.characters[i].CompareTag("Bot"))
+                                else if (LevelControl.instance.characters[i].CompareTag("Bot") && LevelControl.instance.characters[i].GetComponent<BotController>().state != GameData.CharacterState.dead)
                                 {
                                     if (!teamNumberWinnerFound[LevelControl.instance.characters[i].GetComponent<BotController>().teamNumber])
                                     {

@@ -98,6 +98,21 @@ public class MatchRulesTests : LevelTest {
 		Assert.Equal (1, GameData.botVersusMatchesWon [2]);
 	}
 
+	// A team stock match ends when the last stock of the other team is gone, though the dying bot is
+	// still listed among the characters when its team's stock runs out.
+	[Fact]
+	public void TeamStockMatchEndsWhenOneTeamIsLeft () {
+		StartMatch ("Level_Dojo", GameData.GameMode.multiplayer, GameData.MatchType.stock, 2, 2, 1, 0, 0, 1, 0);
+		Kill (0, Bot (2));
+		Assert.True (Engine.RunUntil (() => Bot (2).gameObject.activeSelf, 2f));
+		Kill (0, Bot (2));
+		Assert.Equal (0, ScoreController.instance.teamScores [1]);
+		Assert.Equal ("BLUE TEAM IS THE WINNER", GameOver ());
+		ReloadSave ();
+		Assert.Equal (new [] { 1, 0 }, GameData.teamVersusMatchesWon.Take (2));
+		Assert.Empty (errors);
+	}
+
 	// In hardcore score a death costs a point, never below zero.
 	[Fact]
 	public void HardcoreScoreTakesAPointForADeath () {
@@ -138,6 +153,18 @@ public class MatchRulesTests : LevelTest {
 		Assert.Equal (Player (1).flagHolder, flag.transform.parent);
 		Touch (Player (1), flag.captureAreas.Single (a => a.gameObject.activeSelf));
 		Assert.Equal ("PLAYER 2 IS THE WINNER", GameOver ());
+	}
+
+	// In teams the capturing team wins, not the team numbered like the carrier.
+	[Fact]
+	public void TeamCaptureTheFlagNamesTheCapturingTeam () {
+		StartMatch ("Level_Construction_Site", GameData.GameMode.multiplayer, GameData.MatchType.captureTheFlag, 1, 2, 0, 1, 0, 0, 0);
+		Flag flag = LevelControl.instance.flag.flagComp;
+		Touch (Player (0), flag);
+		Touch (Player (0), flag.captureAreas.Single (a => a.gameObject.activeSelf));
+		Assert.Equal ("RED TEAM IS THE WINNER", GameOver ());
+		ReloadSave ();
+		Assert.Equal (new [] { 0, 1 }, GameData.teamVersusMatchesWon.Take (2));
 	}
 
 	// Arena gods carries the score to a random level after each round, until the limit.
