@@ -1224,6 +1224,8 @@ public class NetworkPlayerController : NetworkBehaviour {
   void BackToLobby () {
     // CancelInvoke
     CancelInvoke("BackToLobby");
+    // the server takes every player back to the lobby scene
+    CustomLobbyManager.instance.ServerReturnToLobby();
   }
 
   // initialize player

@@ -272,12 +272,17 @@ public class ObjectPooler : MonoBehaviour
 
     /// <summary>
     /// Returns the first inactive copy without activating it; the caller activates it. When every
-    /// copy is in use the pool grows by one.
+    /// copy is in use the pool grows by one. A copy that was destroyed (network bullets destroy
+    /// themselves) is made anew in its place.
     /// </summary>
     public static GameObject ReturnPooledObject(List<GameObject> pooledObjectList, GameObject pooledObject, Transform parent)
     {
         for (int i = 0; i < pooledObjectList.Count; i++)
         {
+            if (!pooledObjectList[i])
+            {
+                pooledObjectList[i] = NewPooledObject(pooledObject, parent);
+            }
             if (pooledObjectList[i].activeInHierarchy == false)
             {
                 return pooledObjectList[i];

@@ -55,12 +55,10 @@ public class OnlineTests : GameTest, IDisposable {
 		Assert.True (Engine.RunUntil (() => Gui.lobbyMenu.activeSelf, 1f));
 	}
 
-	// The game's ready button publishes the "ready" member data; the lobby player's ready message,
-	// which the countdown waits for, is UNet's own (nothing in the game's code sends it).
+	// The host's start button: it publishes the "ready" member data and sends the lobby player's
+	// ready message, which the countdown waits for.
 	void Ready () {
-		NetworkControl.instance.playerReady = true;
-		Lobby.UpdatePlayerReady ();
-		Lobby.lobbySlots.Single (p => p != null && p.isLocalPlayer).SendReadyToBeginMessage ();
+		Lobby.hostStartButton.GetComponent<Button> ().onClick.Invoke ();
 	}
 
 	NetworkPlayerController ToMatch () {
@@ -145,6 +143,9 @@ public class OnlineTests : GameTest, IDisposable {
 		Assert.True (NetworkManager.singleton.client.isConnected);
 		Assert.Equal ("Player", Row (Gui.lobbyCharacters [1], 1));
 		Assert.Equal ("FALSE", Row (Gui.lobbyCharacters [1], 3));
+		Lobby.playerReadyButton.GetComponent<Button> ().onClick.Invoke ();
+		Engine.Step ();
+		Assert.Equal ("TRUE", Row (Gui.lobbyCharacters [1], 3));
 		Assert.Empty (exceptions);
 	}
 
@@ -241,22 +242,35 @@ public class OnlineTests : GameTest, IDisposable {
 		Assert.False (katana.isAttacking);
 		Assert.Equal (GameData.CharacterState.stand, player.state);
 
-		other.CmdResetPlayerOnAllClients ();
-		Input.Press ("Shoot");
-		Engine.Run (0.1f);
-		NetworkBulletController bullet = UnityEngine.Object.FindObjectsOfType<NetworkBulletController> ().Single ();
-		Assert.Equal (player.gameObject, bullet.shooter);
+		// A shot; the bullet destroys itself on the hit, and the next shot takes a new one.
+		Action shoot = () => {
+			other.CmdResetPlayerOnAllClients ();
+			Engine.Run (0.5f);
+			Input.Press ("Shoot");
+			Engine.Run (0.1f);
+			NetworkBulletController bullet = UnityEngine.Object.FindObjectsOfType<NetworkBulletController> ().Single ();
+			Assert.Equal (player.gameObject, bullet.shooter);
+			Engine.SendPhysicsMessage (bullet.gameObject, "OnTriggerEnter", otherBody);
+			Assert.Equal (GameData.CharacterState.dead, other.state);
+		};
+		shoot ();
 		Assert.Equal (299, player.GetComponentInChildren<NetworkRangedWeaponController> ().ammo);
-		Engine.SendPhysicsMessage (bullet.gameObject, "OnTriggerEnter", otherBody);
-		Assert.Equal (GameData.CharacterState.dead, other.state);
 		Assert.Equal (2, player.playerScore);
 		Assert.DoesNotContain ("You are the winner", logs);
 
-		Engine.Run (0.5f);
-		slash ();
+		shoot ();
 		Assert.Equal (3, player.playerScore);
 		Assert.Contains ("You are the winner", logs);
 		Assert.Equal (GameData.CameraType.levelWinner, CameraController.instance.cameraType);
+
+		// Four seconds after the win everyone is back in the lobby, and can ready up again.
+		Assert.True (Engine.RunUntil (() => SceneName == "Network_Main", 5f));
+		Engine.Step ();
+		Assert.True (Gui.lobbyMenu.activeSelf && Lobby.hostMenu.activeSelf);
+		Assert.Empty (UnityEngine.Object.FindObjectsOfType<NetworkPlayerController> ());
+		Assert.True (Lobby.lobbySlots.Single (p => p != null).isLocalPlayer);
+		Ready ();
+		Assert.True (Engine.RunUntil (() => SceneName == "Network_Level_Finale", 4f));
 		Assert.Empty (exceptions);
 	}
 

@@ -1,6 +1,7 @@
 // The builders of the online scenes: "Network_Main", whose NetworkControlChecker creates the network
 // controller (NetworkControl, NetworkMenuGUI, CustomLobbyManager, CustomNetworkManager and their menus),
 // and the network level "Network_Level_Finale" with its NetworkObjectPooler and start positions.
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
@@ -67,6 +68,17 @@ public static partial class Scenes {
 		SetField (control, "lobbyComp", lobby);
 		lobby.hostMenu = Obj ("HostMenu", gui.lobbyMenu.transform);
 		lobby.playerMenu = Obj ("PlayerMenu", gui.lobbyMenu.transform);
+		// The host's start and the guest's ready button: a click marks this player ready, publishes
+		// it to the lobby and sends the local lobby player's ready message, which the countdown waits for.
+		lobby.hostStartButton = Obj ("StartButton", lobby.hostMenu.transform);
+		lobby.playerReadyButton = Obj ("ReadyButton", lobby.playerMenu.transform);
+		foreach (GameObject button in new [] { lobby.hostStartButton, lobby.playerReadyButton }) {
+			button.AddComponent<Button> ().onClick.AddListener (() => {
+				NetworkControl.instance.playerReady = true;
+				CustomLobbyManager.instance.UpdatePlayerReady ();
+				CustomLobbyManager.instance.lobbySlots.First (p => p != null && p.isLocalPlayer).SendReadyToBeginMessage ();
+			});
+		}
 		// Fill for the fields the class declares; the inherited manager fields (prefabs, match maker)
 		// are set below or stay empty.
 		foreach (FieldInfo f in typeof (CustomLobbyManager).GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)) {

@@ -105,6 +105,14 @@ namespace UnityEngine.Networking {
 			ClientScene.AddPlayer (controllerId);
 		}
 
+		public void ServerReturnToLobby () {
+			if (!NetworkServer.active) {
+				Debug.Log ("ServerReturnToLobby called on client");
+				return;
+			}
+			ServerChangeScene (lobbyScene);
+		}
+
 		// Back to the lobby, each game player goes and its lobby player is the connection's player again.
 		public override void ServerChangeScene (string sceneName) {
 			if (!string.IsNullOrEmpty (sceneName) && sceneName == lobbyScene) {
