@@ -74,9 +74,9 @@ public class ArrowTrapStatue : MonoBehaviour
 
         if (hitObjects.Length > 0)
         {
-            // 101 is above both cast lengths, so any hit that counts lowers it; if every hit is
-            // the statue itself, it stays 101.
-            float distance = 101f;
+            // Starts at the cast length, so any hit that counts can only lower it; if every hit is
+            // the statue itself, the trigger gets the same size as when nothing is hit.
+            float distance = (GameData.gameMode == GameData.GameMode.singleplayer) ? 15f : 100f;
 
             for (int i = 0; i < hitObjects.Length; i++)
             {
