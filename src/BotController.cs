@@ -321,13 +321,13 @@ public class BotController : MonoBehaviour
                 // Update player kill
                 if (pusher.CompareTag("Player"))
                 {
-                    // A push into a trap counts as a kill for the pusher. The pusher's own team
+                    // A push into a trap counts as a kill for the pusher. This bot's team
                     // number is passed as the victim team.
-                    pusher.GetComponent<PlayerController>().UpdateKillCount(1, pusher.GetComponent<PlayerController>().teamNumber);
+                    pusher.GetComponent<PlayerController>().UpdateKillCount(1, teamNumber);
                 }
                 else if (pusher.CompareTag("Bot"))
                 {
-                    pusher.GetComponent<BotController>().UpdateKillCount(1, pusher.GetComponent<BotController>().teamNumber);
+                    pusher.GetComponent<BotController>().UpdateKillCount(1, teamNumber);
                 }
             }
 

@@ -290,6 +290,19 @@ public class MatchRulesTests : LevelTest {
 		Assert.Equal ("00 : 00", ScoreController.instance.scoreTimerText.text);
 	}
 
+	// A ninja pushed into a trap counts as the pusher's kill.
+	[Fact]
+	public void MeleePushIntoATrapScoresForThePusher () {
+		StartMatch ("Level_Tribal_Lands", GameData.GameMode.minigames, GameData.MatchType.melee, 1, 2, 0);
+		Assert.True (Engine.RunUntil (() => LevelControl.instance.survivalBots.Count > 0, 5f));
+		BotController ninja = LevelControl.instance.survivalBots [0].GetComponent<BotController> ();
+		Assert.True (Engine.RunUntil (() => !ninja.invulnerable, 6f));
+		ninja.Pushback (Player (0).gameObject, Vector3.zero);
+		LevelTrap spikes = Object.FindObjectsOfType<LevelTrap> ().First (t => t.dangerous);
+		Engine.SendPhysicsMessage (ninja.gameObject, "OnTriggerStay", spikes.GetComponent<Collider> ());
+		Assert.Equal (1, ScoreController.instance.characterScores [0]);
+	}
+
 	// Stars score for everyone but the starkiller.
 	[Fact]
 	public void StarboyStarsScoreForTheOthers () {
