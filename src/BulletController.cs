@@ -149,9 +149,12 @@ public class BulletController : MonoBehaviour
 						int shooterTeamNumber = -4;
 						int enemyTeamNumber = -4;
 						// These hold only the last character processed in the loop. The death
-						// screen and UpdateKillCount therefore use the last victim's numbers, even
-						// when several characters were hit.
+						// screen and UpdateKillCount use the last character whose kill was counted,
+						// even when several characters were hit.
 						int enemyPlayerNumber = -4;
+						GameObject killedScreenEffect = null;
+						int killedPlayerNumber = -4;
+						int killedTeamNumber = -4;
 
 						if (shooter.CompareTag("Player"))
 						{
@@ -213,6 +216,9 @@ public class BulletController : MonoBehaviour
 											{
 												kills += 1;
 												showScreenEffect = true;
+												killedScreenEffect = explosion[i].gameObject;
+												killedPlayerNumber = enemyPlayerNumber;
+												killedTeamNumber = enemyTeamNumber;
 											}
 										}
 									}
@@ -252,6 +258,9 @@ public class BulletController : MonoBehaviour
 											{
 												kills += 1;
 												showScreenEffect = true;
+												killedScreenEffect = explosion[i].gameObject;
+												killedPlayerNumber = enemyPlayerNumber;
+												killedTeamNumber = enemyTeamNumber;
 											}
 										}
 									}
@@ -293,6 +302,9 @@ public class BulletController : MonoBehaviour
 										if (LevelControl.instance && LevelControl.instance.ScoreUpdateAllowed(shooterTeamNumber, enemyTeamNumber) && gameObject != explosion[i].gameObject)
 										{
 											kills += 1;
+											killedScreenEffect = explosion[i].gameObject;
+											killedPlayerNumber = enemyPlayerNumber;
+											killedTeamNumber = enemyTeamNumber;
 											showScreenEffect = true;
 										}
 									}
@@ -324,13 +336,13 @@ public class BulletController : MonoBehaviour
 						//Update score
 						if (shooter.CompareTag("Player"))
 						{
-							// This is called even when kills is 0, and enemyTeamNumber may still
-							// be -4 if no character was inside the radius.
-							shooter.GetComponent<PlayerController>().UpdateKillCount(kills, enemyTeamNumber);
+							// This is called even when kills is 0, and killedTeamNumber stays
+							// -4 if no kill was counted.
+							shooter.GetComponent<PlayerController>().UpdateKillCount(kills, killedTeamNumber);
 						}
 						else if (shooter.CompareTag("Bot"))
 						{
-							shooter.GetComponent<BotController>().UpdateKillCount(kills, enemyTeamNumber);
+							shooter.GetComponent<BotController>().UpdateKillCount(kills, killedTeamNumber);
 						}
 
 						//Show screen effect
@@ -338,7 +350,7 @@ public class BulletController : MonoBehaviour
 						{
 							if (LevelControl.instance) //When player is killed by rocket or grenade and warping to spectator, bullet is already disabled and cannot create effect
 							{
-								LevelControl.instance.ActivateDeathEffectScreen(transform.position, enemyPlayerNumber, gameObject, enemyScreenEffect);
+								LevelControl.instance.ActivateDeathEffectScreen(transform.position, killedPlayerNumber, gameObject, killedScreenEffect);
 							}
 
 							//Activate screen shake
