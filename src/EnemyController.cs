@@ -131,16 +131,16 @@ public class EnemyController : MonoBehaviour
                         case GameData.EnemyType.evilRock:
                         case GameData.EnemyType.spider:
                             // The blood direction and the player and team numbers come from the
-                            // stored target, not from other. They match only when the touched
-                            // player is the current target.
-                            LevelControl.instance.CreateBloodParticles(other.transform.position + Vector3.up, Quaternion.LookRotation(target.transform.position - transform.position), true, false, targetPlayerControllerScript.playerNumber, targetPlayerControllerScript.teamNumber);
-                            targetPlayerControllerScript.VibratePlayerController(0.5f, 0.15f);
-                            LevelControl.instance.ActivateDeathEffectScreen(other.transform.position, targetPlayerControllerScript.playerNumber, gameObject, other.gameObject);
+                            // touched player.
+                            PlayerController touchedPlayer = other.GetComponent<PlayerController>();
+                            LevelControl.instance.CreateBloodParticles(other.transform.position + Vector3.up, Quaternion.LookRotation(other.transform.position - transform.position), true, false, touchedPlayer.playerNumber, touchedPlayer.teamNumber);
+                            touchedPlayer.VibratePlayerController(0.5f, 0.15f);
+                            LevelControl.instance.ActivateDeathEffectScreen(other.transform.position, touchedPlayer.playerNumber, gameObject, other.gameObject);
                             CameraController.instance.ActivateScreenShake(0.045f, 0.475f);
                             audioComp.Play();
                             // The enemy's own rigidbody velocity becomes the player's ragdoll
                             // impulse. For a spider in mid-leap that is its jump velocity.
-                            targetPlayerControllerScript.CreateRagdoll(rbComp.velocity, 0);
+                            touchedPlayer.CreateRagdoll(rbComp.velocity, 0);
                             break;
                         case GameData.EnemyType.explosiveFly:
                         case GameData.EnemyType.explosiveEyeBall:
@@ -780,7 +780,7 @@ public class EnemyController : MonoBehaviour
                 {
                     if (colliderArray[i].GetComponent<EnemyController>().state != GameData.CharacterState.dead)
                     {
-                        if(colliderArray[i] != gameObject)
+                        if(colliderArray[i].gameObject != gameObject)
                         {
                             newKiller = colliderArray[i].gameObject;
                             subTeamNumberPlayer = -4;
