@@ -373,11 +373,11 @@ public class LevelProp : MonoBehaviour
 
     /// <summary>
     /// Expects lastHitByCharacter to be set; if the ball enters a goal before any character or
-    /// bullet hit, the CompareTag call has nothing to check.
+    /// bullet hit, no point is scored.
     /// </summary>
     public void SoccerBallScorePoint(int teamThatScoredPoint)
     {
-        if (canPointsBeScored)
+        if (canPointsBeScored && lastHitByCharacter != null)
         {
             // The scorer is looked up by tag, so a player needs PlayerController and a bot needs
             // BotController.
