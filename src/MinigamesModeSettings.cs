@@ -74,6 +74,10 @@ public class MinigamesModeSettings : MonoBehaviour
 
         //update GUI text	
         UpdateMatchTypeText();
+        if (teamModeButton.GetComponent<Button>().interactable)
+        {
+            teamMode = GameData.teamMode;
+        }
         // Also called from UpdateMatchTypeText. Running it again here has no extra effect.
         UpdateMatchLimitText();
         UpdateTeamModeText();

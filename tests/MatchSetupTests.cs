@@ -317,6 +317,15 @@ public class MatchSetupTests : MenuTest {
 		Assert.Equal (GameData.MatchType.akuto, GameData.multiplayerMatchType);
 		Assert.Equal (10, GameData.multiplayerMatchLimit);
 		Assert.False (GameData.teamMode);
+
+		// A saved team mode that the type allows is shown again when the menu is opened again.
+		minigames.DecreaseMatchType ();
+		minigames.UpdateTeamMode ();
+		minigames.ApplyMatchSettings ();
+		gui.ExitMinigamesModeSettingsMenu ();
+		gui.LoadMinigamesModeSettingsMenu ();
+		Assert.Equal ("TARGETS", minigames.matchTypeText.text);
+		Assert.Equal ("ON", minigames.teamModeText.text);
 	}
 
 	[Fact]
