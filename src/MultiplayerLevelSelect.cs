@@ -438,6 +438,10 @@ public class MultiplayerLevelSelect : MonoBehaviour {
 				data.LoadData (communityLevelFilePaths [i], communityLevelFileNames [i]);
 				communityLevelNames [i] = data.GetLevelName ();
 			} else {
+				communityLevelFilePaths [i] = string.Empty;
+				communityLevelFileNames [i] = string.Empty;
+				communityLevelNames [i] = string.Empty;
+				communityLevelImage [i] = string.Empty;
 				Debug.LogError ("This code should not be reached");
 			}
 		}
