@@ -137,7 +137,7 @@ public class NetworkBulletController : NetworkBehaviour {
                     ignore = other.GetComponent<LevelObjective>().isSolid;
 
                     if (other.GetComponent<LevelObjective>().levelObjective == GameData.LevelObjectives.target) { //Hitting the target
-                        other.GetComponent<LevelObjective>().LevelObjectiveHit(shooter);
+                        if (isServerBullet) other.GetComponent<LevelObjective>().LevelObjectiveHit(shooter);
                         ignore = true;
                     }
 
