@@ -99,8 +99,11 @@ public class NetworkControl : NetworkBehaviour
       }
       
       // Clears server state before hosting again, so a previous session does not stay registered.
-      NetworkServer.Reset();
-      NetworkManager.singleton.StartHost();
+      if (!NetworkServer.active)
+      {
+         NetworkServer.Reset();
+         NetworkManager.singleton.StartHost();
+      }
       Debug.Log("START THE GAME FOR OTHER USERS");
    }
    
