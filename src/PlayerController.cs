@@ -1145,10 +1145,10 @@ public class PlayerController : MonoBehaviour
     {
         if(LevelControl.instance)
         {
-            // Vibration happens only while pausing is not allowed or during screenshot mode, which
-            // are the same conditions that block input in Update. Without a LevelControl there is
+            // Vibration happens only while pausing is allowed and screenshot mode is off, which
+            // is when Update accepts input. Without a LevelControl there is
             // never any vibration.
-            if(!LevelControl.instance.pauseAllowed || LevelControl.instance.screenshotMode)
+            if(LevelControl.instance.pauseAllowed && !LevelControl.instance.screenshotMode)
             {
                 //Vibrate the players controller...
                 if (rewiredPlayer.controllers.joystickCount > 0 && rewiredPlayer.controllers.Joysticks[0].supportsVibration)
@@ -1586,9 +1586,9 @@ public class PlayerController : MonoBehaviour
                 if (hit.transform.gameObject != gameObject)
                 {
                     // A candidate is kept only if nothing on the solid layers blocks a line
-                    // between chest heights. This reads LevelControl directly, even though the
-                    // mask code above allows for the level editor.
-                    if (!Physics.Linecast(transform.position + Vector3.up, hit.transform.position + Vector3.up, LevelControl.instance.layerMaskSolid))
+                    // between chest heights. Without a LevelControl, as in the level editor, the
+                    // line check is skipped.
+                    if (!LevelControl.instance || !Physics.Linecast(transform.position + Vector3.up, hit.transform.position + Vector3.up, LevelControl.instance.layerMaskSolid))
                     {
                         target = hit.transform.gameObject;
                         currentDistance = hit.distance;
