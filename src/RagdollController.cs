@@ -90,19 +90,16 @@ public class RagdollController : MonoBehaviour
         // ENABLE PHYSICS
         for (int i = 0; i < bodyParts.Length; i++)
         {
-            // Bone 10 is skipped because the separate pooled head runs its own physics.
-            if (i != 10)
+            // For a headless ragdoll bone 10 is skipped because the separate pooled head runs its own physics.
+            if (i != 10 || !isHeadlessRagdoll)
             {
-                // For a headless ragdoll no bone gets physics turned on here, so its limbs keep
-                // whatever physics state they already had.
-                if (!isHeadlessRagdoll)
-                {
-                    bodyParts[i].GetComponent<Collider>().enabled = true;
-                    bodyParts[i].GetComponent<Collider>().isTrigger = false;
-                    bodyParts[i].GetComponent<Rigidbody>().isKinematic = false;
-                    bodyParts[i].GetComponent<Rigidbody>().useGravity = true;
-                    bodyParts[i].GetComponent<Rigidbody>().detectCollisions = true;
-                }
+                // Every other bone gets physics turned on here, so a previously frozen pooled
+                // ragdoll is restored.
+                bodyParts[i].GetComponent<Collider>().enabled = true;
+                bodyParts[i].GetComponent<Collider>().isTrigger = false;
+                bodyParts[i].GetComponent<Rigidbody>().isKinematic = false;
+                bodyParts[i].GetComponent<Rigidbody>().useGravity = true;
+                bodyParts[i].GetComponent<Rigidbody>().detectCollisions = true;
             }
         }
     }
