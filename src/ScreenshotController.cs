@@ -254,6 +254,7 @@ public class ScreenshotController : MonoBehaviour
         }
 
         byte[] bytes = screenshot.EncodeToPNG();
+        Destroy(screenshot);
         string filename = savePath + screenshotName + GameData.screenshotNumber.ToString("000") + " - Akuto_ Mad World - Build " + GameData.build + ".png";
         File.WriteAllBytes(filename, bytes);
 
