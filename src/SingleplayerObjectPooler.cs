@@ -305,6 +305,7 @@ public class SingleplayerObjectPooler : MonoBehaviour
                 // Copies that are already inactive are still moved back, so after this call every
                 // copy sits under pooledObjects, including ones handed out but never activated.
                 pooledObjectList[i].transform.SetParent(pooledObjects);
+                pooledObjectList[i].SetActive(false);
             }
         }
     }
