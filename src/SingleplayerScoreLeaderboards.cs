@@ -16,6 +16,7 @@ public class SingleplayerScoreLeaderboards : MonoBehaviour
 	private string leaderboardName;
 	private bool steamLeaderboardLoading;
 	private bool steamLeaderboardFound;
+	private SteamLeaderboard_t steamLeaderboard;
 
 	private bool leaderboardInit = true;
 
@@ -59,7 +60,7 @@ public class SingleplayerScoreLeaderboards : MonoBehaviour
 			return;
 		
 		// Range 0 to 0 around the user fetches only the user's own entry.
-		SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(GameData.activeLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, 0, 0);
+		SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(steamLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, 0, 0);
 		m_Downloaded.Set(hSteamAPICall, OnDownloadScore);
 		UpdateInformationText(90, "LOADING PLAYER LEADERBOARD RANKING...");
 		steamLeaderboardLoading = true;
@@ -70,7 +71,7 @@ public class SingleplayerScoreLeaderboards : MonoBehaviour
 		if(steamLeaderboardLoading || !steamLeaderboardFound)
 			return;
 
-		SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(GameData.activeLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal, 0, 10);
+		SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(steamLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal, 0, 10);
 		m_Downloaded.Set(hSteamAPICall, OnDownloadScore);
 		UpdateInformationText(90, "LOADING TOP LEADERBOARD RANKINGS...");
 		steamLeaderboardLoading = true;
@@ -83,7 +84,7 @@ public class SingleplayerScoreLeaderboards : MonoBehaviour
 
 		// Range -4 to 5 around the user gives up to ten rows: four above the user, the user, and
 		// five below.
-		SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(GameData.activeLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, -4, 5);
+		SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(steamLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, -4, 5);
 		m_Downloaded.Set(hSteamAPICall, OnDownloadScore);
 		UpdateInformationText(90, "LOADING GLOBAL LEADERBOARD RANKINGS...");
 		steamLeaderboardLoading = true;
@@ -94,7 +95,7 @@ public class SingleplayerScoreLeaderboards : MonoBehaviour
 		if(steamLeaderboardLoading || !steamLeaderboardFound)
 			return;
 
-		SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(GameData.activeLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestFriends, 0, 10);
+		SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(steamLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestFriends, 0, 10);
 		m_Downloaded.Set(hSteamAPICall, OnDownloadScore);
 		UpdateInformationText(90, "LOADING FRIENDS LEADERBOARD RANKINGS...");
 		steamLeaderboardLoading = true;
@@ -108,8 +109,9 @@ public class SingleplayerScoreLeaderboards : MonoBehaviour
 		}
 		else
 		{
-			// Stored in shared GameData, so whichever leaderboard menu found its board last sets
-			// the board all later downloads use.
+			// Also stored in shared GameData for other code; downloads in this menu use the
+			// handle kept here.
+			steamLeaderboard = _callback.m_hSteamLeaderboard;
 			GameData.activeLeaderboard = _callback.m_hSteamLeaderboard;
 			steamLeaderboardLoading = false;
 			steamLeaderboardFound = true;
