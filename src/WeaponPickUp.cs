@@ -238,6 +238,7 @@ public class WeaponPickUp : MonoBehaviour
     public void ResetWeaponPickup()
     {
         CancelInvoke();
+        singleplayerPickedUp = false;
         // activated after timer
         if (GameData.gameMode == GameData.GameMode.singleplayer)
         {
