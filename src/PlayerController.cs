@@ -368,11 +368,11 @@ public class PlayerController : MonoBehaviour
                         // gets none.
                         if (pusher.CompareTag("Player"))
                         {
-                            pusher.GetComponent<PlayerController>().UpdateKillCount(1, pusher.GetComponent<PlayerController>().teamNumber);
+                            pusher.GetComponent<PlayerController>().UpdateKillCount(1, teamNumber);
                         }
                         else if (pusher.CompareTag("Bot"))
                         {
-                            pusher.GetComponent<BotController>().UpdateKillCount(1, pusher.GetComponent<BotController>().teamNumber);
+                            pusher.GetComponent<BotController>().UpdateKillCount(1, teamNumber);
                         }
                     }
 
