@@ -2410,6 +2410,7 @@ public class LevelEditorControl : MonoBehaviour
         Destroy(tempRT);
 
         byte[] byte_texture = newTexture.EncodeToPNG();
+        Destroy(newTexture);
         // The preview is written into the User/Levels/User folder under the game's data path and
         // named after customFileNameLE.
         string path = Application.dataPath + Path.DirectorySeparatorChar + "User" + Path.DirectorySeparatorChar + "Levels" + Path.DirectorySeparatorChar + "User" + Path.DirectorySeparatorChar + GameData.customFileNameLE + ".png";
