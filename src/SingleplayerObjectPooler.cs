@@ -319,7 +319,7 @@ public class SingleplayerObjectPooler : MonoBehaviour
     {
         for (int i = 0; i < pooledObjectList.Count; i++)
         {
-            if (pooledObjectList[i].activeInHierarchy == true)
+            if (pooledObjectList[i].activeSelf == true)
             {
                 // Unity destroys the object at the end of the frame, but the list slot is
                 // overwritten right away, so the old enemy is no longer reachable through the
