@@ -15,6 +15,7 @@ public class SingleplayerTimeLeaderboards : MonoBehaviour
 	private string leaderboardName;
 	private bool steamLeaderboardLoading;
 	private bool steamLeaderboardFound;
+	private SteamLeaderboard_t steamLeaderboard;
 
 	private bool leaderboardInit = true;
 
@@ -52,7 +53,7 @@ public class SingleplayerTimeLeaderboards : MonoBehaviour
 		if(steamLeaderboardLoading || !steamLeaderboardFound)
 			return;
 
-		SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(GameData.activeLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, 0, 0);
+		SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(steamLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, 0, 0);
 		m_Downloaded.Set(hSteamAPICall, OnDownloadScore);
 		// Fetches only the user's own entry.
 		UpdateInformationText(90, "LOADING PLAYER LEADERBOARD RANKING...");
@@ -64,7 +65,7 @@ public class SingleplayerTimeLeaderboards : MonoBehaviour
 		if(steamLeaderboardLoading || !steamLeaderboardFound)
 			return;
 
-		SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(GameData.activeLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal, 0, 10);
+		SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(steamLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal, 0, 10);
 		m_Downloaded.Set(hSteamAPICall, OnDownloadScore);
 		UpdateInformationText(90, "LOADING TOP LEADERBOARD RANKINGS...");
 		steamLeaderboardLoading = true;
@@ -76,7 +77,7 @@ public class SingleplayerTimeLeaderboards : MonoBehaviour
 			return;
 
 		// Four entries above the user and five below, up to ten rows.
-		SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(GameData.activeLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, -4, 5);
+		SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(steamLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, -4, 5);
 		m_Downloaded.Set(hSteamAPICall, OnDownloadScore);
 		UpdateInformationText(90, "LOADING GLOBAL LEADERBOARD RANKINGS...");
 		steamLeaderboardLoading = true;
@@ -87,7 +88,7 @@ public class SingleplayerTimeLeaderboards : MonoBehaviour
 		if(steamLeaderboardLoading || !steamLeaderboardFound)
 			return;
 
-		SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(GameData.activeLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestFriends, 0, 10);
+		SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(steamLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestFriends, 0, 10);
 		m_Downloaded.Set(hSteamAPICall, OnDownloadScore);
 		UpdateInformationText(90, "LOADING FRIENDS LEADERBOARD RANKINGS...");
 		steamLeaderboardLoading = true;
@@ -101,8 +102,9 @@ public class SingleplayerTimeLeaderboards : MonoBehaviour
 		}
 		else
 		{
-			// Shares GameData.activeLeaderboard with the score menu, so the last board found
-			// decides what every download button fetches.
+			// Also stored in shared GameData for other code; downloads in this menu use the
+			// handle kept here.
+			steamLeaderboard = _callback.m_hSteamLeaderboard;
 			GameData.activeLeaderboard = _callback.m_hSteamLeaderboard;
 			steamLeaderboardLoading = false;
 			steamLeaderboardFound = true;
