@@ -20,6 +20,7 @@ public class SurvivalLeaderboards : MonoBehaviour
 
     private bool steamLeaderboardLoading;
     private bool steamLeaderboardFound;
+    private SteamLeaderboard_t steamLeaderboard;
 
     /// <summary>
     /// Starts true so Init assigns the leaderboard name only once per component, not on every
@@ -84,7 +85,7 @@ public class SurvivalLeaderboards : MonoBehaviour
 
         // Uses the handle stored in GameData by OnLeaderboardFindResult, not a field of this
         // component.
-        SteamAPICall_t steamAPICall = SteamUserStats.DownloadLeaderboardEntries(GameData.activeLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, 0, 0);
+        SteamAPICall_t steamAPICall = SteamUserStats.DownloadLeaderboardEntries(steamLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, 0, 0);
         m_Downloaded.Set(steamAPICall, OnDownloadScore);
 
         UpdateInformationText(90, "LOADING PLAYER LEADERBOARD RANKING...");
@@ -101,7 +102,7 @@ public class SurvivalLeaderboards : MonoBehaviour
 
         // Global ranks 1 to 10; the range start is 0, so this request may return up to 11 rows,
         // and the display clamps it to 10.
-        SteamAPICall_t steamAPICall = SteamUserStats.DownloadLeaderboardEntries(GameData.activeLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal, 0, 10);
+        SteamAPICall_t steamAPICall = SteamUserStats.DownloadLeaderboardEntries(steamLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal, 0, 10);
         m_Downloaded.Set(steamAPICall, OnDownloadScore);
 
         UpdateInformationText(90, "LOADING TOP LEADERBOARD RANKINGS...");
@@ -118,7 +119,7 @@ public class SurvivalLeaderboards : MonoBehaviour
 
         // From 4 above to 5 below the user: 10 rows when the user is far enough from either end of
         // the board.
-        SteamAPICall_t steamAPICall = SteamUserStats.DownloadLeaderboardEntries(GameData.activeLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, -4, 5);
+        SteamAPICall_t steamAPICall = SteamUserStats.DownloadLeaderboardEntries(steamLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, -4, 5);
         m_Downloaded.Set(steamAPICall, OnDownloadScore);
 
         UpdateInformationText(90,"LOADING GLOBAL LEADERBOARD RANKINGS...");
@@ -135,7 +136,7 @@ public class SurvivalLeaderboards : MonoBehaviour
 
         // For a friends request, Steam ignores the range arguments and returns all friends'
         // entries; the display keeps the first ten.
-        SteamAPICall_t steamAPICall = SteamUserStats.DownloadLeaderboardEntries(GameData.activeLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestFriends, 0, 10);
+        SteamAPICall_t steamAPICall = SteamUserStats.DownloadLeaderboardEntries(steamLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestFriends, 0, 10);
         m_Downloaded.Set(steamAPICall, OnDownloadScore);
 
         UpdateInformationText(90,"LOADING FRIENDS LEADERBOARD RANKINGS...");
@@ -155,6 +156,7 @@ public class SurvivalLeaderboards : MonoBehaviour
         }
         else
         {
+            steamLeaderboard = _callback.m_hSteamLeaderboard;
             GameData.activeLeaderboard = _callback.m_hSteamLeaderboard;
 
             steamLeaderboardLoading = false;
