@@ -136,7 +136,8 @@ public class SingleplayerRoom : MonoBehaviour
         // One room in four gets a weapon pickup.
         if (Random.Range(0, 4) == 0)
         {
-            PlaceOnGrid(GetRandomWeaponPickUp());
+            // A copy picked up in an earlier area comes back hidden until it is reset.
+            PlaceOnGrid(GetRandomWeaponPickUp()).GetComponent<WeaponPickUp>().ResetWeaponPickup();
         }
     }
 
