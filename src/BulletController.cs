@@ -143,7 +143,6 @@ public class BulletController : MonoBehaviour
 						int kills = 0;
 						bool showScreenEffect = false;
 
-						GameObject enemyScreenEffect = null;
 						// -4 stands for "no team". Enemies are always passed as -4/-4 to
 						// KillAllowed and ScoreUpdateAllowed.
 						int shooterTeamNumber = -4;
@@ -180,7 +179,6 @@ public class BulletController : MonoBehaviour
 								if (explosion[i].GetComponent<PlayerController>().state != GameData.CharacterState.dead)
 								{
 									//Update score
-									enemyScreenEffect = explosion[i].gameObject;
 									enemyTeamNumber = explosion[i].GetComponent<PlayerController>().teamNumber;
 									enemyPlayerNumber = explosion[i].GetComponent<PlayerController>().playerNumber;
 
@@ -229,7 +227,6 @@ public class BulletController : MonoBehaviour
 								if (explosion[i].GetComponent<BotController>().state != GameData.CharacterState.dead)
 								{
 									//Update score
-									enemyScreenEffect = explosion[i].gameObject;
 									enemyTeamNumber = explosion[i].GetComponent<BotController>().teamNumber;
 									enemyPlayerNumber = explosion[i].GetComponent<BotController>().botNumber;
 
@@ -271,7 +268,6 @@ public class BulletController : MonoBehaviour
 								if (explosion[i].GetComponent<EnemyController>().state != GameData.CharacterState.dead)
 								{
 									//Update score
-									enemyScreenEffect = explosion[i].gameObject;
 									// Enemies have no team or player number, so the shooter cannot
 									// trigger the self-harm bypass here.
 									enemyTeamNumber = -4;
