@@ -147,9 +147,9 @@ public class BulletController : MonoBehaviour
 						// KillAllowed and ScoreUpdateAllowed.
 						int shooterTeamNumber = -4;
 						int enemyTeamNumber = -4;
-						// These hold only the last character processed in the loop. The death
-						// screen and UpdateKillCount use the last character whose kill was counted,
-						// even when several characters were hit.
+						// enemyPlayerNumber holds the character being processed in the loop. The
+						// killed values hold the last character whose kill was counted, which the
+						// death screen and UpdateKillCount use, even when several were hit.
 						int enemyPlayerNumber = -4;
 						GameObject killedScreenEffect = null;
 						int killedPlayerNumber = -4;

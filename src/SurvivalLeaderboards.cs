@@ -83,8 +83,8 @@ public class SurvivalLeaderboards : MonoBehaviour
             return;
         }
 
-        // Uses the handle stored in GameData by OnLeaderboardFindResult, not a field of this
-        // component.
+        // Uses the handle this component keeps from OnLeaderboardFindResult, not the shared one in
+        // GameData.
         SteamAPICall_t steamAPICall = SteamUserStats.DownloadLeaderboardEntries(steamLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, 0, 0);
         m_Downloaded.Set(steamAPICall, OnDownloadScore);
 
