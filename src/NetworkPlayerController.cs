@@ -272,8 +272,11 @@ public class NetworkPlayerController : NetworkBehaviour {
       }
       // call CameraController ActivateScreenShake
       CameraController.instance.ActivateScreenShake (0.035f, 0.5f);
-      // call VibratePlayerController
-      VibratePlayerController (0.5f, 0.05f);
+      // if local player, the only one with an input player
+      if (isLocalPlayer) {
+        // call VibratePlayerController
+        VibratePlayerController (0.5f, 0.05f);
+      }
       // if pusher
       if (pusher) {
         // object

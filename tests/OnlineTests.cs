@@ -239,6 +239,16 @@ public class OnlineTests : GameTest, IDisposable {
 		slash ();
 		Assert.Equal (1, player.playerScore);
 		Engine.Run (0.5f);
+
+		// The server's copy of the other player, which has no input player, dies in a pit it stands in.
+		other.CmdResetPlayerOnAllClients ();
+		GameObject pit = new GameObject ("Pit") { tag = "LevelTrap" };
+		LevelTrap trap = pit.AddComponent<LevelTrap> ();
+		trap.levelTrap = GameData.LevelTraps.pit;
+		trap.dangerous = true;
+		Engine.SendPhysicsMessage (other.gameObject, "OnTriggerStay", pit.AddComponent<BoxCollider> ());
+		Assert.Equal (GameData.CharacterState.dead, other.state);
+		Assert.Empty (exceptions);
 		Assert.False (katana.isAttacking);
 		Assert.Equal (GameData.CharacterState.stand, player.state);
 
