@@ -1183,9 +1183,9 @@ public class BulletController : MonoBehaviour
 		//Raycast to look for a wall to bounce off, slightly behind the bullet
 		RaycastHit[] hit;
 		// The cast starts one unit behind the bullet and looks 5 units ahead, so it reaches the
-		// surface the bullet has already entered. It depends on LevelControl.instance, so in the
-		// level editor the null instance throws here.
-		hit = Physics.SphereCastAll(transform.position + -transform.forward, 0.15f, transform.forward, 5f, LevelControl.instance.layerMaskBullet);
+		// surface the bullet has already entered. The level editor has no LevelControl, so there
+		// the cast takes the default layers; only the hit object counts below.
+		hit = Physics.SphereCastAll(transform.position + -transform.forward, 0.15f, transform.forward, 5f, LevelControl.instance ? (int)LevelControl.instance.layerMaskBullet : Physics.DefaultRaycastLayers);
 		for (int i = 0; i < hit.Length; i++)
 		{
 			//Bullet bounces off the object it hit

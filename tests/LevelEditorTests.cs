@@ -72,14 +72,29 @@ public class LevelEditorTests : GameTest, IDisposable {
 		OpenEditor ();
 		Place ("spawn", 4, 2);
 		Place ("crateSmall", 0, 3);
+		Place ("bounceBulletPickUp", 0, -3);
+		Place ("groundSmall", 4, 5);
 		OpenMenu ();
 		Editor.guiComp.Play ();
 		Engine.Run (1f);
 		Assert.True (Editor.isTesting);
 		PlayerController player = UnityEngine.Object.FindObjectOfType<PlayerController> ();
 		Assert.Equal (new Vector3 (4f, 0f, 2f), Vector3.Scale (player.transform.position, new Vector3 (1f, 0f, 1f)));
-		Assert.Equal (new [] { "Crate - Small", "Spawn" }, Children (Editor.levelObjectsParent).Select (t => t.name));
+		Assert.Equal (new [] { "Ground - Small", "Bounce Bullet Pick Up", "Crate - Small", "Spawn" }, Children (Editor.levelObjectsParent).Select (t => t.name));
 		Assert.All (Children (Editor.objectsParent), t => Assert.False (t.gameObject.activeSelf));
+
+		// A bounce bullet taken from a pick-up bounces back off a floor piece it hits.
+		WeaponPickUp bounce = UnityEngine.Object.FindObjectOfType<WeaponPickUp> ();
+		Assert.True (Engine.RunUntil (() => bounce.active, 16f));
+		Engine.SendPhysicsMessage (player.gameObject, "OnTriggerEnter", bounce.GetComponent<Collider> ());
+		Input.Press ("Shoot");
+		Engine.Step ();
+		Engine.Step ();
+		BulletController bullet = UnityEngine.Object.FindObjectsOfType<BulletController> ().Single (b => b.gameObject.activeSelf);
+		Assert.Equal (GameData.BulletType.bounce, bullet.bulletType);
+		Engine.SendPhysicsMessage (bullet.gameObject, "OnTriggerEnter", Editor.levelObjectsParent.GetChild (0).GetComponent<Collider> ());
+		Assert.True (bullet.gameObject.activeSelf);
+		Assert.True (bullet.GetComponent<Rigidbody> ().velocity.z < 0f);
 
 		OpenMenu ();
 		Editor.guiComp.StopPlaying ();
