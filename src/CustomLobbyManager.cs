@@ -715,7 +715,8 @@ public class CustomLobbyManager : NetworkLobbyManager {
 	
 	void OnCreateLobbyResult(LobbyCreated_t pCallback, bool failure)
 	{
-		if (failure)
+		// A refused creation answers with a result other than OK.
+		if (failure || pCallback.m_eResult != EResult.k_EResultOK)
 		{
 			guiComp.LoadErrorScreen("ERROR ON CREATING MATCH - CONTACT DEVELOPER");
 			return;

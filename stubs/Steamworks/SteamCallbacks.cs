@@ -64,6 +64,7 @@ namespace Steamworks
 
 	public struct LobbyCreated_t
 	{
+		public EResult m_eResult;
 		public ulong m_ulSteamIDLobby;
 	}
 

@@ -10,7 +10,7 @@ namespace Steamworks
 		{
 			CSteamID lobby = SteamLocal.NewLobby(SteamLocal.localUser, eLobbyType, cMaxMembers);
 			SteamLocal.QueueCallback(SteamLocal.EnterResult(lobby, EChatRoomEnterResponse.k_EChatRoomEnterResponseSuccess));
-			return SteamLocal.QueueCallResult(new LobbyCreated_t { m_ulSteamIDLobby = lobby.m_SteamID });
+			return SteamLocal.QueueCallResult(new LobbyCreated_t { m_eResult = EResult.k_EResultOK, m_ulSteamIDLobby = lobby.m_SteamID });
 		}
 
 		public static SteamAPICall_t JoinLobby(CSteamID steamIDLobby)
