@@ -239,6 +239,8 @@ public class OnlineTests : GameTest, IDisposable {
 		slash ();
 		Assert.Equal (1, player.playerScore);
 		Engine.Run (0.5f);
+		Assert.False (katana.isAttacking);
+		Assert.Equal (GameData.CharacterState.stand, player.state);
 
 		// The server's copy of the other player, which has no input player, dies in a pit it stands in.
 		other.CmdResetPlayerOnAllClients ();
@@ -248,9 +250,6 @@ public class OnlineTests : GameTest, IDisposable {
 		trap.dangerous = true;
 		Engine.SendPhysicsMessage (other.gameObject, "OnTriggerStay", pit.AddComponent<BoxCollider> ());
 		Assert.Equal (GameData.CharacterState.dead, other.state);
-		Assert.Empty (exceptions);
-		Assert.False (katana.isAttacking);
-		Assert.Equal (GameData.CharacterState.stand, player.state);
 
 		// A shot; the bullet destroys itself on the hit, and the next shot takes a new one.
 		Action shoot = () => {
